@@ -1,0 +1,5 @@
+public enum EUnitType {
+    Normal,
+    MiniBoss,
+    MegaBoss
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One gold mine's state.
+/// </summary>
+public class GoldMine
+{
+    public int AccumulatedGold;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A seeded hash of several ints; the same inputs always give the same value.
+/// </summary>
+public abstract class HashFunction
+{
+    public abstract uint GetHash(params int[] data);
+}

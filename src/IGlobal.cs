@@ -1,0 +1,4 @@
+public interface IGlobal
+{
+    bool Inited { get; set; }
+}

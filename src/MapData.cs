@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// The map's rules: the level index at which each spell is unlocked (its tutorial's level).
+/// </summary>
+public class MapData : ScriptableObject
+{
+    public int FireballLevel;
+    public int LightningLevel;
+    public int BlizzardLevel;
+
+    public bool HigherThanFireball(int level)
+    {
+        return FireballLevel > level;
+    }
+
+    public bool HigherThanLightning(int level)
+    {
+        return LightningLevel > level;
+    }
+
+    public bool HigherThanBlizzard(int level)
+    {
+        return BlizzardLevel > level;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The spell icon dragged from a slot to aim (PlayerSpells.DragCursor).
+/// </summary>
+public class SpellDragged : MonoBehaviour {
+}

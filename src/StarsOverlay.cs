@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The stars counter on the map's overlay.
+/// </summary>
+public class StarsOverlay : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A glow behind a button, shown while enabled.
+/// </summary>
+public class UiGlow : MonoBehaviour
+{
+}

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The status effects applied to a unit.
+/// </summary>
+public class UnitStatus : MonoBehaviour {
+    private readonly List<StatusEffect> effects = new List<StatusEffect>();
+
+    public bool IsStunned {
+        get { return effects.Exists(e => e is StatusStun); }
+    }
+
+    public void Add(StatusEffect effect) {
+        effects.Add(effect);
+    }
+
+    public void Remove(StatusEffect effect) {
+        effects.Remove(effect);
+    }
+
+    public void RemoveAll() {
+        for (int i = effects.Count - 1; i >= 0; i--) {
+            effects[i].Remove();
+        }
+    }
+}

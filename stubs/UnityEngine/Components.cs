@@ -1,0 +1,133 @@
+// Stand-in for Unity's Camera (orthographic, mapping screen, viewport and world), Sprite, SpriteRenderer,
+// ParticleSystem, Canvas and CanvasGroup.
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public class Camera : Behaviour
+{
+    static Camera made;
+    public bool orthographic { get; set; } = true;
+    public float orthographicSize { get; set; } = 5;
+    public int pixelWidth => Screen.width;
+    public int pixelHeight => Screen.height;
+    public float aspect => (float)pixelWidth / pixelHeight;
+
+    // The enabled camera tagged MainCamera, else the first enabled one, else a default one at (0, 0, -10).
+    public static Camera main
+    {
+        get
+        {
+            Camera first = null;
+            foreach (var c in Engine.comps)
+                if (c is Camera cam && cam.isActiveAndEnabled && cam.gameObject.InScene)
+                {
+                    if (cam.gameObject.tag == "MainCamera") return cam;
+                    first ??= cam;
+                }
+            if (first != null) return first;
+            if (!made)
+            {
+                var go = new GameObject("Main Camera") { tag = "MainCamera" };
+                go.transform.position = new Vector3(0, 0, -10);
+                made = go.AddComponent<Camera>();
+            }
+            return made;
+        }
+    }
+
+    public Vector3 WorldToViewportPoint(Vector3 p)
+    {
+        var c = transform.position;
+        return new Vector3((p.x - c.x) / (2 * orthographicSize * aspect) + 0.5f, (p.y - c.y) / (2 * orthographicSize) + 0.5f, p.z - c.z);
+    }
+    public Vector3 ViewportToWorldPoint(Vector3 v)
+    {
+        var c = transform.position;
+        return new Vector3(c.x + (v.x - 0.5f) * 2 * orthographicSize * aspect, c.y + (v.y - 0.5f) * 2 * orthographicSize, c.z + v.z);
+    }
+    public Vector3 WorldToScreenPoint(Vector3 p) => Vector3.Scale(WorldToViewportPoint(p), new Vector3(pixelWidth, pixelHeight, 1));
+    public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z));
+}
+
+// Sprites are blank placeholders known by name (Resources.Load<Sprite>(name) gives one), one world unit square.
+public class Sprite : Object
+{
+    static readonly Dictionary<string, Sprite> named = new Dictionary<string, Sprite>();
+    internal static Sprite Named(string name)
+    {
+        if (!named.TryGetValue(name, out var s)) named[name] = s = new Sprite { name = name };
+        return s;
+    }
+    public Bounds bounds => new Bounds(Vector3.zero, new Vector3(1, 1, 0));
+}
+
+public class Renderer : Component
+{
+    public bool enabled { get; set; } = true;
+    public int sortingOrder { get; set; }
+    public int sortingLayerID { get; set; }
+    public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+}
+
+public class SpriteRenderer : Renderer
+{
+    public Sprite sprite { get; set; }
+    public Color color { get; set; } = Color.white;
+    public override Bounds bounds
+    {
+        get
+        {
+            if (!sprite) return base.bounds;
+            var s = transform.lossyScale;
+            var b = sprite.bounds;
+            return new Bounds(transform.TransformPoint(b.center), new Vector3(Mathf.Abs(b.size.x * s.x), Mathf.Abs(b.size.y * s.y), 0));
+        }
+    }
+}
+
+// Holds its play state and settings; no particles are drawn.
+public class ParticleSystem : Component
+{
+    public struct ShapeModule
+    {
+        internal ParticleSystem ps;
+        public Vector3 box { get => ps.box; set => ps.box = value; }
+    }
+    Vector3 box = Vector3.one;
+    public ShapeModule shape => new ShapeModule { ps = this };
+    public int maxParticles { get; set; } = 1000;
+    public bool isPlaying { get; private set; }
+    public void Play() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.isPlaying = true; }
+    public void Stop() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.isPlaying = false; }
+}
+
+public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+[RequireComponent(typeof(RectTransform))]
+public class Canvas : Behaviour
+{
+    public RenderMode renderMode { get; set; }
+    public int sortingOrder { get; set; }
+}
+
+public class CanvasGroup : Behaviour
+{
+    float m_Alpha = 1;
+    public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
+    public bool interactable { get; set; } = true;
+    public bool blocksRaycasts { get; set; } = true;
+    public bool ignoreParentGroups { get; set; }
+
+    // Enabled groups on the way up to the root, or to one that ignores its parents.
+    internal static IEnumerable<CanvasGroup> Above(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            foreach (var g in t.GetComponents<CanvasGroup>())
+                if (g.enabled)
+                {
+                    yield return g;
+                    if (g.ignoreParentGroups) yield break;
+                }
+    }
+}

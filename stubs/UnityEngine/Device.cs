@@ -1,0 +1,175 @@
+// Stand-in for the phone: plays the device input file (wait, click, slide, down, move, up, key,
+// show, quit) and prints the screen as text, the renderer's stand-in.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace UnityEngine;
+
+public static class Device
+{
+    static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+    public static void Run(IEnumerable<string> lines)
+    {
+        foreach (var line in lines)
+            if (!Do(line)) break;
+    }
+
+    // Runs one command; false when the program should end.
+    public static bool Do(string line)
+    {
+        int hash = line.IndexOf('#');
+        if (hash >= 0) line = line.Substring(0, hash);
+        var p = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (p.Length == 0) return true;
+        try
+        {
+            switch (p[0])
+            {
+                case "wait": Engine.Run(F(p[1])); break;
+                case "click": Click(string.Join(" ", p, 1, p.Length - 1)); break;
+                case "slide": Slide(string.Join(" ", p, 1, p.Length - 2), F(p[p.Length - 1])); break;
+                case "down": Input.Down(int.Parse(p[1], Inv), new Vector2(F(p[2]), F(p[3]))); Engine.Frame(); break;
+                case "move": Input.Move(int.Parse(p[1], Inv), new Vector2(F(p[2]), F(p[3]))); Engine.Frame(); break;
+                case "up": Input.Up(int.Parse(p[1], Inv)); Engine.Frame(); break;
+                case "key": Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); Engine.Frame(); break;
+                case "show": Console.Write(Show()); break;
+                case "quit": return false;
+                default: Console.WriteLine("device: unknown command: " + line.Trim()); break;
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+        {
+            Console.WriteLine("device: bad line: " + line.Trim());
+        }
+        return !Application.quitting;
+    }
+
+    static float F(string s) => float.Parse(s, Inv);
+
+    // The first active object of that name that takes a click gets it.
+    public static void Click(string name)
+    {
+        GameObject target = null;
+        bool seen = false;
+        foreach (var go in Engine.Scene())
+            if (go.name == name)
+            {
+                seen = true;
+                if (Clickable(go)) { target = go; break; }
+            }
+        if (target == null) Console.WriteLine(seen ? "device: " + name + " does not take clicks now" : "device: no " + name + " on screen");
+        else
+        {
+            var rt = target.transform as RectTransform;
+            var e = new PointerEventData(EventSystem.current) { position = rt ? rt.ScreenRect().center : Vector2.zero };
+            foreach (var c in target.comps.ToArray()) if (c is IPointerClickHandler h && Live(c)) Guard(() => h.OnPointerClick(e));
+        }
+        Engine.Frame();
+    }
+
+    static bool Live(Component c) => c is Behaviour b && b.isActiveAndEnabled;
+    static bool Clickable(GameObject go)
+    {
+        foreach (var c in go.comps)
+            if (c is IPointerClickHandler && Live(c) && (!(c is Selectable s) || s.IsInteractable())) return true;
+        return false;
+    }
+    static void Guard(Action a)
+    {
+        try { a(); }
+        catch (Exception e) { Debug.LogException(e); }
+    }
+
+    public static void Slide(string name, float value)
+    {
+        Slider slider = null;
+        foreach (var go in Engine.Scene())
+            if (go.name == name && (slider = go.GetComponent<Slider>()) != null) break;
+        if (slider == null) Console.WriteLine("device: no slider " + name + " on screen");
+        else Guard(() => slider.value = value);
+        Engine.Frame();
+    }
+
+    // One line per active object that shows something, in hierarchy order: path, "text",
+    // [sprite] (or [#colour] for a plain one), fill, button (or button(off)), slider and bar
+    // values, and @(x, y) for objects outside a canvas. A canvas group at alpha 0 hides its children.
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        sb.Append("== ").Append(SceneManager.GetActiveScene().name).Append(" t=").Append(Time.time.ToString("0.00", Inv)).Append('\n');
+        foreach (var r in Engine.roots.ToArray()) Show(r, "", 1, false, sb);
+        return sb.ToString();
+    }
+
+    static void Show(Transform t, string path, float alpha, bool ui, StringBuilder sb)
+    {
+        var go = t.gameObject;
+        if (!go.activeSelf) return;
+        path = path.Length == 0 ? go.name : path + "/" + go.name;
+        foreach (var c in go.comps)
+        {
+            if (c is Canvas cv) { if (!cv.enabled) return; ui = true; }
+            if (c is CanvasGroup g && g.enabled) alpha = g.ignoreParentGroups ? g.alpha : alpha * g.alpha;
+        }
+        if (alpha <= 0) return;
+        var parts = new List<string>();
+        foreach (var c in go.comps) Describe(c, alpha, parts);
+        if (parts.Count > 0)
+        {
+            if (!ui) parts.Add(string.Format(Inv, "@({0:0.00}, {1:0.00})", t.position.x, t.position.y));
+            sb.Append(path).Append(' ').Append(string.Join(" ", parts)).Append('\n');
+        }
+        foreach (var ch in t.children.ToArray()) Show(ch, path, alpha, ui, sb);
+    }
+
+    static void Describe(Component c, float alpha, List<string> parts)
+    {
+        switch (c)
+        {
+            case Image i when i.enabled && i.color.a * alpha > 0:
+                var s = i.overrideSprite;
+                parts.Add(s ? "[" + s.name + "]" : "[#" + Hex(i.color) + "]");
+                if (i.type == Image.Type.Filled) parts.Add("fill=" + N(i.fillAmount));
+                break;
+            case Graphic g when g.enabled && g.color.a * alpha > 0:
+                if (Member(g, "text") is string text && text.Length > 0) parts.Add("\"" + text.Replace("\n", "\\n") + "\"");
+                break;
+            case SpriteRenderer r when r.enabled && r.sprite && r.color.a > 0:
+                parts.Add("[" + r.sprite.name + "]");
+                break;
+            case Button b:
+                parts.Add(b.IsActive() && b.IsInteractable() ? "button" : "button(off)");
+                break;
+            case Slider sl:
+                parts.Add("slider=" + N(sl.value));
+                break;
+            case MonoBehaviour m when !(m is UIBehaviour):
+                var v = Member(m, "valueCurrent") ?? Member(m, "value");
+                if (v is float || v is int)
+                {
+                    var max = Member(m, "valueMax");
+                    parts.Add("bar=" + N(Convert.ToSingle(v)) + (max is float || max is int ? "/" + N(Convert.ToSingle(max)) : ""));
+                }
+                break;
+        }
+    }
+
+    static object Member(object o, string name)
+    {
+        var t = o.GetType();
+        var p = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+        if (p != null && p.GetIndexParameters().Length == 0) return p.GetValue(o);
+        return t.GetField(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(o);
+    }
+
+    static string N(float v) => v.ToString("0.##", Inv);
+    static string Hex(Color c) => string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", B(c.r), B(c.g), B(c.b), B(c.a));
+    static int B(float v) => Mathf.RoundToInt(Mathf.Clamp01(v) * 255);
+}

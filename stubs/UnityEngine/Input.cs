@@ -1,0 +1,82 @@
+// Stand-in for UnityEngine.Input: touches and keys fed by the Device, the first finger doubling as the mouse.
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+public struct Touch
+{
+    public int fingerId { get; set; }
+    public Vector2 position { get; set; }
+    public Vector2 deltaPosition { get; set; }
+    public TouchPhase phase { get; set; }
+}
+
+public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+
+public static class Input
+{
+    class Finger { public int id; public Vector2 pos, last; public bool began, ended, gone; }
+    static readonly List<Finger> fingers = new List<Finger>();
+    static Touch[] now = new Touch[0];
+    static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+    static bool mouseDown, mouseUp, mouseHeld;
+
+    public static int touchCount => now.Length;
+    public static Touch GetTouch(int index) => now[index];
+    public static Vector3 mousePosition { get; private set; }
+    public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
+    public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
+    public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
+    public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+    public static bool GetKey(KeyCode key) => down.Contains(key);
+
+    internal static void Down(int id, Vector2 p)
+    {
+        fingers.RemoveAll(f => f.id == id);
+        fingers.Add(new Finger { id = id, pos = p, last = p, began = true });
+    }
+    internal static void Move(int id, Vector2 p) { var f = fingers.Find(x => x.id == id); if (f != null) f.pos = p; }
+    internal static void Up(int id) { var f = fingers.Find(x => x.id == id); if (f != null) f.ended = true; }
+    internal static void Key(KeyCode key) { pressed.Add(key); }
+
+    // What the Device did since the last frame becomes this frame's touches and keys.
+    internal static void BeginFrame()
+    {
+        fingers.RemoveAll(f => f.gone);
+        var list = new List<Touch>();
+        mouseDown = mouseUp = false;
+        foreach (var f in fingers)
+        {
+            var phase = f.began ? TouchPhase.Began : f.ended ? TouchPhase.Ended : f.pos != f.last ? TouchPhase.Moved : TouchPhase.Stationary;
+            list.Add(new Touch
+            {
+                fingerId = f.id, position = f.pos, deltaPosition = f.began ? Vector2.zero : f.pos - f.last, phase = phase
+            });
+            if (f == fingers[0])
+            {
+                mousePosition = f.pos;
+                mouseDown = phase == TouchPhase.Began;
+                mouseUp = phase == TouchPhase.Ended;
+            }
+            f.gone = phase == TouchPhase.Ended;
+            f.began = false;
+            f.last = f.pos;
+        }
+        now = list.ToArray();
+        mouseHeld = fingers.Count > 0 && !fingers[0].gone;
+        down = pressed;
+        pressed = new HashSet<KeyCode>();
+    }
+
+    internal static void Reset()
+    {
+        fingers.Clear();
+        now = new Touch[0];
+        pressed.Clear();
+        down.Clear();
+        mouseDown = mouseUp = mouseHeld = false;
+        mousePosition = Vector3.zero;
+    }
+}

@@ -1,0 +1,139 @@
+// Stand-in for UnityEngine.UI: Graphic, Image, Text, Selectable, Button, Slider, ScrollRect, RectMask2D, LayoutRebuilder.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI;
+
+public abstract class Graphic : UIBehaviour
+{
+    public virtual Color color { get; set; } = Color.white;
+    public virtual bool raycastTarget { get; set; } = true;
+    public RectTransform rectTransform => (RectTransform)transform;
+    public Canvas canvas => GetComponentInParent<Canvas>();
+
+    internal static bool Over(Vector2 p)
+    {
+        foreach (var c in Engine.comps)
+            if (c is Graphic g && !g.destroyed && g.raycastTarget && g.isActiveAndEnabled && g.canvas is Canvas cv && cv.isActiveAndEnabled
+                && CanvasGroupsAllow(g.transform, x => x.blocksRaycasts) && g.rectTransform.ScreenRect().Contains(p)) return true;
+        return false;
+    }
+    internal static bool CanvasGroupsAllow(Transform t, Func<CanvasGroup, bool> allows)
+    {
+        foreach (var g in CanvasGroup.Above(t)) if (!allows(g)) return false;
+        return true;
+    }
+}
+
+public abstract class MaskableGraphic : Graphic
+{
+    public bool maskable { get; set; } = true;
+}
+
+public class Image : MaskableGraphic
+{
+    public enum Type { Simple, Sliced, Tiled, Filled }
+    Sprite m_Override;
+    float m_Fill = 1;
+    public Sprite sprite { get; set; }
+    public Sprite overrideSprite { get => m_Override ? m_Override : sprite; set => m_Override = value; }
+    public Type type { get; set; }
+    public float fillAmount { get => m_Fill; set => m_Fill = Mathf.Clamp01(value); }
+}
+
+public class Text : MaskableGraphic
+{
+    public virtual string text { get; set; } = "";
+}
+
+public class Selectable : UIBehaviour
+{
+    public bool interactable { get; set; } = true;
+    public virtual bool IsInteractable() => interactable && Graphic.CanvasGroupsAllow(transform, g => g.interactable);
+    public virtual void OnPointerEnter(PointerEventData eventData) { }
+    public virtual void OnPointerExit(PointerEventData eventData) { }
+}
+
+public class Button : Selectable, IPointerClickHandler
+{
+    [Serializable] public class ButtonClickedEvent : UnityEvent { }
+    public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    public virtual void OnPointerClick(PointerEventData eventData) { if (IsActive() && IsInteractable()) onClick.Invoke(); }
+}
+
+public class Slider : Selectable
+{
+    [Serializable] public class SliderEvent : UnityEvent<float> { }
+    float m_Value;
+    public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+    public float minValue { get; set; }
+    public float maxValue { get; set; } = 1;
+    public bool wholeNumbers { get; set; }
+    public float value
+    {
+        get => m_Value;
+        set
+        {
+            var v = Mathf.Clamp(value, minValue, maxValue);
+            if (wholeNumbers) v = Mathf.Round(v);
+            if (v == m_Value) return;
+            m_Value = v;
+            onValueChanged.Invoke(v);
+        }
+    }
+}
+
+// Normalized positions are kept as values; a change moves the content by that share of what
+// sticks out of the view.
+public class ScrollRect : UIBehaviour
+{
+    [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
+    Vector2 m_Pos = new Vector2(0, 1);
+    public RectTransform content { get; set; }
+    public RectTransform viewport { get; set; }
+    public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+    public float horizontalNormalizedPosition { get => m_Pos.x; set => normalizedPosition = new Vector2(value, m_Pos.y); }
+    public float verticalNormalizedPosition { get => m_Pos.y; set => normalizedPosition = new Vector2(m_Pos.x, value); }
+    public Vector2 normalizedPosition
+    {
+        get => m_Pos;
+        set
+        {
+            var d = value - m_Pos;
+            m_Pos = value;
+            if (content)
+            {
+                var view = (viewport ? viewport : (RectTransform)transform).rect.size;
+                var over = Vector2.Max(Vector2.zero, content.rect.size - view);
+                content.anchoredPosition -= Vector2.Scale(d, over);
+            }
+            onValueChanged.Invoke(m_Pos);
+        }
+    }
+}
+
+public class RectMask2D : UIBehaviour { }
+
+public interface ILayoutController { void SetLayoutHorizontal(); void SetLayoutVertical(); }
+public interface ILayoutSelfController : ILayoutController { }
+
+// Marked rects have their layout controllers run once, after LateUpdate.
+public static class LayoutRebuilder
+{
+    internal static readonly List<RectTransform> marked = new List<RectTransform>();
+    public static void MarkLayoutForRebuild(RectTransform rect) { if (!marked.Contains(rect)) marked.Add(rect); }
+    public static void ForceRebuildLayoutImmediate(RectTransform rect) { Rebuild(rect); }
+    internal static void Run()
+    {
+        var l = marked.ToArray();
+        marked.Clear();
+        foreach (var r in l) if (r) Rebuild(r);
+    }
+    static void Rebuild(RectTransform r)
+    {
+        foreach (var c in r.GetComponents<ILayoutController>())
+            if (c is Behaviour b && b.isActiveAndEnabled) { c.SetLayoutHorizontal(); c.SetLayoutVertical(); }
+    }
+}
