@@ -7,7 +7,6 @@ namespace UnityEngine;
 public class Camera : Behaviour
 {
     static Camera made;
-    public bool orthographic { get; set; } = true;
     public float orthographicSize { get; set; } = 5;
     public int pixelWidth => Screen.width;
     public int pixelHeight => Screen.height;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.EventSystems;
@@ -24,21 +25,20 @@ public static class Device
     // Runs one command; false when the program should end.
     public static bool Do(string line)
     {
-        int hash = line.IndexOf('#');
-        if (hash >= 0) line = line.Substring(0, hash);
-        var p = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        var p = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (p.Length == 0) return true;
+        string name = string.Join(" ", p.Skip(1));
         try
         {
             switch (p[0])
             {
                 case "wait": Engine.Run(F(p[1])); break;
-                case "click": Click(string.Join(" ", p, 1, p.Length - 1)); break;
-                case "slide": Slide(string.Join(" ", p, 1, p.Length - 2), F(p[p.Length - 1])); break;
-                case "down": Input.Down(int.Parse(p[1], Inv), new Vector2(F(p[2]), F(p[3]))); Engine.Frame(); break;
-                case "move": Input.Move(int.Parse(p[1], Inv), new Vector2(F(p[2]), F(p[3]))); Engine.Frame(); break;
-                case "up": Input.Up(int.Parse(p[1], Inv)); Engine.Frame(); break;
-                case "key": Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); Engine.Frame(); break;
+                case "click": Click(name); break;
+                case "slide": Slide(name.Substring(0, name.LastIndexOf(' ')), F(p[p.Length - 1])); break;
+                case "down": Input.Down(int.Parse(p[1]), new Vector2(F(p[2]), F(p[3]))); Engine.Frame(); break;
+                case "move": Input.Move(int.Parse(p[1]), new Vector2(F(p[2]), F(p[3]))); Engine.Frame(); break;
+                case "up": Input.Up(int.Parse(p[1])); Engine.Frame(); break;
+                case "key": Input.Key(Enum.Parse<KeyCode>(p[1], true)); Engine.Frame(); break;
                 case "show": Console.Write(Show()); break;
                 case "quit": return false;
                 default: Console.WriteLine("device: unknown command: " + line.Trim()); break;
@@ -52,54 +52,41 @@ public static class Device
     }
 
     static float F(string s) => float.Parse(s, Inv);
+    static bool Live(Component c) => c is Behaviour b && b.isActiveAndEnabled;
 
-    // The first active object of that name that takes a click gets it.
+    // The first active object of that name whose click handler takes clicks now gets the click.
     public static void Click(string name)
     {
-        GameObject target = null;
-        bool seen = false;
-        foreach (var go in Engine.Scene())
-            if (go.name == name)
-            {
-                seen = true;
-                if (Clickable(go)) { target = go; break; }
-            }
-        if (target == null) Console.WriteLine(seen ? "device: " + name + " does not take clicks now" : "device: no " + name + " on screen");
+        var named = Engine.Scene().Where(go => go.name == name).ToList();
+        var target = named.FirstOrDefault(go => go.comps.Any(c => c is IPointerClickHandler && Live(c) && (!(c is Selectable s) || s.IsInteractable())));
+        if (target == null) Console.WriteLine(named.Count > 0 ? "device: " + name + " does not take clicks now" : "device: no " + name + " on screen");
         else
         {
             var rt = target.transform as RectTransform;
             var e = new PointerEventData(EventSystem.current) { position = rt ? rt.ScreenRect().center : Vector2.zero };
-            foreach (var c in target.comps.ToArray()) if (c is IPointerClickHandler h && Live(c)) Guard(() => h.OnPointerClick(e));
+            foreach (var c in target.comps.ToArray())
+                if (c is IPointerClickHandler h && Live(c)) Guard(() => h.OnPointerClick(e));
         }
         Engine.Frame();
     }
 
-    static bool Live(Component c) => c is Behaviour b && b.isActiveAndEnabled;
-    static bool Clickable(GameObject go)
+    public static void Slide(string name, float value)
     {
-        foreach (var c in go.comps)
-            if (c is IPointerClickHandler && Live(c) && (!(c is Selectable s) || s.IsInteractable())) return true;
-        return false;
+        var slider = Engine.Scene().Where(go => go.name == name).Select(go => go.GetComponent<Slider>()).FirstOrDefault(s => s != null);
+        if (slider == null) Console.WriteLine("device: no slider " + name + " on screen");
+        else Guard(() => slider.value = value);
+        Engine.Frame();
     }
+
     static void Guard(Action a)
     {
         try { a(); }
         catch (Exception e) { Debug.LogException(e); }
     }
 
-    public static void Slide(string name, float value)
-    {
-        Slider slider = null;
-        foreach (var go in Engine.Scene())
-            if (go.name == name && (slider = go.GetComponent<Slider>()) != null) break;
-        if (slider == null) Console.WriteLine("device: no slider " + name + " on screen");
-        else Guard(() => slider.value = value);
-        Engine.Frame();
-    }
-
-    // One line per active object that shows something, in hierarchy order: path, "text",
-    // [sprite] (or [#colour] for a plain one), fill, button (or button(off)), slider and bar
-    // values, and @(x, y) for objects outside a canvas. A canvas group at alpha 0 hides its children.
+    // One line per active object that shows something, in hierarchy order: path, "text", [sprite]
+    // (or [#RRGGBBAA] for a plain image), fill, button or button(off), slider and bar values, and
+    // @(x, y) for objects outside a canvas. A canvas group at alpha 0 hides what is under it.
     public static string Show()
     {
         var sb = new StringBuilder();
@@ -112,7 +99,7 @@ public static class Device
     {
         var go = t.gameObject;
         if (!go.activeSelf) return;
-        path = path.Length == 0 ? go.name : path + "/" + go.name;
+        path += (path.Length > 0 ? "/" : "") + go.name;
         foreach (var c in go.comps)
         {
             if (c is Canvas cv) { if (!cv.enabled) return; ui = true; }
@@ -135,11 +122,12 @@ public static class Device
         {
             case Image i when i.enabled && i.color.a * alpha > 0:
                 var s = i.overrideSprite;
-                parts.Add(s ? "[" + s.name + "]" : "[#" + Hex(i.color) + "]");
+                var col = i.color;
+                parts.Add(s ? "[" + s.name + "]" : string.Format("[#{0:X2}{1:X2}{2:X2}{3:X2}]", B(col.r), B(col.g), B(col.b), B(col.a)));
                 if (i.type == Image.Type.Filled) parts.Add("fill=" + N(i.fillAmount));
                 break;
-            case Graphic g when g.enabled && g.color.a * alpha > 0:
-                if (Member(g, "text") is string text && text.Length > 0) parts.Add("\"" + text.Replace("\n", "\\n") + "\"");
+            case Graphic g when g.enabled && g.color.a * alpha > 0 && Member(g, "text") is string text && text.Length > 0:
+                parts.Add("\"" + text.Replace("\n", "\\n") + "\"");
                 break;
             case SpriteRenderer r when r.enabled && r.sprite && r.color.a > 0:
                 parts.Add("[" + r.sprite.name + "]");
@@ -150,26 +138,20 @@ public static class Device
             case Slider sl:
                 parts.Add("slider=" + N(sl.value));
                 break;
-            case MonoBehaviour m when !(m is UIBehaviour):
-                var v = Member(m, "valueCurrent") ?? Member(m, "value");
-                if (v is float || v is int)
-                {
-                    var max = Member(m, "valueMax");
-                    parts.Add("bar=" + N(Convert.ToSingle(v)) + (max is float || max is int ? "/" + N(Convert.ToSingle(max)) : ""));
-                }
+            case MonoBehaviour m when !(m is UIBehaviour) && (Member(m, "valueCurrent") ?? Member(m, "value")) is IConvertible v && !(v is string):
+                var max = Member(m, "valueMax");
+                parts.Add("bar=" + N(v.ToSingle(Inv)) + (max is IConvertible mx ? "/" + N(mx.ToSingle(Inv)) : ""));
                 break;
         }
     }
 
+    // A public property or field, read by name.
     static object Member(object o, string name)
     {
-        var t = o.GetType();
-        var p = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-        if (p != null && p.GetIndexParameters().Length == 0) return p.GetValue(o);
-        return t.GetField(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(o);
+        var p = o.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+        return p != null ? p.GetValue(o) : o.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(o);
     }
 
     static string N(float v) => v.ToString("0.##", Inv);
-    static string Hex(Color c) => string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", B(c.r), B(c.g), B(c.b), B(c.a));
     static int B(float v) => Mathf.RoundToInt(Mathf.Clamp01(v) * 255);
 }

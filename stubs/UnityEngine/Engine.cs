@@ -13,7 +13,7 @@ public static class Engine
     internal static readonly List<Transform> roots = new List<Transform>(), assets = new List<Transform>();
     internal static readonly List<Coroutine> routines = new List<Coroutine>();
     internal static readonly List<(Object obj, double at)> later = new List<(Object, double)>();
-    internal static bool inFrame, dirty, purge;
+    internal static bool inFrame, dirty;
     internal static int hold;
     static readonly Dictionary<(Type, string), (MethodInfo, int)> methods = new Dictionary<(Type, string), (MethodInfo, int)>();
 
@@ -38,13 +38,9 @@ public static class Engine
             Call("LateUpdate");
             LayoutRebuilder.Run();
             Step(true);
-            while (later.Exists(l => l.at <= Time.t))
-            {
-                var due = later.FindAll(l => l.at <= Time.t);
-                later.RemoveAll(l => l.at <= Time.t);
-                foreach (var l in due) Object.DestroyImmediate(l.obj);
-            }
-            if (purge) { comps.RemoveAll(c => c.destroyed); purge = false; }
+            foreach (var l in later.ToArray())
+                if (l.at <= Time.t) { later.Remove(l); Object.DestroyImmediate(l.obj); }
+            comps.RemoveAll(c => c.destroyed);
             SceneManager.Load();
         }
         finally { inFrame = false; }
@@ -60,18 +56,15 @@ public static class Engine
     {
         foreach (var c in comps) { c.destroyed = true; c.gameObject.destroyed = true; }
         comps.Clear(); roots.Clear(); assets.Clear(); routines.Clear(); later.Clear();
-        inFrame = dirty = purge = false;
+        Physics2D.touching.Clear(); LayoutRebuilder.marked.Clear(); Resources.Clear();
+        inFrame = dirty = Application.quitting = false;
         hold = 0;
-        Physics2D.touching.Clear();
-        LayoutRebuilder.marked.Clear();
         SceneManager.pending = null;
         SceneManager.active = "";
         Time.Reset();
         Random.InitState(0);
         Input.Reset();
         PlayerPrefs.Load();
-        Resources.Clear();
-        Application.quitting = false;
     }
 
     // A prefab: kept out of the scene (never active, never found, kept across scene loads);
@@ -185,13 +178,7 @@ public static class Time
         ut += unscaledDeltaTime;
         frameCount++;
     }
-    internal static void Reset()
-    {
-        t = ut = 0;
-        deltaTime = unscaledDeltaTime = 0;
-        timeScale = 1;
-        frameCount = 0;
-    }
+    internal static void Reset() { t = ut = deltaTime = unscaledDeltaTime = frameCount = 0; timeScale = 1; }
 }
 
 public static class Debug

@@ -147,6 +147,5 @@ public sealed class GameObject : Object
             foreach (var c in go.comps) { c.destroyed = true; (c as MonoBehaviour)?.StopAllCoroutines(); }
         }
         m_tr.Siblings.Remove(m_tr);
-        Engine.purge = true;
     }
 }

@@ -13,7 +13,7 @@ public struct Vector2
     public static Vector2 up => new Vector2(0, 1);
     public static Vector2 right => new Vector2(1, 0);
     public float sqrMagnitude => x * x + y * y;
-    public float magnitude => (float)Math.Sqrt(x * x + y * y);
+    public float magnitude => MathF.Sqrt(sqrMagnitude);
     public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
     public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
     public static Vector2 Min(Vector2 a, Vector2 b) => new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y));
@@ -23,7 +23,6 @@ public struct Vector2
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
     public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => a * d;
     public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
     public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
     public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
@@ -34,19 +33,16 @@ public struct Vector2
 public struct Vector3
 {
     public float x, y, z;
-    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) : this(x, y, 0) { }
+    public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 right => new Vector3(1, 0, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
     public float sqrMagnitude => x * x + y * y + z * z;
-    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+    public float magnitude => MathF.Sqrt(sqrMagnitude);
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
-    public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
     public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
@@ -55,7 +51,6 @@ public struct Vector3
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -68,32 +63,25 @@ public struct Quaternion
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
     public static Quaternion AngleAxis(float angle, Vector3 axis)
     {
-        float h = angle * Mathf.Deg2Rad / 2;
-        var a = axis.normalized * Mathf.Sin(h);
-        return new Quaternion(a.x, a.y, a.z, Mathf.Cos(h));
+        var a = axis.normalized * MathF.Sin(angle * Mathf.Deg2Rad / 2);
+        return new Quaternion(a.x, a.y, a.z, MathF.Cos(angle * Mathf.Deg2Rad / 2));
     }
     // Unity's order: z, then x, then y.
     public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
     public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-    public Vector3 eulerAngles => new Vector3(Deg(Mathf.Asin(Mathf.Clamp(2 * (w * x - y * z), -1, 1))),
-        Deg(Mathf.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))), Deg(Mathf.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
-    static float Deg(float rad) { float d = rad * Mathf.Rad2Deg % 360; return d < 0 ? d + 360 : d; }
+    public Vector3 eulerAngles => new Vector3(Deg(MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+        Deg(MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))), Deg(MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+    static float Deg(float rad) => (rad * Mathf.Rad2Deg % 360 + 360) % 360;
     public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-    public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-    public static float Angle(Quaternion a, Quaternion b) => Mathf.Acos(Mathf.Min(Math.Abs(Dot(a, b)), 1)) * 2 * Mathf.Rad2Deg;
+    static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+    public static float Angle(Quaternion a, Quaternion b) => MathF.Acos(Math.Min(Math.Abs(Dot(a, b)), 1)) * 2 * Mathf.Rad2Deg;
     public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
     {
         t = Mathf.Clamp01(t);
-        float d = Dot(a, b), s = d < 0 ? -1 : 1, wa = 1 - t, wb = t;
-        d = Math.Abs(d);
-        if (d < 0.9995f)
-        {
-            float th = Mathf.Acos(d), sn = Mathf.Sin(th);
-            wa = Mathf.Sin(wa * th) / sn; wb = Mathf.Sin(t * th) / sn;
-        }
-        wb *= s;
+        float d = Dot(a, b), th = MathF.Acos(Math.Min(Math.Abs(d), 1)), sn = MathF.Sin(th);
+        float wa = sn < 1e-4f ? 1 - t : MathF.Sin((1 - t) * th) / sn, wb = (sn < 1e-4f ? t : MathF.Sin(t * th) / sn) * Math.Sign(d + 1e-9f);
         var q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        float m = Mathf.Sqrt(Dot(q, q));
+        float m = MathF.Sqrt(Dot(q, q));
         return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
     }
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
@@ -151,7 +139,7 @@ public struct Bounds
 
 public static class Mathf
 {
-    public const float PI = (float)Math.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity;
+    public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI, Infinity = float.PositiveInfinity;
     public static float Abs(float v) => Math.Abs(v);
     public static float Min(float a, float b) => Math.Min(a, b);
     public static int Min(int a, int b) => Math.Min(a, b);
@@ -162,15 +150,11 @@ public static class Mathf
     public static float Clamp01(float v) => Clamp(v, 0, 1);
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1e-44f);
-    public static float Round(float v) => (float)Math.Round(v);
-    public static int FloorToInt(float v) => (int)Math.Floor(v);
-    public static int RoundToInt(float v) => (int)Math.Round(v);
-    public static float Sqrt(float v) => (float)Math.Sqrt(v);
-    public static float Sin(float v) => (float)Math.Sin(v);
-    public static float Cos(float v) => (float)Math.Cos(v);
-    public static float Asin(float v) => (float)Math.Asin(v);
-    public static float Acos(float v) => (float)Math.Acos(v);
-    public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+    public static float Round(float v) => MathF.Round(v);
+    public static int FloorToInt(float v) => (int)MathF.Floor(v);
+    public static int RoundToInt(float v) => (int)MathF.Round(v);
+    public static float Sin(float v) => MathF.Sin(v);
+    public static float Cos(float v) => MathF.Cos(v);
 }
 
 public static class Random

@@ -29,7 +29,6 @@ public class MonoBehaviour : Behaviour
         foreach (var c in routines) c.done = true;
         routines.Clear();
     }
-    public static void print(object message) { Debug.Log(message); }
 }
 
 public class YieldInstruction { }
@@ -52,7 +51,7 @@ public abstract class CustomYieldInstruction : IEnumerator
 public class WaitForSecondsRealtime : CustomYieldInstruction
 {
     float until = -1;
-    public float waitTime { get; set; }
+    readonly float waitTime;
     public WaitForSecondsRealtime(float time) { waitTime = time; }
     public override bool keepWaiting
     {

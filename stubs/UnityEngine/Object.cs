@@ -4,21 +4,17 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+#pragma warning disable CS0660, CS0661 // == without Equals, as Unity's own
 
 namespace UnityEngine;
 
 public class Object
 {
-    static int lastId;
     internal bool destroyed;
-    readonly int id = ++lastId;
     string m_name = "";
 
     public virtual string name { get => m_name; set => m_name = value; }
-    public int GetInstanceID() => id;
     public override string ToString() => name + " (" + GetType().Name + ")";
-    public override bool Equals(object o) => ReferenceEquals(this, o);
-    public override int GetHashCode() => id;
 
     static bool Dead(Object o) => (object)o == null || o.destroyed;
     public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
@@ -198,7 +194,6 @@ public class Component : Object
         }
         destroyed = true;
         m_go.comps.Remove(this);
-        Engine.purge = true;
     }
 }
 

@@ -7,8 +7,6 @@ namespace UnityEngine.SceneManagement;
 public struct Scene
 {
     public string name { get; internal set; }
-    public bool isLoaded => name == SceneManager.active && IsValid();
-    public bool IsValid() => !string.IsNullOrEmpty(name);
 }
 
 public static class SceneManager

@@ -1,12 +1,11 @@
 // Stand-in for UnityEngine.Transform and RectTransform: the hierarchy, siblings, local and world
 // position, rotation and scale; RectTransform anchors, sizes and rect as plain values.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Vector3 m_pos;
     internal Quaternion m_rot = Quaternion.identity;
@@ -48,7 +47,6 @@ public class Transform : Component, IEnumerable
     public Transform root => m_parent == null ? this : m_parent.root;
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     public bool IsChildOf(Transform p) => this == p || (m_parent != null && m_parent.IsChildOf(p));
 
     public void SetParent(Transform p) { SetParent(p, true); }

@@ -27,10 +27,7 @@ public abstract class Graphic : UIBehaviour
     }
 }
 
-public abstract class MaskableGraphic : Graphic
-{
-    public bool maskable { get; set; } = true;
-}
+public abstract class MaskableGraphic : Graphic { }
 
 public class Image : MaskableGraphic
 {
@@ -94,7 +91,6 @@ public class ScrollRect : UIBehaviour
     public RectTransform content { get; set; }
     public RectTransform viewport { get; set; }
     public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-    public float horizontalNormalizedPosition { get => m_Pos.x; set => normalizedPosition = new Vector2(value, m_Pos.y); }
     public float verticalNormalizedPosition { get => m_Pos.y; set => normalizedPosition = new Vector2(m_Pos.x, value); }
     public Vector2 normalizedPosition
     {
@@ -124,7 +120,6 @@ public static class LayoutRebuilder
 {
     internal static readonly List<RectTransform> marked = new List<RectTransform>();
     public static void MarkLayoutForRebuild(RectTransform rect) { if (!marked.Contains(rect)) marked.Add(rect); }
-    public static void ForceRebuildLayoutImmediate(RectTransform rect) { Rebuild(rect); }
     internal static void Run()
     {
         var l = marked.ToArray();
