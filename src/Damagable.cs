@@ -6,6 +6,8 @@ using UnityEngine;
 public class Damagable : MonoBehaviour {
     protected EnergyBar hpBars;
 
+    private Transform head;
+
     public float Health { get; set; }
     public float HealthMax { get; set; }
 
@@ -14,26 +16,43 @@ public class Damagable : MonoBehaviour {
     }
 
     public virtual void Die() {
-        throw new System.NotImplementedException();
+        PoolBar();
     }
 
+    /// <summary>
+    /// Nothing happens to the dead; a negative amount heals.
+    /// </summary>
     public virtual void ApplyDamage(float dmg, EDamageSource source, bool overTime = false) {
-        throw new System.NotImplementedException();
+        if (IsDead) {
+            return;
+        }
+        Health -= dmg;
+        Hit(dmg, overTime);
+        if (IsDead) {
+            Die();
+        }
     }
 
     protected virtual void Hit(float dmg, bool overTime) {
-        throw new System.NotImplementedException();
+        SetHpNew(Health / HealthMax);
     }
 
     /// <summary>
     /// Takes a bar from the bar pool and puts it over head (null keeps it where it is).
     /// </summary>
     public void GetHpBar(Transform head) {
-        throw new System.NotImplementedException();
+        if (head != null) {
+            this.head = head;
+        }
+        hpBars = GlobalBehaviour<HpBarMgr>.Instance.Get(this.head);
+        SetHpNew(Health / HealthMax);
     }
 
     public void PoolBar() {
-        throw new System.NotImplementedException();
+        if (hpBars != null) {
+            GlobalBehaviour<HpBarMgr>.Instance.Recycle(hpBars);
+            hpBars = null;
+        }
     }
 
     public void SetHpNew(float percent) {

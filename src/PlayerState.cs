@@ -118,6 +118,9 @@ public class PlayerState : GlobalBehaviour<PlayerState>, IGlobal {
     private void UnlockLevel() {
         if(!Endless && profile.LevelUnlocked.Value==GlobalBehaviour<LevelMgr>.Instance.Level) {
             profile.LevelUnlocked.Value++;
+            // The first win leaves the level's reward on its map dot.
+            LevelData data=GlobalBehaviour<LevelMgr>.Instance.Data;
+            profile.SetReward(GlobalBehaviour<LevelMgr>.Instance.Level, new LevelReward(data.RewardGold, data.RewardTrophy));
         }
     }
 }

@@ -1,9 +1,8 @@
-using System;
 using UnityEngine;
 
 /// <summary>
 /// A screen on a screen stack. A screen with WindowRef slides its window; one without goes through
-/// OpenWindowless and CloseWindowless.
+/// OpenWindowless and CloseWindowless. A closed screen ends inactive.
 /// </summary>
 public class ScreenBase : MonoBehaviour
 {
@@ -13,33 +12,68 @@ public class ScreenBase : MonoBehaviour
 
     public bool IsPopup;
 
+    private bool open;
+
     public virtual void OnOpen()
     {
-        throw new NotImplementedException();
+        open = true;
+        gameObject.SetActive(true);
+        if (WindowRef != null)
+        {
+            // A close still sliding out must not end this opening.
+            WindowRef.OnOutEnded -= OutEnded;
+            WindowRef.OnInEnded += InEnded;
+            WindowRef.AnimIn();
+        }
+        else
+        {
+            OpenWindowless();
+        }
     }
 
     public virtual void OnClose()
     {
-        throw new NotImplementedException();
+        open = false;
+        if (WindowRef != null)
+        {
+            WindowRef.OnInEnded -= InEnded;
+            WindowRef.OnOutEnded += OutEnded;
+            WindowRef.AnimOut();
+        }
+        else
+        {
+            CloseWindowless();
+        }
     }
 
     protected virtual void OpenWindowless()
     {
-        throw new NotImplementedException();
+        InEnded();
     }
 
     protected virtual void CloseWindowless()
     {
-        throw new NotImplementedException();
+        OutEnded();
     }
 
     protected virtual void InEnded()
     {
-        throw new NotImplementedException();
+        if (WindowRef != null)
+        {
+            WindowRef.OnInEnded -= InEnded;
+        }
     }
 
     protected virtual void OutEnded()
     {
-        throw new NotImplementedException();
+        if (WindowRef != null)
+        {
+            WindowRef.OnOutEnded -= OutEnded;
+        }
+        // A fade out may end after the screen was opened again.
+        if (!open)
+        {
+            gameObject.SetActive(false);
+        }
     }
 }

@@ -127,8 +127,7 @@ public class ScreenMenuReward : ScreenMenuBase
 		{
 			goldAnimRef.OnEarnedChanged += GoldAnim_OnEarnedChanged;
 			goldAnimRef.Earned = gold;
-			// Always 1.5 seconds; the delay parameter is not used here.
-			goldAnimRef.Delay = 1.5f;
+			goldAnimRef.Delay = delay;
 			goldAnimRef.AnimCoins();
 			LabelGraphic.color = LabelGraphic.color.WithAlpha(1f);
 			labelRewardGold.color = labelRewardGold.color.WithAlpha(1f);

@@ -1,9 +1,9 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The screen stack that the menu and the gameplay screen managers share.
+/// The screen stack that the menu and the gameplay screen managers share. A pushed screen closes
+/// the one below unless it is a popup; popping it opens that one again.
 /// </summary>
 public abstract class ScreenMgrBase<T, TScreen> : GlobalBehaviour<T>
     where T : MonoBehaviour
@@ -34,11 +34,36 @@ public abstract class ScreenMgrBase<T, TScreen> : GlobalBehaviour<T>
 
     public virtual void Push(TScreen scr)
     {
-        throw new NotImplementedException();
+        TScreen below = GetTop();
+        opened.Add(scr);
+        if (below != null && !scr.IsPopup)
+        {
+            below.OnClose();
+        }
+        scr.OnOpen();
+        if (OnScreenOpened != null)
+        {
+            OnScreenOpened(scr);
+        }
     }
 
     public virtual void Pop()
     {
-        throw new NotImplementedException();
+        TScreen scr = GetTop();
+        if (scr == null)
+        {
+            return;
+        }
+        opened.RemoveAt(opened.Count - 1);
+        scr.OnClose();
+        TScreen below = GetTop();
+        if (below != null && !scr.IsPopup)
+        {
+            below.OnOpen();
+        }
+        if (OnScreenClosed != null)
+        {
+            OnScreenClosed(scr);
+        }
     }
 }

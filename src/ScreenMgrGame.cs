@@ -1,12 +1,25 @@
+using UnityEngine;
+
 /// <summary>
-/// The Gameplay scene's screen stack and its screens.
+/// The Gameplay scene's screen stack and its screens; the HUD lies at the bottom from the start.
 /// </summary>
 public class ScreenMgrGame : ScreenMgrBase<ScreenMgrGame, ScreenBase>
 {
+    public ScreenBase ScrHud;
     public ScreenBase ScrCompleted;
     public ScreenBase ScrGameover;
     public ScreenTutorial ScrTutorial;
     public Shop ScrShop;
 
     public bool ClearHelps = true;
+
+    private void Awake()
+    {
+        InitInstance();
+    }
+
+    private void Start()
+    {
+        Push(ScrHud);
+    }
 }

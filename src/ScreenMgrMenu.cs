@@ -1,11 +1,12 @@
 using UnityEngine.UI;
 
 /// <summary>
-/// The Menu scene's screen stack and its screens.
+/// The Menu scene's screen stack and its screens. It opens the title at start, or the map over a
+/// closed title when the loader asks for the map.
 /// </summary>
 public class ScreenMgrMenu : ScreenMgrBase<ScreenMgrMenu, ScreenMenuBase>
 {
-    public ScreenMenuBase ScrTitle;
+    public ScreenMenuTitle ScrTitle;
     public ScreenLevelSelect ScrLevelSelect;
     public Shop ScrShop;
     public ScreenMenuDefense ScrDefense;
@@ -24,4 +25,35 @@ public class ScreenMgrMenu : ScreenMgrBase<ScreenMgrMenu, ScreenMenuBase>
     public Button ShopOverlay => OverlaysRef.Shop;
 
     public Button DefenseOverlay => OverlaysRef.Defense;
+
+    private void Awake()
+    {
+        InitInstance();
+    }
+
+    private void Start()
+    {
+        if (PrivevioLoader.OpenMap)
+        {
+            // The map's back leads to the title, which stays closed until then.
+            opened.Add(ScrTitle);
+            Push(ScrLevelSelect);
+        }
+        else
+        {
+            Push(ScrTitle);
+        }
+    }
+
+    public override void Push(ScreenMenuBase scr)
+    {
+        base.Push(scr);
+        OverlaysRef.UpdateOverlays();
+    }
+
+    public override void Pop()
+    {
+        base.Pop();
+        OverlaysRef.UpdateOverlays();
+    }
 }

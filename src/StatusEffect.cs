@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// An effect on a unit. Pooled ones come from a StatusEffectMgr and go back to it on Remove.
+/// An effect on a unit, carried along under it. Pooled ones come from a StatusEffectMgr and go
+/// back to it on Remove.
 /// </summary>
 public class StatusEffect : MonoBehaviour, IPoolable {
     [HideInInspector]
@@ -12,12 +13,14 @@ public class StatusEffect : MonoBehaviour, IPoolable {
     public virtual void Apply(UnitRefs unit) {
         owner = unit;
         unit.StatusRef.Add(this);
+        transform.SetParent(unit.tr, false);
     }
 
     public virtual void Remove() {
         owner.StatusRef.Remove(this);
         owner = null;
         if (Mgr != null) {
+            transform.SetParent(Mgr.transform, false);
             Mgr.Recycle(this);
         }
     }

@@ -1,8 +1,23 @@
+using UnityEngine;
+
 /// <summary>
-/// The heal shown on a unit healed by a healer.
+/// The heal shown on a unit healed by a healer, for a moment.
 /// </summary>
 public class StatusHeal : StatusEffect {
+    [SerializeField]
+    private float Duration = 1f;
+
+    private float timer;
+
     public override void Apply(UnitRefs unit) {
-        throw new System.NotImplementedException();
+        base.Apply(unit);
+        timer = 0f;
+    }
+
+    private void Update() {
+        timer += Time.deltaTime;
+        if (timer >= Duration) {
+            Remove();
+        }
     }
 }

@@ -1,8 +1,38 @@
+using UnityEngine;
+
 /// <summary>
-/// The mega boss spawns aliens beside it now and then.
+/// The mega boss spawns aliens beside it now and then, from the wave's table: Count of them, on
+/// the rails below and above by turns.
 /// </summary>
 public class StatusReproductionBoss : StatusEffect {
+    [SerializeField]
+    private float Interval = 6f;
+    [SerializeField]
+    private int Count = 2;
+
+    private float timer;
+
     public override void Apply(UnitRefs unit) {
-        throw new System.NotImplementedException();
+        base.Apply(unit);
+        timer = 0f;
+    }
+
+    private void Update() {
+        timer += Time.deltaTime;
+        if (timer < Interval || !owner.OnScreen) {
+            return;
+        }
+        timer = 0f;
+        int rails = GlobalBehaviour<RailsMgr>.Instance.Rails.Length;
+        for (int i = 0; i < Count; i++) {
+            int rail = owner.RailRef.Rail + (i % 2 == 0 ? 1 : -1);
+            if (rail < 0 || rail >= rails) {
+                continue;
+            }
+            UnitStats stats = GlobalBehaviour<SequenceSpawner>.Instance.Wave.TableRandom.Get();
+            UnitRefs unit = GlobalBehaviour<UnitMgr>.Instance.SpawnUnit(stats, EUnitType.Normal, rail, -1);
+            unit.tr.position = new Vector3(owner.tr.position.x, unit.tr.position.y);
+            unit.CtrlRef.StartMoving();
+        }
     }
 }

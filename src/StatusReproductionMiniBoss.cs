@@ -1,8 +1,5 @@
 /// <summary>
-/// The mini boss spawns aliens beside it now and then.
+/// The mini boss spawns aliens beside it now and then (its prefab sets fewer, less often).
 /// </summary>
-public class StatusReproductionMiniBoss : StatusEffect {
-    public override void Apply(UnitRefs unit) {
-        throw new System.NotImplementedException();
-    }
+public class StatusReproductionMiniBoss : StatusReproductionBoss {
 }

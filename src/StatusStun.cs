@@ -1,8 +1,24 @@
+using UnityEngine;
+
 /// <summary>
 /// Stops the unit for a while (an alien's stun on a friendly).
 /// </summary>
 public class StatusStun : StatusEffect {
+    [SerializeField]
+    private float Duration = 2f;
+
+    private float timer;
+
     public override void Apply(UnitRefs unit) {
-        throw new System.NotImplementedException();
+        base.Apply(unit);
+        timer = 0f;
+        unit.CtrlRef.Stop(Duration);
+    }
+
+    private void Update() {
+        timer += Time.deltaTime;
+        if (timer >= Duration) {
+            Remove();
+        }
     }
 }

@@ -20,13 +20,30 @@ public class UnitPoolable : MonoBehaviour, IPoolable {
     }
 
     /// <summary>
-    /// Wakes the unit with its stats' health and layer and starts it walking.
+    /// Wakes the unit with its stats' health, layer and look, clears what a former life left
+    /// (flight pose, run, freeze) and starts it walking.
     /// </summary>
     public void OnSpawned() {
-        throw new System.NotImplementedException();
+        gameObject.layer = Refs.StatsRef.Layer;
+        Refs.SpriteRef.sprite = Resources.Load<Sprite>(Refs.StatsRef.name);
+        Refs.tr.rotation = Quaternion.identity;
+        Refs.ShadowRef.RenderTr.localPosition = Vector3.zero;
+        Refs.ColliderRef.enabled = true;
+        Refs.DamagableRef.HealthMax = Refs.StatsRef.Health + Refs.DamagableRef.BonusHp;
+        Refs.DamagableRef.Health = Refs.DamagableRef.HealthMax;
+        Refs.DamagableRef.ResetState();
+        Refs.CtrlRef.ResetState();
+        Refs.StateMachineRef.ExitState(EUnitStates.Dead);
+        Refs.CtrlRef.TimescaleBase = 1f;
+        Refs.CtrlRef.TimescaleFreeze = 1f;
+        Refs.CtrlRef.TimeScaleKnock = 1f;
+        OnBattlefield = true;
+        gameObject.SetActive(true);
+        Refs.CtrlRef.StartMoving();
     }
 
     public void OnPooled() {
         OnBattlefield = false;
+        Refs.StatusRef.RemoveAll();
     }
 }

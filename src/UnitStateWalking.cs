@@ -1,8 +1,26 @@
+using UnityEngine;
+
 /// <summary>
 /// Moves the unit right at UnitMgr's speed times its controller's timescale.
 /// </summary>
 public class UnitStateWalking : UnitState {
+    private void OnEnable() {
+        SetVelocity();
+    }
+
+    private void OnDisable() {
+        Refs.BodyRef.velocity = Vector2.zero;
+    }
+
+    /// <summary>
+    /// Does nothing while the unit is not walking.
+    /// </summary>
     public void SetVelocity() {
-        throw new System.NotImplementedException();
+        if (!enabled) {
+            return;
+        }
+        UnitMgr mgr = GlobalBehaviour<UnitMgr>.Instance;
+        float speed = Refs.IsFriendly ? mgr.SpeedFriendly : mgr.SpeedEnemy;
+        Refs.BodyRef.velocity = new Vector2(speed * Refs.CtrlRef.TimescaleEffective, 0f);
     }
 }

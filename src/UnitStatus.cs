@@ -19,9 +19,12 @@ public class UnitStatus : MonoBehaviour {
         effects.Remove(effect);
     }
 
+    /// <summary>
+    /// Last first; an effect may take others off with it.
+    /// </summary>
     public void RemoveAll() {
-        for (int i = effects.Count - 1; i >= 0; i--) {
-            effects[i].Remove();
+        while (effects.Count > 0) {
+            effects[effects.Count - 1].Remove();
         }
     }
 }

@@ -83,9 +83,8 @@ public class WaveGenerator
         tableEnemies.Add(theme.StatsEnemy[2], wave.EnemySlot2);
         tableEnemies.Add(theme.StatsEnemy[3], wave.EnemySlot3);
 
-        // Slot 3 is left out of this sum, so a wave weighted only on slot 3 still falls back to
-        // enemy 0 alone in TableRandom.
-        if (wave.EnemySlot0 + wave.EnemySlot1 + wave.EnemySlot2 <= 0)
+        // Enemy 0 alone only when no slot has weight.
+        if (wave.EnemySlot0 + wave.EnemySlot1 + wave.EnemySlot2 + wave.EnemySlot3 <= 0)
         {
              gen.TableRandom.Add(theme.StatsEnemy[0], 1);
         }
@@ -134,11 +133,10 @@ public class WaveGenerator
         {
             gen.Units.Add(new UnitInstance(tableEnemies.Get(), -1, -1, null, EUnitType.Normal, 0));
         }
-        // Indexes from 0, so with prespawn units present the sum covers them and stops short of
-        // the last wave enemies.
+        // The wave's own enemies, after the prespawn block.
         for (int i = 0; i < wave.EnemyNum; i++)
         {
-            gen.HealthSum += gen.Units[i].StatsRef.Health;
+            gen.HealthSum += gen.Units[preSpawnNum + i].StatsRef.Health;
         }
         // Runs before friendlies are inserted, so only table-drawn enemies and catchers can
         // receive a mod.

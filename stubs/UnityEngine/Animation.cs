@@ -59,6 +59,7 @@ public struct Keyframe
 public class AnimationCurve
 {
     public Keyframe[] keys;
+    public AnimationCurve() : this(new Keyframe[0]) { }
     public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
     public float Evaluate(float t)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's script attributes (inspector and editor hints, RequireComponent) and UnityEngine.Serialization.
+// Stand-in for Unity's script attributes: inspector and editor hints, and RequireComponent.
 using System;
 
 namespace UnityEngine;
@@ -7,7 +7,6 @@ namespace UnityEngine;
 [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.Class)] public sealed class SelectionBase : Attribute { }
 [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-
 [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 
 // AddComponent adds the required components first.

@@ -49,7 +49,8 @@ public class Camera : Behaviour
     public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z));
 }
 
-// Sprites are blank placeholders known by name (Resources.Load<Sprite>(name) gives one), one world unit square.
+// Sprites are blank placeholders known by name (Resources.Load<Sprite>(name) gives one); a sprite
+// renderer's sprite is one world unit square.
 public class Sprite : Object
 {
     static readonly Dictionary<string, Sprite> named = new Dictionary<string, Sprite>();
@@ -58,7 +59,6 @@ public class Sprite : Object
         if (!named.TryGetValue(name, out var s)) named[name] = s = new Sprite { name = name };
         return s;
     }
-    public Bounds bounds => new Bounds(Vector3.zero, new Vector3(1, 1, 0));
 }
 
 public class Renderer : Component
@@ -66,23 +66,13 @@ public class Renderer : Component
     public bool enabled { get; set; } = true;
     public int sortingOrder { get; set; }
     public int sortingLayerID { get; set; }
-    public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 }
 
 public class SpriteRenderer : Renderer
 {
     public Sprite sprite { get; set; }
     public Color color { get; set; } = Color.white;
-    public override Bounds bounds
-    {
-        get
-        {
-            if (!sprite) return base.bounds;
-            var s = transform.lossyScale;
-            var b = sprite.bounds;
-            return new Bounds(transform.TransformPoint(b.center), new Vector3(Mathf.Abs(b.size.x * s.x), Mathf.Abs(b.size.y * s.y), 0));
-        }
-    }
+    public Bounds bounds => new Bounds(transform.position, sprite ? new Vector3(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y)) : Vector3.zero);
 }
 
 // Holds its play state and settings; no particles are drawn.

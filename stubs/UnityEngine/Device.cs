@@ -78,10 +78,14 @@ public static class Device
         Engine.Frame();
     }
 
+    // Input is handled inside the frame, as the event system does, so what it turns on wakes at once.
     static void Guard(Action a)
     {
+        bool was = Engine.inFrame;
+        Engine.inFrame = true;
         try { a(); }
         catch (Exception e) { Debug.LogException(e); }
+        finally { Engine.inFrame = was; }
     }
 
     // One line per active object that shows something, in hierarchy order: path, "text", [sprite]

@@ -31,6 +31,7 @@ public static class Engine
             if (dirty) RefreshAll();
             foreach (var c in comps.ToArray())
                 if (c is MonoBehaviour mb && mb.on && !mb.started && !mb.destroyed) { mb.started = true; Send(mb, "Start"); }
+            EventSystems.EventSystem.Process();
             Physics2D.Step();
             Call("Update");
             Step(false);
@@ -56,7 +57,7 @@ public static class Engine
     {
         foreach (var c in comps) { c.destroyed = true; c.gameObject.destroyed = true; }
         comps.Clear(); roots.Clear(); assets.Clear(); routines.Clear(); later.Clear();
-        Physics2D.touching.Clear(); LayoutRebuilder.marked.Clear(); Resources.Clear();
+        Physics2D.touching.Clear(); LayoutRebuilder.marked.Clear(); Resources.Clear(); EventSystems.EventSystem.pressed.Clear();
         inFrame = dirty = Application.quitting = false;
         hold = 0;
         SceneManager.pending = null;

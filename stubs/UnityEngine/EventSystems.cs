@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine.EventSystems: UIBehaviour, EventSystem, pointer data and handler interfaces.
+// Stand-in for UnityEngine.EventSystems: UIBehaviour, EventSystem (with the touch input module's press, drag and release), pointer data and handler interfaces.
+using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems;
 
@@ -24,6 +26,44 @@ public class EventSystem : UIBehaviour
     }
     protected override void OnEnable() { if (!m_Current) m_Current = this; }
 
+    // The touch input module's part, run before Update: a finger going down on a UI object
+    // presses it, its moves drag it and lifting releases it (handlers found up the hierarchy).
+    internal static readonly Dictionary<int, GameObject> pressed = new Dictionary<int, GameObject>();
+    internal static void Process()
+    {
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            var t = Input.GetTouch(i);
+            var e = new PointerEventData(null) { pointerId = t.fingerId, position = t.position, delta = t.deltaPosition };
+            if (t.phase == TouchPhase.Began && UI.Graphic.Hit(t.position) is GameObject go)
+            {
+                pressed[t.fingerId] = go;
+                Execute<IPointerDownHandler>(go, h => h.OnPointerDown(e));
+            }
+            else if (pressed.TryGetValue(t.fingerId, out var p))
+            {
+                if (t.phase == TouchPhase.Moved) Execute<IDragHandler>(p, h => h.OnDrag(e));
+                else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
+                {
+                    pressed.Remove(t.fingerId);
+                    Execute<IPointerUpHandler>(p, h => h.OnPointerUp(e));
+                }
+            }
+        }
+    }
+
+    static void Execute<T>(GameObject go, Action<T> call) where T : class
+    {
+        for (var tr = go.transform; tr != null; tr = tr.parent)
+            foreach (var c in tr.gameObject.comps.ToArray())
+                if (c is T h && c is Behaviour b && b.isActiveAndEnabled)
+                {
+                    try { call(h); }
+                    catch (Exception ex) { Debug.LogException(ex); }
+                    return;
+                }
+    }
+
     public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
     // True when the finger (any one for -1) is over a raycast target of an active canvas.
     public bool IsPointerOverGameObject(int pointerId)
@@ -37,22 +77,19 @@ public class EventSystem : UIBehaviour
     }
 }
 
-public class BaseEventData
+public class PointerEventData
 {
-    public BaseEventData(EventSystem eventSystem) { }
+    public PointerEventData(EventSystem eventSystem) { }
     public bool used { get; private set; }
     public void Use() { used = true; }
-}
-
-public class PointerEventData : BaseEventData
-{
-    public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     public int pointerId { get; set; }
     public Vector2 position { get; set; }
     public Vector2 delta { get; set; }
 }
 
 public interface IEventSystemHandler { }
+public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }

@@ -13,12 +13,16 @@ public abstract class Graphic : UIBehaviour
     public RectTransform rectTransform => (RectTransform)transform;
     public Canvas canvas => GetComponentInParent<Canvas>();
 
-    internal static bool Over(Vector2 p)
+    internal static bool Over(Vector2 p) => Hit(p) != null;
+    // The object of the topmost (last drawn) raycast target under the point.
+    internal static GameObject Hit(Vector2 p)
     {
-        foreach (var c in Engine.comps)
-            if (c is Graphic g && !g.destroyed && g.raycastTarget && g.isActiveAndEnabled && g.canvas is Canvas cv && cv.isActiveAndEnabled
-                && CanvasGroupsAllow(g.transform, x => x.blocksRaycasts) && g.rectTransform.ScreenRect().Contains(p)) return true;
-        return false;
+        GameObject top = null;
+        foreach (var go in Engine.Scene())
+            foreach (var c in go.comps)
+                if (c is Graphic g && !g.destroyed && g.raycastTarget && g.isActiveAndEnabled && g.canvas is Canvas cv && cv.isActiveAndEnabled
+                    && CanvasGroupsAllow(g.transform, x => x.blocksRaycasts) && g.rectTransform.ScreenRect().Contains(p)) top = go;
+        return top;
     }
     internal static bool CanvasGroupsAllow(Transform t, Func<CanvasGroup, bool> allows)
     {
