@@ -54,6 +54,8 @@ public static class GameplayScene
         // Other parts' call lines go here.
         GameplaySpells.Build();
         GameplayObstacles.Build();
+        GameplayTutorial.Build();
+        GameplayInput.Build();
 
         if (Mgr.ScrShop != null)
         {

@@ -29,7 +29,7 @@ public static class GameplaySpells
             spells.Slots[i] = Slot(i, book.Spells[i], bar);
             heroes[i] = BuildHero(i, field);
         }
-        RectTransform drag = MenuScene.Ui("SpellDragged", GameplayScene.Hud);
+        RectTransform drag = MenuScene.Ui("SpellDragged", GameplayScene.Hud, 0, 0, 80, 80);
         Image icon = drag.gameObject.AddComponent<Image>();
         icon.raycastTarget = false;
         spells.DragCursor = drag.gameObject.AddComponent<SpellDragged>().Set("IconRef", icon);

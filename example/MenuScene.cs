@@ -46,6 +46,7 @@ public static class MenuScene
         // Other parts of the scene plug in below.
         MenuShop.Build();
         MenuRewards.Build();
+        MenuTutorial.Build();
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ public static class MenuShop
         mgr.ScrConfirmAttack = confirmAttack.Set("ButtonUpgradeSpell", Upgrade<UiButtonUpgradeAttack>(body, "BuyAttack", 400, 250, true))
             .Set("LabelName", Tmp("Name", body, 400, 450)).Set("LabelPrice", Tmp("Price", body, 400, 120));
         ScreenMenuConfirmSkill confirmSkill = Confirm<ScreenMenuConfirmSkill>("ConfirmSkill", out body);
-        mgr.ScrConfirmSkill = confirmSkill.Set("ButtonUpgradeSkill", Upgrade<UiButtonUpgrade>(body, "BuySkill", 400, 250, true, SkillButton))
+        mgr.ScrConfirmSkill = confirmSkill.Set("ButtonUpgradeSkill", Upgrade<UiButtonUpgrade>(body, "BuySkill", 400, 250, true, SkillButton).Set("skillIcons", SkillIcons()))
             .Set("LabelName", Tmp("Name", body, 400, 450)).Set("LabelPrice", Tmp("Price", body, 400, 120));
 
         ScreenMenuDefense defense = MenuScene.Screen<ScreenMenuDefense>("Defense", false);
@@ -103,7 +103,7 @@ public static class MenuShop
     static UiButtonUpgrade Skill(Transform parent, string name, SkillsData.ESkill skill, float x)
     {
         UiButtonUpgrade button = Upgrade<UiButtonUpgrade>(parent, "Upgrade" + name, x, 250, false, SkillButton)
-            .Set("SkillId", skill).Set("skillIcons", new[] { Resources.Load<Sprite>("icon_shield"), Resources.Load<Sprite>("icon_obstacles") });
+            .Set("SkillId", skill).Set("skillIcons", SkillIcons());
         button.transform.Find("Name").GetComponent<TextMeshProUGUI>().text = name;
         return button;
     }
@@ -123,6 +123,11 @@ public static class MenuShop
             .Set("ButtonUpgradeRef", button).Set("LabelButtonUpgradeRef", Tmp("Caption", button.transform, 50, 50))
             .Set("LabelNameRef", Tmp("Name", rect, 120, 110)).Set("LabelDescriptionRef", Tmp("Stats", rect, 120, 30))
             .Set("Level2Roman", Sprites("roman")).Set("Level2Frame", Sprites("frame"));
+    }
+
+    static Sprite[] SkillIcons()
+    {
+        return new[] { Resources.Load<Sprite>("icon_shield"), Resources.Load<Sprite>("icon_obstacles") };
     }
 
     static ParticleSystem Particles(Transform parent)

@@ -103,6 +103,10 @@ public class PlayerInput : GlobalBehaviour<PlayerInput> {
     /// </summary>
     private IInputMode PickMode(LeanFinger finger) {
         var state = GlobalBehaviour<PlayerState>.Instance;
+        // A slot's press comes before the fingers' events: while it is dragged, casting by button.
+        if (GlobalBehaviour<PlayerSpells>.Instance.DragCursor.gameObject.activeSelf) {
+            return ModeCastButton;
+        }
         if (!state.InputAllowed) {
             return null;
         }
@@ -118,7 +122,7 @@ public class PlayerInput : GlobalBehaviour<PlayerInput> {
     private void LeanTouch_OnFingerDown(LeanFinger finger) {
         fingersDown++;
         // Casting keeps its fingers until they are all lifted.
-        if (modeCurrent != (IInputMode)ModeCastGesture) {
+        if (modeCurrent != (IInputMode)ModeCastGesture && modeCurrent != (IInputMode)ModeCastButton) {
             SetMode(PickMode(finger));
         }
         if (modeCurrent != null) {

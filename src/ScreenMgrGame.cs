@@ -11,6 +11,7 @@ public class ScreenMgrGame : ScreenMgrBase<ScreenMgrGame, ScreenBase>
     public ScreenTutorial ScrTutorial;
     public Shop ScrShop;
 
+    // While false, pops leave the tutorial's hints up.
     public bool ClearHelps = true;
 
     private void Awake()
@@ -21,5 +22,14 @@ public class ScreenMgrGame : ScreenMgrBase<ScreenMgrGame, ScreenBase>
     private void Start()
     {
         Push(ScrHud);
+    }
+
+    public override void Pop()
+    {
+        base.Pop();
+        if (ClearHelps)
+        {
+            ScrTutorial.ClearHelps();
+        }
     }
 }

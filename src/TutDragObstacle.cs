@@ -69,7 +69,8 @@ public class TutDragObstacle : TutorialEntry {
 
         context.ContinueRef.gameObject.SetActive(false);
 
-        // Dragging is only allowed once the hint is on screen.
+        // Input and dragging are only allowed once the hint is on screen.
+        GlobalBehaviour<PlayerState>.Instance.InputAllowed = true;
         GlobalBehaviour<PlayerState>.Instance.DraggingForbidden = false;
         GlobalBehaviour<PlayerState>.Instance.DraggingAllowed = true;
 

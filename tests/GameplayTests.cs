@@ -19,6 +19,8 @@ public class GameplayTests
         args.Endless = endless;
         SceneManager.LoadScene(Scenes.Gameplay);
         Engine.Frame();
+        // Without level 1's tutorial step, which holds the game until a shot.
+        UnityEngine.Object.FindObjectOfType<TutorialMgr>().enabled = false;
         Engine.Frame();
     }
 

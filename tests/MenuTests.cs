@@ -107,6 +107,8 @@ public class MenuTests
     public void DebugSliderSetsLevelAndSpellsAndSlotsSaveLoadAndReset()
     {
         TestGame.Start(Scenes.Menu);
+        Active.TutMine.Value = Active.TutOpenShop.Value = Active.TutOpenDefense.Value = true;
+        GlobalBehaviour<ProfileLoader>.Instance.Save();
         OpenMap();
         Do("click Debug", "wait 1", "slide LevelUnlocked 10");
         Assert.Equal(10, Active.LevelUnlocked.Value);

@@ -7,22 +7,129 @@ using Xunit;
 
 public class ObstacleTests
 {
-    static void StartLevel(int level)
+    static ObstacleMgr Obstacles => GlobalBehaviour<ObstacleMgr>.Instance;
+
+    // Level 1 (no obstacles of its own) replayed with every spell open, so no tutorial step comes in.
+    static void StartLevel()
     {
         TestGame.Start(Scenes.Comic);
-        GameplaySceneArgs.Create().Level = level;
+        Profile p = new Profile(0);
+        p.LevelUnlocked.Value = 10;
+        p.TutRunOutOfSpells.Value = true;
+        for (int i = 0; i < SpellBook.Count; i++)
+        {
+            p.SpellsUnlocked[i].Value = true;
+        }
+        p.Save();
+        GameplaySceneArgs.Create().Level = 0;
         SceneManager.LoadScene(Scenes.Gameplay);
-        Engine.Frame();
-        Engine.Frame();
+        Engine.Run(0.5f);
+    }
+
+    static UnitRefs Alien(int rail, float x)
+    {
+        UnitRefs unit = GlobalBehaviour<UnitMgr>.Instance.SpawnUnit(Resources.Load<UnitStats>("Units/Alien1"), EUnitType.Normal, rail, 0);
+        unit.tr.position = new Vector3(x, unit.tr.position.y);
+        return unit;
+    }
+
+    static string Px(float x, float y)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
+        return FormattableString.Invariant($"{p.x} {p.y}");
     }
 
     [Fact]
-    public void Explore()
+    public void HeldFingerDragsTheObstacleOntoTheRailBelowAndMovingOffDuringTheFillCancels()
     {
-        StartLevel(1);
-        for (int i = 0; i < 12; i++) {
-        Engine.Run(1);
-        Console.WriteLine(string.Join("\n", Device.Show().Split('\n').Where(l => l.Contains("Field/Units/Unit(Clone) ") || l.Contains("Obstacle(Clone)/Sprite") || l.Contains("Obstacle(Clone)/Head") || l.Contains("Puff"))));
+        StartLevel();
+        ObstaclePoolable o = Obstacles.Spawn(new Vector3(0f, 0f));
+        Device.Do("down 0 " + Px(0f, 0f));
+        Engine.Run(0.3f);
+        Device.Do("move 0 " + Px(0.5f, -1.1f));
+        Engine.Run(0.3f);
+        Device.Do("up 0");
+        Engine.Run(1f);
+        Assert.Equal(0.5f, o.transform.position.x, 3);
+        Assert.Equal(-1.2f, o.transform.position.y, 3);
+        Assert.Equal(Layers.Obstacle, o.gameObject.layer);
+        Assert.False(o.DragRef.gameObject.activeSelf);
+
+        Vector3 landed = o.transform.position;
+        Device.Do("down 0 " + Px(0.5f, -1.2f));
+        Device.Do("move 0 " + Px(3f, -2.4f));
+        Engine.Run(0.5f);
+        Device.Do("up 0");
+        Engine.Run(1f);
+        Assert.True(landed == o.transform.position);
+        Assert.False(o.TouchRef.IsTouched);
+    }
+
+    [Fact]
+    public void AlienStopsAtAnObstacleBreaksItAndWalksOn()
+    {
+        StartLevel();
+        ObstaclePoolable o = Obstacles.Spawn(new Vector3(2f, 0f));
+        UnitRefs alien = Alien(1, 0f);
+        alien.CtrlRef.StartMoving();
+        Engine.Run(1.5f);
+        Assert.Equal(EUnitStates.Attacking, alien.StateMachineRef.StateCurrent);
+        float x = alien.tr.position.x;
+        Engine.Run(1f);
+        Assert.Equal(x, alien.tr.position.x);
+        Assert.True(o.DamagableRef.Health < o.DamagableRef.HealthMax);
+        Engine.Run(1.5f);
+        Assert.True(o.DamagableRef.IsDead);
+        Assert.EndsWith("_broken", o.RenderRef.sprite.name);
+        Assert.Equal(Layers.ObstacleOff, o.gameObject.layer);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<FxPuff>(true));
+        Engine.Run(1f);
+        Assert.Equal(EUnitStates.Walking, alien.StateMachineRef.StateCurrent);
+        Assert.True(alien.tr.position.x > x + 0.5f);
+    }
+
+    [Fact]
+    public void ShotDynamiteExplodesAndHurtsTheAliensBesideIt()
+    {
+        StartLevel();
+        ObstaclePoolable dynamite = Obstacles.SpawnDynamite(new Vector3(0f, 0f));
+        UnitRefs[] near = { Alien(1, -1.2f), Alien(2, 0f) };
+        UnitRefs far = Alien(1, -5f);
+        foreach (UnitRefs u in near)
+        {
+            u.CtrlRef.Idle();
         }
+        Engine.Run(0.5f);
+        Assert.False(dynamite.DamagableRef.IsDead);
+        // A swipe across it, from above.
+        Device.Do("down 0 " + Px(0f, 0.9f));
+        Device.Do("move 0 " + Px(0f, 0.2f));
+        Device.Do("move 0 " + Px(0f, -0.2f));
+        Device.Do("up 0");
+        Engine.Run(1f);
+        Assert.True(dynamite.DamagableRef.IsDead);
+        Assert.All(near, u => Assert.True(u.DamagableRef.IsDead));
+        Assert.False(far.DamagableRef.IsDead);
+    }
+
+    [Fact]
+    public void SpawnRandomFillsDistinctCellsWithOneToTheAskedDynamites()
+    {
+        StartLevel();
+        RailsMgr rails = GlobalBehaviour<RailsMgr>.Instance;
+        var dynamites = new HashSet<int>();
+        for (int seed = 0; seed < 20; seed++)
+        {
+            Obstacles.RecycleAll();
+            Obstacles.Init(new System.Random(seed));
+            Obstacles.SpawnRandom(20, 4);
+            ObstaclePoolable[] all = UnityEngine.Object.FindObjectsOfType<ObstaclePoolable>();
+            int dynamite = all.Count(o => o.DamagableRef.Explode);
+            Assert.InRange(dynamite, 1, 4);
+            Assert.Equal(20 + dynamite, all.Length);
+            Assert.Equal(all.Length, all.Select(o => (rails.GetClosestRailNum(o.transform.position.y), rails.GetClosestColumnNum(o.transform.position.x))).Distinct().Count());
+            dynamites.Add(dynamite);
+        }
+        Assert.Equal(4, dynamites.Count);
     }
 }

@@ -67,6 +67,7 @@ public class SpellTests
         UnitRefs near = Alien(1, 2f), beside = Alien(1, 3f), far = Alien(1, -2f);
         Do("down 0 " + Slot(0), "move 0 400 400", "move 0 " + Px(2.4f, 0f));
         Assert.True(Spells.IsCasting);
+        Assert.True(UnityEngine.Object.FindObjectOfType<InputModeCastButton>().On);
         Assert.Contains("SpellDragged [icon_fireball]", Device.Show());
         Do("up 0");
         Assert.True(near.DamagableRef.IsDead);
@@ -76,6 +77,7 @@ public class SpellTests
         Assert.True(Spells.Slots[SpellBook.FireballId].IsOnCooldown);
         Assert.True(Spells.IsOnCooldown(SpellBook.FireballId));
         Assert.False(Spells.IsCasting);
+        Assert.False(UnityEngine.Object.FindObjectOfType<InputModeCastButton>().On);
         string screen = Device.Show();
         Assert.Contains("Explosion(Clone) [explosion]", screen);
         Assert.DoesNotContain("SpellDragged", screen);
@@ -107,7 +109,7 @@ public class SpellTests
         Assert.Equal(0.3f, alien.CtrlRef.TimescaleFreeze);
         float x = alien.tr.position.x;
         Engine.Run(1);
-        Assert.Equal(x + 1.5f * 0.3f, alien.tr.position.x, 2);
+        Assert.Equal(1.5f * 0.3f, alien.tr.position.x - x, 0.01f);
         Engine.Run(4);
         Assert.Equal(1f, alien.CtrlRef.TimescaleFreeze);
         Assert.DoesNotContain("Casters/Blizzard", Device.Show());

@@ -9,6 +9,9 @@ namespace DG.Tweening
         static readonly List<Tween> tweens = new List<Tween>();
         static DOTweenComponent updater;
 
+        // DOTween's settings: whether new tweens run on unscaled time.
+        public static bool defaultTimeScaleIndependent;
+
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             return new TweenerCore<float>(null, getter, setter, endValue, duration,

@@ -19,7 +19,8 @@ namespace DG.Tweening
         internal int loops = 1, done;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool unscaled, speedBased, started, killed, nested;
+        internal bool unscaled = DOTween.defaultTimeScaleIndependent;
+        internal bool speedBased, started, killed, nested;
         internal TweenCallback onComplete, onStepComplete;
 
         internal virtual void Startup() { }

@@ -52,9 +52,12 @@ public static class Engine
         for (int i = (int)Math.Round(seconds * 60); i > 0 && !Application.quitting; i--) Frame();
     }
 
-    // Destroys everything without messages and starts the world afresh; scene builders stay.
+    // Destroys everything and starts the world afresh; scene builders stay. Enabled scripts get
+    // OnDisable first, as on an unload, so that they let go of static events.
     public static void Reset()
     {
+        foreach (var c in comps.ToArray())
+            if (c is MonoBehaviour mb && mb.on && !mb.destroyed) { mb.on = false; Send(mb, "OnDisable"); }
         foreach (var c in comps) { c.destroyed = true; c.gameObject.destroyed = true; }
         comps.Clear(); roots.Clear(); assets.Clear(); routines.Clear(); later.Clear();
         Physics2D.touching.Clear(); LayoutRebuilder.marked.Clear(); Resources.Clear(); EventSystems.EventSystem.pressed.Clear();

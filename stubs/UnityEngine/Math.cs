@@ -105,6 +105,7 @@ public struct Color
     public static Color black => new Color(0, 0, 0);
     public static Color red => new Color(1, 0, 0);
     public static Color magenta => new Color(1, 0, 1);
+    public static Color cyan => new Color(0, 1, 1);
     public static Color gray => new Color(0.5f, 0.5f, 0.5f);
     public static Color Lerp(Color x, Color y, float t) => x + (y - x) * Mathf.Clamp01(t);
     public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);

@@ -1,0 +1,85 @@
+using Lean;
+using PigeonCoopToolkit.Effects.Trails;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The Gameplay scene's touch input: LeanTouch, PlayerInput with its modes, the basic attack with
+/// its bullets and point targets, and the finger trails.
+/// </summary>
+public static class GameplayInput
+{
+    // The obstacles' touch areas (GameplayObstacles), which the drag mode grabs.
+    const int LayerTouch = 19;
+    static readonly string[] Bullets = { "bullet_fireball", "bullet_lightning", "bullet_blizzard" };
+
+    public static void Build()
+    {
+        Transform field = GameplayScene.Field;
+        new GameObject("LeanTouch").AddComponent<LeanTouch>();
+
+        // Every unit may be shot.
+        UnitPoolable unit = GlobalBehaviour<UnitMgr>.Instance.Get<UnitPoolable>("Prefab");
+        unit.gameObject.AddComponent<Targetable>().Set("DamagableRef", unit.Refs.DamagableRef);
+        GameplayScene.Globals.AddComponent<PlayerAttack>()
+            .Set("layerShoot", (LayerMask)(1 << Layers.Enemy | 1 << Layers.Boss | 1 << Layers.Obstacle));
+
+        Hero[] heroes = GameplayScene.Spells.HeroesRef.Get<Hero[]>("Refs");
+        Transform[] mages = new Transform[heroes.Length];
+        GameObject[] bullets = new GameObject[heroes.Length];
+        for (int i = 0; i < heroes.Length; i++)
+        {
+            mages[i] = heroes[i].transform;
+            bullets[i] = Engine.Prefab(Sprite("Bullet", null, Bullets[i]).gameObject);
+        }
+        Child("Bullets", field).AddComponent<BulletMgr>().Set("MageRefs", mages).Set("Prefabs", bullets);
+        GameObject fake = Engine.Prefab(new GameObject("FakeTarget"));
+        Child("FakeTargets", field).AddComponent<FakeTargetShootMgr>().Set("Prefab", fake.AddComponent<FakeTargetShoot>());
+
+        FxFingerTrail[] trails = new FxFingerTrail[FingerTrails.MaxFingers];
+        GameObject trailsGo = Child("FingerTrails", field);
+        for (int i = 0; i < trails.Length; i++)
+        {
+            SpriteRenderer sprite = Sprite("Trail" + i, trailsGo.transform, "finger_trail");
+            sprite.enabled = false;
+            trails[i] = sprite.gameObject.AddComponent<FxFingerTrail>()
+                .Set("TrailRef", sprite.gameObject.AddComponent<Trail>()).Set("SpriteRef", sprite);
+            trails[i].enabled = false;
+        }
+
+        RectTransform indicator = MenuScene.Ui("DragIndicator", GameplayScene.Hud, 0, 0, 60, 60);
+        Image fill = MenuScene.Img(indicator, "drag_indicator");
+        fill.type = Image.Type.Filled;
+        fill.raycastTarget = false;
+        indicator.gameObject.SetActive(false);
+
+        // The modes start off; PlayerInput turns them on.
+        GameObject input = Child("Input", GameplayScene.Globals.transform);
+        MonoBehaviour[] modes = {
+            input.AddComponent<InputModeShoot>(),
+            input.AddComponent<InputModeDrag>().Set("LayerDrag", (LayerMask)(1 << LayerTouch)).Set("Indicator", fill),
+            input.AddComponent<InputModeCastGesture>(),
+            input.AddComponent<InputModeCastButton>() };
+        foreach (MonoBehaviour mode in modes)
+        {
+            mode.enabled = false;
+        }
+        input.AddComponent<PlayerInput>().Set("CamInput", Camera.main).Set("ModeShoot", modes[0]).Set("ModeDrag", modes[1])
+            .Set("ModeCastGesture", modes[2]).Set("ModeCastButton", modes[3])
+            .Set("TrailsRef", trailsGo.AddComponent<FingerTrails>().Set("trails", trails));
+    }
+
+    static GameObject Child(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static SpriteRenderer Sprite(string name, Transform parent, string sprite)
+    {
+        SpriteRenderer r = Child(name, parent).AddComponent<SpriteRenderer>();
+        r.sprite = Resources.Load<Sprite>(sprite);
+        return r;
+    }
+}

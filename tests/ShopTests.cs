@@ -1,0 +1,123 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+    static ScreenMgrMenu Mgr => GlobalBehaviour<ScreenMgrMenu>.Instance;
+
+    static string Line(string path)
+    {
+        return Device.Show().Split('\n').FirstOrDefault(l => l.Contains("/" + path + " "));
+    }
+
+    static void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            Device.Do(line);
+        }
+    }
+
+    // The map over a fresh profile holding that gold and the Fireball, then the shop.
+    static Profile OpenShop(int gold)
+    {
+        TestGame.Start(Scenes.Menu);
+        Profile p = GlobalBehaviour<ProfileLoader>.Instance.Active;
+        p.Gold.Value = gold;
+        p.SpellsUnlocked[SpellBook.FireballId].Value = true;
+        p.TutMine.Value = p.TutOpenShop.Value = p.TutOpenDefense.Value = true;
+        Do("wait 1", "click Next", "wait 1", "click Shop", "wait 1");
+        return p;
+    }
+
+    [Fact]
+    public void BuyingAChargeTakesItsPriceAndTheSlotFollows()
+    {
+        Profile p = OpenShop(25);
+        Assert.EndsWith("\"0 / 10\"", Line("SlotFireball/Charges"));
+        Do("click BuyFireball");
+        Assert.Equal(15, p.Gold.Value);
+        Assert.Equal(1, p.SpellCharges[SpellBook.FireballId].Value);
+        Assert.EndsWith("\"1 / 10\"", Line("SlotFireball/Charges"));
+        Assert.EndsWith("\"15\"", Line("Gold/Amount"));
+    }
+
+    [Fact]
+    public void TooLittleGoldOpensTheGoldScreenAndChangesNothing()
+    {
+        Profile p = OpenShop(5);
+        Do("click BuyFireball", "wait 1");
+        Assert.True(Mgr.IsOnTop(Mgr.ScrShop.ScrGold));
+        Assert.Equal(5, p.Gold.Value);
+        Assert.Equal(0, p.SpellCharges[SpellBook.FireballId].Value);
+        Assert.NotNull(Line("BuyGoldSmall"));
+        Do("click Back", "wait 1");
+        Assert.True(Mgr.IsOnTop(Mgr.ScrShop));
+    }
+
+    [Fact]
+    public void UpgradingASpellRaisesItsLevelAddsChargesAndTakesThePrice()
+    {
+        Profile p = OpenShop(500);
+        Do("click UpgradeFireball", "wait 1");
+        Assert.True(Mgr.IsOnTop(Mgr.ScrConfirmSpell));
+        Assert.EndsWith("\"200\"", Line("ConfirmSpell/Window/Price"));
+        Do("click BuySpell", "wait 1");
+        Assert.Equal(1, p.SpellLevels[SpellBook.FireballId].Value);
+        Assert.Equal(SpellBook.BonusChargesPerLevel, p.SpellCharges[SpellBook.FireballId].Value);
+        Assert.Equal(300, p.Gold.Value);
+        Assert.True(Mgr.IsOnTop(Mgr.ScrShop));
+        Assert.EndsWith("\"3 / 13\"", Line("SlotFireball/Charges"));
+    }
+
+    [Fact]
+    public void UpgradingAnAttackAndTheShieldTakesTheirPrices()
+    {
+        Profile p = OpenShop(500);
+        Do("click UpgradeAttackFireball", "wait 1", "click BuyAttack", "wait 1");
+        Assert.Equal(1, p.BasicAttackLevels[SpellBook.FireballId].Value);
+        Assert.Equal(400, p.Gold.Value);
+        Do("click Close", "wait 1", "click Defense", "wait 1", "click UpgradeShield", "wait 1");
+        Assert.EndsWith("\"Shield\"", Line("ConfirmSkill/Window/Name"));
+        Do("click BuySkill", "wait 1");
+        Assert.Equal(1, p.ShieldLevel.Value);
+        Assert.Equal(0, p.ObstaclesLevel.Value);
+        Assert.Equal(250, p.Gold.Value);
+        Assert.True(Mgr.IsOnTop(Mgr.ScrDefense));
+    }
+
+    [Fact]
+    public void BuyingGoldIsAnsweredUnpaidAndAddsNothing()
+    {
+        Profile p = OpenShop(0);
+        Do("click UpgradeFireball", "wait 1", "click BuySpell", "wait 1");
+        Assert.True(Mgr.IsOnTop(Mgr.ScrShop.ScrGold));
+        Assert.Equal(3, GlobalBehaviour<PrivevioServices>.Instance.BillingRef.Products.Count);
+        Do("click BuyGoldLarge");
+        Assert.Equal(0, p.Gold.Value);
+        Assert.Equal(0, p.SpellLevels[SpellBook.FireballId].Value);
+    }
+
+    [Fact]
+    public void ChargeCapLevelCapAndLockedSlot()
+    {
+        TestGame.Start(Scenes.Menu);
+        Profile p = GlobalBehaviour<ProfileLoader>.Instance.Active;
+        p.Gold.Value = 5000;
+        p.SpellsUnlocked[SpellBook.FireballId].Value = true;
+        p.TutMine.Value = p.TutOpenShop.Value = p.TutOpenDefense.Value = true;
+        p.SpellLevels[SpellBook.FireballId].Value = SpellBook.LvlMax - 1;
+        p.SpellCharges[SpellBook.FireballId].Value = SpellBook.CalcMaxCharges(SpellBook.LvlMax - 1);
+        Do("wait 1", "click Next", "wait 1", "click Shop", "wait 1", "click BuyFireball");
+        Assert.Equal(5000, p.Gold.Value);
+        Assert.Equal(22, p.SpellCharges[SpellBook.FireballId].Value);
+        Assert.EndsWith("\"Max Level\"", Line("UpgradeFireball/Caption"));
+        Assert.EndsWith("button(off)", Line("UpgradeFireball"));
+        // A locked spell: its lock shows, its charges don't, nothing can be bought or upgraded.
+        Assert.NotNull(Line("SlotLightning/Lock"));
+        Assert.Null(Line("SlotLightning/Charges"));
+        Assert.EndsWith("button(off)", Line("BuyLightning"));
+        Assert.EndsWith("button(off)", Line("UpgradeAttackLightning"));
+    }
+}
