@@ -55,9 +55,9 @@ public class WaveGenerator
     }
 
     /// <summary>
-    /// Every random stream except the sequence picker and the mini boss rail is seeded from level
-    /// id, wave id and a fixed salt, so the same level and wave rebuild the same table contents,
-    /// mods, friendly positions, barriers and tiles.
+    /// Every random stream except the mini boss rail is seeded from level id, wave id and a fixed
+    /// salt, so the same level and wave rebuild the same table contents, rail patterns, mods,
+    /// friendly positions, barriers and tiles.
     /// </summary>
     public WaveDataGenerated GenerateWave(LevelTheme theme, WaveData wave, int levelId, int waveId)
     {
@@ -70,8 +70,7 @@ public class WaveGenerator
 
         gen.TableRandom = new RandomTable<UnitStats>((int)hasher.GetHash(levelId, waveId, 3));
         var RngUnitEffect = new System.Random((int)hasher.GetHash(levelId, waveId, 4));
-        // Unseeded, so rail patterns differ between runs even for the same level and wave.
-        RngUnitSequence = new System.Random();
+        RngUnitSequence = new System.Random((int)hasher.GetHash(levelId, waveId, 5));
         gen.RngBarrierPosition = new System.Random((int)hasher.GetHash(levelId, waveId, 6));
         gen.RngTiles = new MurmurHash((int)hasher.GetHash(levelId, waveId, 7));
         RngUnitMod = new System.Random((int)hasher.GetHash(levelId, waveId, 8));

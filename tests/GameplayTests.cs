@@ -196,7 +196,7 @@ public class GameplayTests
         UnitSequences seq = Resources.Load<UnitSequences>("UnitSequences");
         WaveDataGenerated a = new WaveGenerator(seq).GenerateWave(data.Theme, data.Waves[1], 19, 1);
         WaveDataGenerated b = new WaveGenerator(seq).GenerateWave(data.Theme, data.Waves[1], 19, 1);
-        Func<WaveDataGenerated, string> units = w => string.Join(",", w.Units.Select(u => u.StatsRef.name + u.Friendly + (u.EffectTypes == null ? "" : u.EffectTypes[0].Name)));
+        Func<WaveDataGenerated, string> units = w => string.Join(",", w.Units.Select(u => u.StatsRef.name + u.Friendly + u.Tick + "@" + u.Rail + (u.EffectTypes == null ? "" : u.EffectTypes[0].Name)));
         Assert.Equal(units(a), units(b));
         Assert.Equal(a.EnemyNum + a.FriendlyNum, a.Units.Count);
         Assert.Equal(2, a.Units.Count(u => u.EffectTypes != null));

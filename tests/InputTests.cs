@@ -1,4 +1,3 @@
-using System.Linq;
 using Lean;
 using UnityEngine;
 using UnityEngine.SceneManagement;
