@@ -8,8 +8,6 @@ public class TrailMgr : GlobalBehaviour<TrailMgr>
 {
     private readonly List<TrailRenderer_Base> trails = new List<TrailRenderer_Base>();
 
-    public IReadOnlyList<TrailRenderer_Base> Trails => trails;
-
     public void RegisterTrail(TrailRenderer_Base trail)
     {
         trails.Add(trail);

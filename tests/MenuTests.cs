@@ -1,3 +1,4 @@
+using static TestGame;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -9,20 +10,6 @@ public class MenuTests
 {
     static ScreenMgrMenu Mgr => GlobalBehaviour<ScreenMgrMenu>.Instance;
     static Profile Active => GlobalBehaviour<ProfileLoader>.Instance.Active;
-
-    // The screen's line for the object at the end of that path, or null when it doesn't show.
-    static string Line(string path)
-    {
-        return Device.Show().Split('\n').FirstOrDefault(l => l.Contains("/" + path + " "));
-    }
-
-    static void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Device.Do(line);
-        }
-    }
 
     static void OpenMap()
     {

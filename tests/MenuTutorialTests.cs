@@ -1,3 +1,4 @@
+using static TestGame;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,19 +7,6 @@ public class MenuTutorialTests
 {
     static ScreenMgrMenu Mgr => GlobalBehaviour<ScreenMgrMenu>.Instance;
     static TutorialContext Context => Mgr.ScrTutorial.Get<TutorialContext>("ContextRef");
-
-    static string Line(string path)
-    {
-        return Device.Show().Split('\n').FirstOrDefault(l => l.Contains("/" + path + " "));
-    }
-
-    static void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Device.Do(line);
-        }
-    }
 
     // A fresh profile that the setup changes before the title's next opens the map.
     static Profile Start(System.Action<Profile> setup)

@@ -1,3 +1,4 @@
+using static TestGame;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -7,19 +8,6 @@ using Xunit;
 public class RewardTests
 {
     static ScreenMgrMenu Mgr => GlobalBehaviour<ScreenMgrMenu>.Instance;
-
-    static string Line(string path)
-    {
-        return Device.Show().Split('\n').FirstOrDefault(l => l.Contains("/" + path + " "));
-    }
-
-    static void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Device.Do(line);
-        }
-    }
 
     // A fresh profile with levels up to that index won, each holding a reward of 50 gold.
     static Profile Start(int won)

@@ -1,3 +1,4 @@
+using static TestGame;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -5,19 +6,6 @@ using Xunit;
 public class ShopTests
 {
     static ScreenMgrMenu Mgr => GlobalBehaviour<ScreenMgrMenu>.Instance;
-
-    static string Line(string path)
-    {
-        return Device.Show().Split('\n').FirstOrDefault(l => l.Contains("/" + path + " "));
-    }
-
-    static void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Device.Do(line);
-        }
-    }
 
     // The map over a fresh profile holding that gold and the Fireball, then the shop.
     static Profile OpenShop(int gold)

@@ -1,3 +1,4 @@
+using static TestGame;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -45,14 +46,6 @@ public class SpellTests
     static string Slot(int id)
     {
         return (80 + id * 120) + " 640";
-    }
-
-    static void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Device.Do(line);
-        }
     }
 
     static void DragSlot(int id, float x, float y)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -28,5 +29,20 @@ public static class TestGame
         Engine.Reset();
         SceneManager.LoadScene(scene);
         Engine.Frame();
+    }
+
+    /// <summary>Plays device commands in order.</summary>
+    public static void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            Device.Do(line);
+        }
+    }
+
+    /// <summary>The screen's line for the object at the end of that path, or null when it doesn't show.</summary>
+    public static string Line(string path)
+    {
+        return Device.Show().Split('\n').FirstOrDefault(l => l.Contains("/" + path + " "));
     }
 }

@@ -1,3 +1,4 @@
+using static TestGame;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -32,14 +33,6 @@ public class TutorialTests
     {
         Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
         return FormattableString.Invariant($"{p.x} {p.y}");
-    }
-
-    static void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Device.Do(line);
-        }
     }
 
     [Fact]
