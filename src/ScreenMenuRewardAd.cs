@@ -25,12 +25,12 @@ public class ScreenMenuRewardAd : ScreenMenuBase
 
 	public override void OnOpen()
 	{
-		base.OnOpen();
 		GetReward = false;
 		paused = false;
 		LabelError.gameObject.SetActive(true);
 		LabelError.text = textConnecting;
 		StartCoroutine(ShowDelayed());
+		base.OnOpen();
 	}
 
 	/// <summary>

@@ -40,6 +40,8 @@ public abstract class ScreenMgrBase<T, TScreen> : GlobalBehaviour<T>
         {
             below.OnClose();
         }
+        // Active before OnOpen, so that a screen's OnOpen may start its coroutines first.
+        scr.gameObject.SetActive(true);
         scr.OnOpen();
         if (OnScreenOpened != null)
         {
@@ -59,6 +61,7 @@ public abstract class ScreenMgrBase<T, TScreen> : GlobalBehaviour<T>
         TScreen below = GetTop();
         if (below != null && !scr.IsPopup)
         {
+            below.gameObject.SetActive(true);
             below.OnOpen();
         }
         if (OnScreenClosed != null)
