@@ -44,6 +44,18 @@ public class GameplayTests
     }
 
     [Fact]
+    public void EscapeOpensTheShopFromTheHudAndClosesItAgain()
+    {
+        StartLevel(0);
+        Device.Do("key Escape");
+        Engine.Run(1f);
+        Assert.True(Screens.IsOnTop(Screens.ScrShop));
+        Device.Do("key Escape");
+        Engine.Run(1f);
+        Assert.True(Screens.IsOnTop(Screens.ScrHud));
+    }
+
+    [Fact]
     public void FirstWaveAliensWalkRightAlongTheirRails()
     {
         StartLevel(0);

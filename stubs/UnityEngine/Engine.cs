@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop (Engine, the host's handle on it), Time, Debug, Application and Screen.
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine.SceneManagement;
@@ -149,10 +150,11 @@ public static class Engine
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
 
+    // Only scripts already on when the pass starts take part in it; one turned on during it waits a frame.
     static void Call(string name)
     {
-        foreach (var c in comps.ToArray())
-            if (c is MonoBehaviour mb && mb.on && mb.started && !mb.destroyed && Method(c.GetType(), name).Item1 != null) Send(mb, name);
+        foreach (var mb in comps.OfType<MonoBehaviour>().Where(mb => mb.on && mb.started).ToArray())
+            if (mb.on && !mb.destroyed && Method(mb.GetType(), name).Item1 != null) Send(mb, name);
     }
 
     static void Step(bool endOfFrame)
