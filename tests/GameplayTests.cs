@@ -1,3 +1,4 @@
+using static TestGame;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,13 +28,6 @@ public class GameplayTests
     static List<UnitRefs> Used()
     {
         return Enumerable.Range(0, Units.UsedCount).Select(Units.GetUsed).ToList();
-    }
-
-    static UnitRefs Spawn(string stats, int rail, float x, float bonusHp = 0f)
-    {
-        UnitRefs unit = Units.SpawnUnit(Resources.Load<UnitStats>("Units/" + stats), EUnitType.Normal, rail, 0, bonusHp);
-        unit.tr.position = new Vector3(x, unit.tr.position.y);
-        return unit;
     }
 
     static Profile SavedProfile()

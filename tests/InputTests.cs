@@ -1,6 +1,5 @@
 using Lean;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class InputTests
@@ -11,17 +10,15 @@ public class InputTests
     // Level 1 replayed with every spell open: no tutorial stops the game or locks a mage.
     static void StartLevel()
     {
-        TestGame.Start(Scenes.Comic);
-        Profile p = new Profile(0);
-        p.LevelUnlocked.Value = 1;
-        p.TutRunOutOfSpells.Value = true;
-        foreach (ObservableBool unlocked in p.SpellsUnlocked)
+        TestGame.StartLevel(0, p =>
         {
-            unlocked.Value = true;
-        }
-        p.Save();
-        GameplaySceneArgs.Create().Level = 0;
-        SceneManager.LoadScene(Scenes.Gameplay);
+            p.LevelUnlocked.Value = 1;
+            p.TutRunOutOfSpells.Value = true;
+            foreach (ObservableBool unlocked in p.SpellsUnlocked)
+            {
+                unlocked.Value = true;
+            }
+        });
         Engine.Frame();
         Engine.Frame();
     }

@@ -9,7 +9,6 @@ using Xunit;
 public class MenuTests
 {
     static ScreenMgrMenu Mgr => GlobalBehaviour<ScreenMgrMenu>.Instance;
-    static Profile Active => GlobalBehaviour<ProfileLoader>.Instance.Active;
 
     static void OpenMap()
     {

@@ -1,8 +1,8 @@
+using static TestGame;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ObstacleTests
@@ -12,31 +12,16 @@ public class ObstacleTests
     // Level 1 (no obstacles of its own) replayed with every spell open, so no tutorial step comes in.
     static void StartLevel()
     {
-        TestGame.Start(Scenes.Comic);
-        Profile p = new Profile(0);
-        p.LevelUnlocked.Value = 10;
-        p.TutRunOutOfSpells.Value = true;
-        for (int i = 0; i < SpellBook.Count; i++)
+        TestGame.StartLevel(0, p =>
         {
-            p.SpellsUnlocked[i].Value = true;
-        }
-        p.Save();
-        GameplaySceneArgs.Create().Level = 0;
-        SceneManager.LoadScene(Scenes.Gameplay);
+            p.LevelUnlocked.Value = 10;
+            p.TutRunOutOfSpells.Value = true;
+            for (int i = 0; i < SpellBook.Count; i++)
+            {
+                p.SpellsUnlocked[i].Value = true;
+            }
+        });
         Engine.Run(0.5f);
-    }
-
-    static UnitRefs Alien(int rail, float x)
-    {
-        UnitRefs unit = GlobalBehaviour<UnitMgr>.Instance.SpawnUnit(Resources.Load<UnitStats>("Units/Alien1"), EUnitType.Normal, rail, 0);
-        unit.tr.position = new Vector3(x, unit.tr.position.y);
-        return unit;
-    }
-
-    static string Px(float x, float y)
-    {
-        Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
-        return FormattableString.Invariant($"{p.x} {p.y}");
     }
 
     [Fact]
@@ -70,7 +55,7 @@ public class ObstacleTests
     {
         StartLevel();
         ObstaclePoolable o = Obstacles.Spawn(new Vector3(2f, 0f));
-        UnitRefs alien = Alien(1, 0f);
+        UnitRefs alien = Spawn("Alien1", 1, 0f);
         alien.CtrlRef.StartMoving();
         Engine.Run(1.5f);
         Assert.Equal(EUnitStates.Attacking, alien.StateMachineRef.StateCurrent);
@@ -93,8 +78,8 @@ public class ObstacleTests
     {
         StartLevel();
         ObstaclePoolable dynamite = Obstacles.SpawnDynamite(new Vector3(0f, 0f));
-        UnitRefs[] near = { Alien(1, -1.2f), Alien(2, 0f) };
-        UnitRefs far = Alien(1, -5f);
+        UnitRefs[] near = { Spawn("Alien1", 1, -1.2f), Spawn("Alien1", 2, 0f) };
+        UnitRefs far = Spawn("Alien1", 1, -5f);
         foreach (UnitRefs u in near)
         {
             u.CtrlRef.Idle();

@@ -1,5 +1,4 @@
 using static TestGame;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 

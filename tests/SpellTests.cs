@@ -1,46 +1,27 @@
 using static TestGame;
-using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SpellTests
 {
     static PlayerSpells Spells => GlobalBehaviour<PlayerSpells>.Instance;
     static ScreenMgrGame Screens => GlobalBehaviour<ScreenMgrGame>.Instance;
-    static Profile Active => GlobalBehaviour<ProfileLoader>.Instance.Active;
 
     // Level 5 replayed with the spells unlocked and charged, so no tutorial step comes in.
     static void StartLevel(int charges = 3, int gold = 0, bool lightning = true)
     {
-        TestGame.Start(Scenes.Comic);
-        Profile p = new Profile(0);
-        p.LevelUnlocked.Value = 10;
-        p.Gold.Value = gold;
-        p.TutRunOutOfSpells.Value = true;
-        for (int i = 0; i < SpellBook.Count; i++)
+        TestGame.StartLevel(4, p =>
         {
-            p.SpellsUnlocked[i].Value = lightning || i != SpellBook.LightningId;
-            p.SpellCharges[i].Value = charges;
-        }
-        p.Save();
-        GameplaySceneArgs.Create().Level = 4;
-        SceneManager.LoadScene(Scenes.Gameplay);
+            p.LevelUnlocked.Value = 10;
+            p.Gold.Value = gold;
+            p.TutRunOutOfSpells.Value = true;
+            for (int i = 0; i < SpellBook.Count; i++)
+            {
+                p.SpellsUnlocked[i].Value = lightning || i != SpellBook.LightningId;
+                p.SpellCharges[i].Value = charges;
+            }
+        });
         Engine.Run(0.5f);
-    }
-
-    static UnitRefs Alien(int rail, float x)
-    {
-        UnitRefs unit = GlobalBehaviour<UnitMgr>.Instance.SpawnUnit(Resources.Load<UnitStats>("Units/Alien1"), EUnitType.Normal, rail, 0);
-        unit.tr.position = new Vector3(x, unit.tr.position.y);
-        return unit;
-    }
-
-    // The screen pixel of a world point, as the device takes it.
-    static string Px(float x, float y)
-    {
-        Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
-        return FormattableString.Invariant($"{p.x} {p.y}");
     }
 
     static string Slot(int id)
@@ -57,7 +38,7 @@ public class SpellTests
     public void FireballDraggedOntoAliensHurtsThoseInReachTakesAChargeAndStartsTheCooldown()
     {
         StartLevel();
-        UnitRefs near = Alien(1, 2f), beside = Alien(1, 3f), far = Alien(1, -2f);
+        UnitRefs near = Spawn("Alien1", 1, 2f), beside = Spawn("Alien1", 1, 3f), far = Spawn("Alien1", 1, -2f);
         Do("down 0 " + Slot(0), "move 0 400 400", "move 0 " + Px(2.4f, 0f));
         Assert.True(Spells.IsCasting);
         Assert.True(UnityEngine.Object.FindObjectOfType<InputModeCastButton>().On);
@@ -80,7 +61,7 @@ public class SpellTests
     public void TwoFingersSwipedSidewaysStrikeTheRailWithLightning()
     {
         StartLevel();
-        UnitRefs hit = Alien(1, 1f), other = Alien(3, 1f);
+        UnitRefs hit = Spawn("Alien1", 1, 1f), other = Spawn("Alien1", 3, 1f);
         Do("down 0 " + Px(-1f, 0.3f), "down 1 " + Px(0f, 0.3f), "move 0 " + Px(1f, 0.3f), "move 1 " + Px(2f, 0.3f));
         Assert.True(Spells.IsCasting);
         Assert.Equal(SpellBook.LightningId, Spells.CursorSpellId);
@@ -95,7 +76,7 @@ public class SpellTests
     public void PinchCastsBlizzardWhichSlowsTheAliensForAWhile()
     {
         StartLevel();
-        UnitRefs alien = Alien(4, 3f);
+        UnitRefs alien = Spawn("Alien1", 4, 3f);
         Do("down 0 600 300", "down 1 600 360", "move 0 600 260", "move 1 600 400", "move 0 600 240", "up 0", "up 1");
         Assert.Equal(2, Active.SpellCharges[SpellBook.BlizzardId].Value);
         Assert.Contains("Casters/Blizzard [blizzard]", Device.Show());

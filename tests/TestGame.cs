@@ -31,6 +31,35 @@ public static class TestGame
         Engine.Frame();
     }
 
+    /// <summary>The profile the game plays with.</summary>
+    public static Profile Active => GlobalBehaviour<ProfileLoader>.Instance.Active;
+
+    /// <summary>Starts the level (index) as the map starts it, over a saved profile that setup prepares; the load happens in the caller's next frame.</summary>
+    public static void StartLevel(int level, Action<Profile> setup)
+    {
+        Start(Scenes.Comic);
+        Profile p = new Profile(0);
+        setup(p);
+        p.Save();
+        GameplaySceneArgs.Create().Level = level;
+        SceneManager.LoadScene(Scenes.Gameplay);
+    }
+
+    /// <summary>Spawns a unit of those stats on that rail at x.</summary>
+    public static UnitRefs Spawn(string stats, int rail, float x, float bonusHp = 0f)
+    {
+        UnitRefs unit = GlobalBehaviour<UnitMgr>.Instance.SpawnUnit(Resources.Load<UnitStats>("Units/" + stats), EUnitType.Normal, rail, 0, bonusHp);
+        unit.tr.position = new Vector3(x, unit.tr.position.y);
+        return unit;
+    }
+
+    /// <summary>The screen pixel of a world point, as the device takes it.</summary>
+    public static string Px(float x, float y)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
+        return FormattableString.Invariant($"{p.x} {p.y}");
+    }
+
     /// <summary>Plays device commands in order.</summary>
     public static void Do(params string[] lines)
     {

@@ -1,39 +1,28 @@
 using static TestGame;
-using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class TutorialTests
 {
     static ScreenMgrGame Screens => GlobalBehaviour<ScreenMgrGame>.Instance;
     static PlayerSpells Spells => GlobalBehaviour<PlayerSpells>.Instance;
-    static Profile Active => GlobalBehaviour<ProfileLoader>.Instance.Active;
 
     // Level (counted from 1) as the map starts it, on a profile unlocked up to that level index
     // with those spells unlocked; the level's step opens half a second into the game.
     static void StartLevel(int level, int unlocked, params int[] spells)
     {
-        TestGame.Start(Scenes.Comic);
-        Profile p = new Profile(0);
-        p.LevelUnlocked.Value = unlocked;
-        foreach (int id in spells)
+        TestGame.StartLevel(level - 1, p =>
         {
-            p.SpellsUnlocked[id].Value = true;
-        }
-        p.Save();
-        GameplaySceneArgs.Create().Level = level - 1;
-        SceneManager.LoadScene(Scenes.Gameplay);
+            p.LevelUnlocked.Value = unlocked;
+            foreach (int id in spells)
+            {
+                p.SpellsUnlocked[id].Value = true;
+            }
+        });
         Engine.Run(1f);
     }
 
     static bool TutorialUp => Screens.IsOpened(Screens.ScrTutorial);
-
-    static string Px(float x, float y)
-    {
-        Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
-        return FormattableString.Invariant($"{p.x} {p.y}");
-    }
 
     [Fact]
     public void LevelOneFreezesAnAlienUnderTheShootingHintAndASwipeOverItClosesIt()
