@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 /// <summary>
 /// Builds the Gameplay scene as the scene file would hold it. Other parts plug in with one call

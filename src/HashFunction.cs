@@ -3,5 +3,4 @@
 /// </summary>
 public abstract class HashFunction
 {
-    public abstract uint GetHash(params int[] data);
 }

@@ -10,7 +10,7 @@ public class MurmurHash : HashFunction
         this.seed = (uint)seed;
     }
 
-    public override uint GetHash(params int[] data)
+    public uint GetHash(params int[] data)
     {
         uint h = seed;
         for (int i = 0; i < data.Length; i++)

@@ -29,10 +29,6 @@ public class PlayerInput : GlobalBehaviour<PlayerInput> {
 
     private int gesture;
 
-    public int Gesture {
-        get { return gesture; }
-    }
-
     private void Awake() {
         InitInstance();
     }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The Gameplay scene's screen stack and its screens; the HUD lies at the bottom from the start.
 /// </summary>

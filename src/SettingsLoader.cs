@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Moves the stored settings into the services and back; loads them when the scene starts.
 /// </summary>

@@ -11,17 +11,12 @@ namespace Lean
         public static List<LeanFinger> Fingers = new List<LeanFinger>();
 
         public static event Action<LeanFinger> OnFingerDown;
-        public static event Action<LeanFinger> OnFingerSet;
         public static event Action<LeanFinger> OnFingerUp;
         public static event Action<LeanFinger> OnFingerDrag;
         public static event Action<LeanFinger> OnFingerHeldDown;
-        public static event Action<LeanFinger> OnFingerTap;
-        public static event Action<LeanFinger> OnFingerSwipe;
         // The change of the fingers' spread since the last frame (above 1 = apart).
         public static event Action<float> OnPinch;
 
-        public float TapThreshold = 0.2f;
-        public float SwipeThreshold = 50f;
         public float HeldThreshold = 0.5f;
 
         // Scaled values are pixels at 200 dpi.
@@ -52,18 +47,13 @@ namespace Lean
             {
                 if (f.LastSet) f.Age += Time.unscaledDeltaTime;
                 if (f.Down) Raise(OnFingerDown, f);
-                if (f.Set) Raise(OnFingerSet, f);
                 if (f.Set && !f.HeldSet && f.Age >= HeldThreshold)
                 {
                     f.HeldSet = true;
                     Raise(OnFingerHeldDown, f);
                 }
                 if (f.Set && f.LastSet && f.ScreenPosition != f.LastScreenPosition) Raise(OnFingerDrag, f);
-                if (f.Up)
-                {
-                    if (f.Age <= TapThreshold) Raise(f.ScaledTotalDeltaMagnitude < SwipeThreshold ? OnFingerTap : OnFingerSwipe, f);
-                    Raise(OnFingerUp, f);
-                }
+                if (f.Up) Raise(OnFingerUp, f);
             }
             float pinch = PinchScale;
             if (pinch != 1f && OnPinch != null) OnPinch(pinch);

@@ -1,5 +1,4 @@
 // Stands in for the maker's billing: keeps the registered products and answers each purchase unpaid.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,12 +8,6 @@ public class PrivevioBilling
 
     public List<object> Products { get; } = new List<object>();
 
-    // Only a test sets this, to have purchases paid.
-    public bool AnswerPaid;
-
-    public event Action<string> OnPurchaseSucceeded;
-    public event Action<string> OnPurchaseFailed;
-
     public void RegisterProduct(object product)
     {
         if (!Products.Contains(product)) Products.Add(product);
@@ -22,8 +15,6 @@ public class PrivevioBilling
 
     public void Purchase(string productId)
     {
-        Debug.Log("Billing: purchase " + productId + (AnswerPaid ? " paid" : " unpaid"));
-        Action<string> answer = AnswerPaid ? OnPurchaseSucceeded : OnPurchaseFailed;
-        if (answer != null) answer(productId);
+        Debug.Log("Billing: purchase " + productId + " unpaid");
     }
 }

@@ -9,7 +9,6 @@ public struct AnimatorStateInfo
 {
     public int shortNameHash { get; internal set; }
     public float normalizedTime { get; internal set; }
-    public bool IsName(string name) => Animator.StringToHash(name.Substring(name.LastIndexOf('.') + 1)) == shortNameHash;
 }
 
 public class Animator : Behaviour
@@ -39,13 +38,8 @@ public class Animator : Behaviour
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { shortNameHash = state, normalizedTime = time };
 
     public void SetBool(int id, bool value) { flags[id] = value; }
-    public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-    public bool GetBool(int id) => flags.TryGetValue(id, out var v) && v;
-    public bool GetBool(string name) => GetBool(StringToHash(name));
     public void SetTrigger(int id) { flags[id] = true; }
-    public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
     public void ResetTrigger(int id) { flags[id] = false; }
-    public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
 }
 
 [Serializable]

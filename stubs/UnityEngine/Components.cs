@@ -75,48 +75,32 @@ public class SpriteRenderer : Renderer
     public Bounds bounds => new Bounds(transform.position, sprite ? new Vector3(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y)) : Vector3.zero);
 }
 
-// Holds its play state and settings; no particles are drawn.
+// Holds its particle count; no particles are drawn.
 public class ParticleSystem : Component
 {
     public struct ShapeModule
     {
-        internal ParticleSystem ps;
-        public Vector3 box { get => ps.box; set => ps.box = value; }
+        public Vector3 box { get; set; }
     }
-    Vector3 box = Vector3.one;
-    public ShapeModule shape => new ShapeModule { ps = this };
+    public ShapeModule shape => default;
     public int maxParticles { get; set; } = 1000;
-    public bool isPlaying { get; private set; }
-    public void Play() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.isPlaying = true; }
-    public void Stop() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.isPlaying = false; }
+    public void Play() { }
 }
-
-public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
 [RequireComponent(typeof(RectTransform))]
-public class Canvas : Behaviour
-{
-    public RenderMode renderMode { get; set; }
-    public int sortingOrder { get; set; }
-}
+public class Canvas : Behaviour { }
 
 public class CanvasGroup : Behaviour
 {
     float m_Alpha = 1;
     public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
     public bool interactable { get; set; } = true;
-    public bool blocksRaycasts { get; set; } = true;
-    public bool ignoreParentGroups { get; set; }
 
-    // Enabled groups on the way up to the root, or to one that ignores its parents.
+    // Enabled groups on the way up to the root.
     internal static IEnumerable<CanvasGroup> Above(Transform t)
     {
         for (; t != null; t = t.parent)
             foreach (var g in t.GetComponents<CanvasGroup>())
-                if (g.enabled)
-                {
-                    yield return g;
-                    if (g.ignoreParentGroups) yield break;
-                }
+                if (g.enabled) yield return g;
     }
 }

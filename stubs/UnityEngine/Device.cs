@@ -107,7 +107,7 @@ public static class Device
         foreach (var c in go.comps)
         {
             if (c is Canvas cv) { if (!cv.enabled) return; ui = true; }
-            if (c is CanvasGroup g && g.enabled) alpha = g.ignoreParentGroups ? g.alpha : alpha * g.alpha;
+            if (c is CanvasGroup g && g.enabled) alpha *= g.alpha;
         }
         if (alpha <= 0) return;
         var parts = new List<string>();

@@ -170,7 +170,6 @@ public static class Time
     internal static double t, ut;
     public static float time => (float)t;
     public static float unscaledTime => (float)ut;
-    public static float realtimeSinceStartup => (float)ut;
     public static float deltaTime { get; private set; }
     public static float unscaledDeltaTime { get; private set; }
     public static float timeScale { get; set; } = 1;

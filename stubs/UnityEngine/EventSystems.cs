@@ -34,7 +34,7 @@ public class EventSystem : UIBehaviour
         for (int i = 0; i < Input.touchCount; i++)
         {
             var t = Input.GetTouch(i);
-            var e = new PointerEventData(null) { pointerId = t.fingerId, position = t.position, delta = t.deltaPosition };
+            var e = new PointerEventData(null) { position = t.position };
             if (t.phase == TouchPhase.Began && UI.Graphic.Hit(t.position) is GameObject go)
             {
                 pressed[t.fingerId] = go;
@@ -80,11 +80,8 @@ public class EventSystem : UIBehaviour
 public class PointerEventData
 {
     public PointerEventData(EventSystem eventSystem) { }
-    public bool used { get; private set; }
-    public void Use() { used = true; }
-    public int pointerId { get; set; }
+    public void Use() { }
     public Vector2 position { get; set; }
-    public Vector2 delta { get; set; }
 }
 
 public interface IEventSystemHandler { }

@@ -11,7 +11,6 @@ public sealed class GameObject : Object
     internal bool keep, asset;
     bool m_active = true;
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name)
     {
         this.name = name;
@@ -24,7 +23,6 @@ public sealed class GameObject : Object
         name = like.name; layer = like.layer; tag = like.tag; m_active = like.m_active;
     }
 
-    public GameObject gameObject => this;
     public Transform transform => m_tr;
     public int layer { get; set; }
     public string tag { get; set; } = "Untagged";

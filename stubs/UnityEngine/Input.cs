@@ -9,11 +9,10 @@ public struct Touch
 {
     public int fingerId { get; set; }
     public Vector2 position { get; set; }
-    public Vector2 deltaPosition { get; set; }
     public TouchPhase phase { get; set; }
 }
 
-public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+public enum KeyCode { Escape = 27 }
 
 public static class Input
 {
@@ -21,16 +20,12 @@ public static class Input
     static readonly List<Finger> fingers = new List<Finger>();
     static Touch[] now = new Touch[0];
     static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-    static bool mouseDown, mouseUp, mouseHeld;
+    static bool mouseDown;
 
     public static int touchCount => now.Length;
     public static Touch GetTouch(int index) => now[index];
-    public static Vector3 mousePosition { get; private set; }
     public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-    public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-    public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-    public static bool GetKey(KeyCode key) => down.Contains(key);
 
     internal static void Down(int id, Vector2 p)
     {
@@ -46,26 +41,20 @@ public static class Input
     {
         fingers.RemoveAll(f => f.gone);
         var list = new List<Touch>();
-        mouseDown = mouseUp = false;
+        mouseDown = false;
         foreach (var f in fingers)
         {
             var phase = f.began ? TouchPhase.Began : f.ended ? TouchPhase.Ended : f.pos != f.last ? TouchPhase.Moved : TouchPhase.Stationary;
             list.Add(new Touch
             {
-                fingerId = f.id, position = f.pos, deltaPosition = f.began ? Vector2.zero : f.pos - f.last, phase = phase
+                fingerId = f.id, position = f.pos, phase = phase
             });
-            if (f == fingers[0])
-            {
-                mousePosition = f.pos;
-                mouseDown = phase == TouchPhase.Began;
-                mouseUp = phase == TouchPhase.Ended;
-            }
+            if (f == fingers[0]) mouseDown = phase == TouchPhase.Began;
             f.gone = phase == TouchPhase.Ended;
             f.began = false;
             f.last = f.pos;
         }
         now = list.ToArray();
-        mouseHeld = fingers.Count > 0 && !fingers[0].gone;
         down = pressed;
         pressed = new HashSet<KeyCode>();
     }
@@ -76,7 +65,6 @@ public static class Input
         now = new Touch[0];
         pressed.Clear();
         down.Clear();
-        mouseDown = mouseUp = mouseHeld = false;
-        mousePosition = Vector3.zero;
+        mouseDown = false;
     }
 }

@@ -43,11 +43,10 @@ public class Object
     }
     public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object => new List<T>(Found<T>(includeInactive)).ToArray();
 
-    public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false);
-    public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => Clone(original, parent, instantiateInWorldSpace);
+    public static T Instantiate<T>(T original) where T : Object => Clone(original, null);
+    public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent);
 
-    static T Clone<T>(T original, Transform parent, bool worldStays) where T : Object
+    static T Clone<T>(T original, Transform parent) where T : Object
     {
         if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
         var map = new Dictionary<Object, Object>();
@@ -68,8 +67,8 @@ public class Object
             foreach (var c in comps) Serial.CopyFields(c, map[c], map, 0);
             go.name = src.name + "(Clone)";
             var t = go.transform;
-            if (src.transform.parent != null && (parent == null || worldStays)) { t.position = src.transform.position; t.rotation = src.transform.rotation; }
-            if (parent != null) t.SetParent(parent, worldStays);
+            if (src.transform.parent != null && parent == null) { t.position = src.transform.position; t.rotation = src.transform.rotation; }
+            if (parent != null) t.SetParent(parent, false);
         }
         finally { Engine.hold--; }
         Engine.Refresh(go);
@@ -177,7 +176,6 @@ public class Component : Object
     public Transform transform => m_go.transform;
     public override string name { get => m_go.name; set => m_go.name = value; }
     public T GetComponent<T>() => m_go.GetComponent<T>();
-    public Component GetComponent(Type t) => m_go.GetComponent(t);
     public T[] GetComponents<T>() => m_go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => m_go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_go.GetComponentsInChildren<T>(includeInactive);

@@ -8,7 +8,6 @@ namespace UnityEngine;
 public struct LayerMask
 {
     int m_Mask;
-    public int value { get => m_Mask; set => m_Mask = value; }
     public static implicit operator int(LayerMask mask) => mask.m_Mask;
     public static implicit operator LayerMask(int value) => new LayerMask { m_Mask = value };
 }
@@ -18,7 +17,6 @@ public class Rigidbody2D : Component
 {
     public Vector2 velocity { get; set; }
     public bool isKinematic { get; set; }
-    public bool simulated { get; set; } = true;
 }
 
 public class Collider2D : Behaviour
@@ -41,10 +39,7 @@ public class BoxCollider2D : Collider2D
 public struct RaycastHit2D
 {
     public Collider2D collider { get; set; }
-    public Vector2 point { get; set; }
     public float distance { get; set; }
-    public Transform transform => collider ? collider.transform : null;
-    public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 }
 
 public static class Physics2D
@@ -80,7 +75,7 @@ public static class Physics2D
                 tmax = Math.Min(tmax, Math.Max(t1, t2));
                 hit = tmin <= tmax;
             }
-            if (hit) hits.Add(new RaycastHit2D { collider = c, point = origin + dir * tmin, distance = tmin });
+            if (hit) hits.Add(new RaycastHit2D { collider = c, distance = tmin });
         }
         hits.Sort((x, y) => x.distance.CompareTo(y.distance));
         int n = Math.Min(hits.Count, results.Length);
@@ -92,7 +87,7 @@ public static class Physics2D
     internal static void Step()
     {
         foreach (var c in Engine.comps.ToArray())
-            if (c is Rigidbody2D rb && rb.simulated && !rb.destroyed && rb.gameObject.activeInHierarchy)
+            if (c is Rigidbody2D rb && !rb.destroyed && rb.gameObject.activeInHierarchy)
                 rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
         var cols = Live(AllLayers);
         var now = new HashSet<(Collider2D, Collider2D)>();

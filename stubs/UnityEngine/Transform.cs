@@ -16,7 +16,6 @@ public class Transform : Component
     internal Transform() { }
 
     public virtual Vector3 localPosition { get => m_pos; set => m_pos = value; }
-    public Quaternion localRotation { get => m_rot; set => m_rot = value; }
     public Vector3 localScale { get => m_scale; set => m_scale = value; }
     public Vector3 position
     {
@@ -114,7 +113,7 @@ public sealed class RectTransform : Transform
     }
 
     // A screen-space canvas at the root covers the screen, so UI world positions are pixels.
-    bool ScreenRoot => !(m_parent is RectTransform) && m_go.GetComponent<Canvas>() is Canvas c && c.renderMode != RenderMode.WorldSpace;
+    bool ScreenRoot => !(m_parent is RectTransform) && m_go.GetComponent<Canvas>() is Canvas;
     Rect ParentRect => m_parent is RectTransform p ? p.rect : ScreenRoot ? new Rect(0, 0, Screen.width, Screen.height) : default;
     Vector2 AnchorRef { get { var pr = ParentRect; return pr.min + Vector2.Scale(pr.size, anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot)); } }
 
@@ -160,7 +159,7 @@ public sealed class RectTransform : Transform
 }
 
 [Flags]
-public enum DrivenTransformProperties { None = 0, AnchoredPositionX = 2, AnchoredPositionY = 4, SizeDeltaX = 4096, SizeDeltaY = 8192 }
+public enum DrivenTransformProperties { AnchoredPositionX = 2, SizeDeltaX = 4096 }
 
 // Only the editor uses what a tracker records.
 public struct DrivenRectTransformTracker

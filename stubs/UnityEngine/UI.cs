@@ -21,7 +21,7 @@ public abstract class Graphic : UIBehaviour
         foreach (var go in Engine.Scene())
             foreach (var c in go.comps)
                 if (c is Graphic g && !g.destroyed && g.raycastTarget && g.isActiveAndEnabled && g.canvas is Canvas cv && cv.isActiveAndEnabled
-                    && CanvasGroupsAllow(g.transform, x => x.blocksRaycasts) && g.rectTransform.ScreenRect().Contains(p)) top = go;
+                    && g.rectTransform.ScreenRect().Contains(p)) top = go;
         return top;
     }
     internal static bool CanvasGroupsAllow(Transform t, Func<CanvasGroup, bool> allows)
@@ -35,7 +35,7 @@ public abstract class MaskableGraphic : Graphic { }
 
 public class Image : MaskableGraphic
 {
-    public enum Type { Simple, Sliced, Tiled, Filled }
+    public enum Type { Filled = 3 }
     Sprite m_Override;
     float m_Fill = 1;
     public Sprite sprite { get; set; }
@@ -69,7 +69,6 @@ public class Slider : Selectable
     [Serializable] public class SliderEvent : UnityEvent<float> { }
     float m_Value;
     public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-    public float minValue { get; set; }
     public float maxValue { get; set; } = 1;
     public bool wholeNumbers { get; set; }
     public float value
@@ -77,7 +76,7 @@ public class Slider : Selectable
         get => m_Value;
         set
         {
-            var v = Mathf.Clamp(value, minValue, maxValue);
+            var v = Mathf.Clamp(value, 0, maxValue);
             if (wholeNumbers) v = Mathf.Round(v);
             if (v == m_Value) return;
             m_Value = v;
@@ -93,7 +92,6 @@ public class ScrollRect : UIBehaviour
     [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
     Vector2 m_Pos = new Vector2(0, 1);
     public RectTransform content { get; set; }
-    public RectTransform viewport { get; set; }
     public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
     public float verticalNormalizedPosition { get => m_Pos.y; set => normalizedPosition = new Vector2(m_Pos.x, value); }
     public Vector2 normalizedPosition
@@ -105,7 +103,7 @@ public class ScrollRect : UIBehaviour
             m_Pos = value;
             if (content)
             {
-                var view = (viewport ? viewport : (RectTransform)transform).rect.size;
+                var view = ((RectTransform)transform).rect.size;
                 var over = Vector2.Max(Vector2.zero, content.rect.size - view);
                 content.anchoredPosition -= Vector2.Scale(d, over);
             }
