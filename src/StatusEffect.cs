@@ -10,8 +10,14 @@ public class StatusEffect : MonoBehaviour, IPoolable {
 
     protected UnitRefs owner;
 
+    /// <summary>
+    /// Time since Apply, for the effects that last or act on a beat.
+    /// </summary>
+    protected float timer;
+
     public virtual void Apply(UnitRefs unit) {
         owner = unit;
+        timer = 0f;
         unit.StatusRef.Add(this);
         transform.SetParent(unit.tr, false);
     }

@@ -7,13 +7,6 @@ public class StatusHealer : StatusEffect {
     [SerializeField]
     private float Interval = 4f;
 
-    private float timer;
-
-    public override void Apply(UnitRefs unit) {
-        base.Apply(unit);
-        timer = 0f;
-    }
-
     private void Update() {
         timer += Time.deltaTime;
         if (timer >= Interval) {

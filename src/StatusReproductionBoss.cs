@@ -10,13 +10,6 @@ public class StatusReproductionBoss : StatusEffect {
     [SerializeField]
     private int Count = 2;
 
-    private float timer;
-
-    public override void Apply(UnitRefs unit) {
-        base.Apply(unit);
-        timer = 0f;
-    }
-
     private void Update() {
         timer += Time.deltaTime;
         if (timer < Interval || !owner.OnScreen) {

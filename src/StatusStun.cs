@@ -7,11 +7,8 @@ public class StatusStun : StatusEffect {
     [SerializeField]
     private float Duration = 2f;
 
-    private float timer;
-
     public override void Apply(UnitRefs unit) {
         base.Apply(unit);
-        timer = 0f;
         unit.CtrlRef.Stop(Duration);
     }
 
