@@ -3,10 +3,19 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The game's saved values, kept in PlayerPrefs.
+/// The game's saved values, kept in PlayerPrefs. PlayerPrefs can't list its keys, so the names of
+/// those written are kept, one a line, under KeyNames.
 /// </summary>
 public static class RSManager
 {
+    private const string KeyNames = "RSManager.Keys";
+
+    private static List<string> Names()
+    {
+        string names = PlayerPrefs.GetString(KeyNames);
+        return names.Length == 0 ? new List<string>() : names.Split('\n').ToList();
+    }
+
     public static int GetInt(string key, int defaultValue)
     {
         return PlayerPrefs.GetInt(key, defaultValue);
@@ -15,6 +24,12 @@ public static class RSManager
     public static void SetInt(string key, int value)
     {
         PlayerPrefs.SetInt(key, value);
+        List<string> names = Names();
+        if (!names.Contains(key))
+        {
+            names.Add(key);
+            PlayerPrefs.SetString(KeyNames, string.Join("\n", names));
+        }
     }
 
     public static bool HasKey(string key)
@@ -40,11 +55,12 @@ public static class RSManager
         if (pattern.EndsWith("*"))
         {
             string prefix = pattern.Substring(0, pattern.Length - 1);
-            List<string> keys = PlayerPrefs.Keys.Where(k => k.StartsWith(prefix)).ToList();
-            foreach (string key in keys)
+            List<string> names = Names();
+            foreach (string key in names.Where(k => k.StartsWith(prefix)))
             {
                 PlayerPrefs.DeleteKey(key);
             }
+            PlayerPrefs.SetString(KeyNames, string.Join("\n", names.Where(k => !k.StartsWith(prefix))));
         }
         else
         {

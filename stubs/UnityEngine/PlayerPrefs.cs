@@ -46,8 +46,8 @@ public static class PlayerPrefs
     static void Set(string key, object value) { data[key] = value; Save(); }
     public static void SetInt(string key, int value) { Set(key, value); }
     public static int GetInt(string key, int defaultValue = 0) => data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+    public static void SetString(string key, string value) { Set(key, value); }
+    public static string GetString(string key, string defaultValue = "") => data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
     public static bool HasKey(string key) => data.ContainsKey(key);
     public static void DeleteKey(string key) { if (data.Remove(key)) Save(); }
-    // Stand-in extra: every key there is.
-    public static IEnumerable<string> Keys => new List<string>(data.Keys);
 }
