@@ -117,6 +117,7 @@ public class GameplayTests
         Assert.Contains("Completed/Next [button] button", screen);
         Assert.Equal(1, SavedProfile().LevelUnlocked.Value);
         Assert.Equal(gold, SavedProfile().Gold.Value);
+        Assert.Equal(50, Active.GetReward(0).Gold);
 
         StartLevel(0, keepSave: true);
         ClearWaves();

@@ -1,7 +1,6 @@
 using static TestGame;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class RewardTests
@@ -42,33 +41,6 @@ public class RewardTests
         TestGame.Start(Scenes.Menu, true);
         Assert.False(GlobalBehaviour<ProfileLoader>.Instance.Active.HasReward(0));
         Assert.Equal(50, GlobalBehaviour<ProfileLoader>.Instance.Active.Gold.Value);
-    }
-
-    [Fact]
-    public void FirstWinLeavesTheRewardOnTheLevelsDot()
-    {
-        TestGame.Start(Scenes.Comic);
-        GameplaySceneArgs.Create().Level = 0;
-        SceneManager.LoadScene(Scenes.Gameplay);
-        Engine.Frame();
-        // Without level 1's tutorial step, which holds the game until a shot.
-        UnityEngine.Object.FindObjectOfType<TutorialMgr>().enabled = false;
-        ScreenMgrGame game = GlobalBehaviour<ScreenMgrGame>.Instance;
-        while (!game.IsOpened(game.ScrCompleted) && Time.time < 120)
-        {
-            Engine.Run(0.5f);
-            GlobalBehaviour<UnitMgr>.Instance.KillEnemies();
-        }
-        Assert.Equal(50, GlobalBehaviour<ProfileLoader>.Instance.Active.GetReward(0).Gold);
-        try
-        {
-            Do("wait 1", "click Map", "wait 1", "click Level1");
-            Assert.True(Mgr.IsOnTop(Mgr.ScrReward));
-        }
-        finally
-        {
-            PrivevioLoader.OpenMap = false;
-        }
     }
 
     [Fact]

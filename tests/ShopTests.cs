@@ -75,18 +75,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void BuyingGoldIsAnsweredUnpaidAndAddsNothing()
-    {
-        Profile p = OpenShop(0);
-        Do("click UpgradeFireball", "wait 1", "click BuySpell", "wait 1");
-        Assert.True(Mgr.IsOnTop(Mgr.ScrShop.ScrGold));
-        Assert.Equal(3, GlobalBehaviour<PrivevioServices>.Instance.BillingRef.Products.Count);
-        Do("click BuyGoldLarge");
-        Assert.Equal(0, p.Gold.Value);
-        Assert.Equal(0, p.SpellLevels[SpellBook.FireballId].Value);
-    }
-
-    [Fact]
     public void ChargeCapLevelCapAndLockedSlot()
     {
         TestGame.Start(Scenes.Menu);

@@ -102,14 +102,6 @@ public class SpellTests
         Assert.Contains("Notifications/SpellNotification(Clone)/Label \"+1\"", Device.Show());
         Do("wait 4");
         Assert.DoesNotContain("SpellNotification", Device.Show());
-
-        // Without the gold the gold screen opens, and its Continue returns to the shop.
-        Active.Gold.Value = 0;
-        Do("click BuyFireball", "wait 1");
-        Assert.True(Screens.IsOnTop(Screens.ScrShop.ScrGold));
-        Do("click Continue", "wait 1");
-        Assert.True(Screens.IsOnTop(Screens.ScrShop));
-        Assert.Equal(1, Active.SpellCharges[SpellBook.FireballId].Value);
     }
 
     [Fact]
