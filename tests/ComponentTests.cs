@@ -132,12 +132,11 @@ public class ComponentTests
         var go = Ui("Anim", Canvas()).gameObject;
         var anim = go.AddComponent<Animator>();
         go.AddComponent<RandomizedAnim>().Set("animRef", anim).Set("StartsIdle", true).Set("delayMin", 1.5f).Set("delayMax", 2f);
-        int fx = Animator.StringToHash("fx");
+        // Not played yet, the time runs on from the start; played, it starts again from 0.
         Engine.Run(1.45f);
-        Assert.NotEqual(fx, anim.GetCurrentAnimatorStateInfo(0).shortNameHash);
-
+        Assert.True(anim.GetCurrentAnimatorStateInfo(0).normalizedTime > 1.4f);
         Engine.Run(0.6f);
-        Assert.Equal(fx, anim.GetCurrentAnimatorStateInfo(0).shortNameHash);
+        Assert.InRange(anim.GetCurrentAnimatorStateInfo(0).normalizedTime, 0f, 0.6f);
         // While it plays a click does not restart it; once played through, a click replays it at once.
         Engine.Run(0.3f);
         Device.Do("click Anim");

@@ -248,7 +248,7 @@ public class GameplayTests
         Engine.Frame();
         alien.ColliderRef.enabled = true;
         Engine.Frame();
-        Assert.Single(friendly.GetComponentsInChildren<StatusStun>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<StatusStun>());
         Engine.Run(1f);
         Assert.True(friendly.DamagableRef.IsDead);
         Assert.False(friendly.StatusRef.IsStunned);

@@ -56,8 +56,8 @@ public static class TestGame
     /// <summary>The screen pixel of a world point, as the device takes it.</summary>
     public static string Px(float x, float y)
     {
-        Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
-        return FormattableString.Invariant($"{p.x} {p.y}");
+        Vector3 p = Camera.main.WorldToViewportPoint(new Vector3(x, y));
+        return FormattableString.Invariant($"{p.x * Screen.width} {p.y * Screen.height}");
     }
 
     /// <summary>Plays device commands in order.</summary>

@@ -7,7 +7,6 @@ namespace UnityEngine;
 
 public struct AnimatorStateInfo
 {
-    public int shortNameHash { get; internal set; }
     public float normalizedTime { get; internal set; }
 }
 
@@ -35,7 +34,7 @@ public class Animator : Behaviour
         else if (state != stateNameHash) time = 0;
         state = stateNameHash;
     }
-    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { shortNameHash = state, normalizedTime = time };
+    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = time };
 
     public void SetBool(int id, bool value) { flags[id] = value; }
     public void SetTrigger(int id) { flags[id] = true; }

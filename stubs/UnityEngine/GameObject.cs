@@ -93,20 +93,14 @@ public sealed class GameObject : Object
     public T GetComponentInChildren<T>(bool includeInactive = false)
     {
         var l = new List<T>();
-        Collect(l, includeInactive, true);
+        Collect(l, includeInactive);
         return l.Count > 0 ? l[0] : default;
     }
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-    {
-        var l = new List<T>();
-        Collect(l, includeInactive, false);
-        return l.ToArray();
-    }
-    void Collect<T>(List<T> l, bool inactive, bool first)
+    void Collect<T>(List<T> l, bool inactive)
     {
         if (!inactive && !activeInHierarchy) return;
-        foreach (var c in comps) if (c is T t) { l.Add(t); if (first) return; }
-        foreach (var ch in m_tr.children) { ch.m_go.Collect(l, inactive, first); if (first && l.Count > 0) return; }
+        foreach (var c in comps) if (c is T t) { l.Add(t); return; }
+        foreach (var ch in m_tr.children) { ch.m_go.Collect(l, inactive); if (l.Count > 0) return; }
     }
     public T GetComponentInParent<T>()
     {

@@ -159,14 +159,6 @@ internal static class Serial
 
 public class ScriptableObject : Object
 {
-    public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-    public static ScriptableObject CreateInstance(Type t)
-    {
-        var o = (ScriptableObject)Activator.CreateInstance(t, true);
-        Engine.Send(o, "Awake");
-        Engine.Send(o, "OnEnable");
-        return o;
-    }
 }
 
 public class Component : Object
@@ -178,7 +170,6 @@ public class Component : Object
     public T GetComponent<T>() => m_go.GetComponent<T>();
     public T[] GetComponents<T>() => m_go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => m_go.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_go.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
 
     internal override void Kill()
