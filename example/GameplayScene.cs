@@ -112,7 +112,6 @@ public static class GameplayScene
         go.layer = Layers.Base;
         go.transform.position = new Vector3(7.4f, -1.2f);
         BoxCollider2D col = go.AddComponent<BoxCollider2D>();
-        col.isTrigger = true;
         col.size = new Vector2(1f, 7f);
         go.AddComponent<BaseDamagable>()
             .Set("ColliderRef", col)
@@ -179,10 +178,8 @@ public static class GameplayScene
         refs.SoundRef = go.AddComponent<UnitSound>();
         refs.RailRef = go.AddComponent<UnitRail>();
         BoxCollider2D col = go.AddComponent<BoxCollider2D>();
-        col.isTrigger = true;
         refs.ColliderRef = col;
         refs.BodyRef = go.AddComponent<Rigidbody2D>();
-        refs.BodyRef.isKinematic = true;
         refs.SpriteRef = go.AddComponent<SpriteRenderer>();
         refs.AnimRef = go.AddComponent<Animator>();
         refs.ShadowRef = go.AddComponent<UnitShadow>().Set("RenderRef", Sprite(Child("Shadow", go.transform), null));

@@ -47,7 +47,6 @@ public static class GameplaySpells
         snow.enabled = false;
         snow.gameObject.layer = Layers.Spell;
         BoxCollider2D area = snow.gameObject.AddComponent<BoxCollider2D>();
-        area.isTrigger = true;
         area.size = new Vector2(40f, 10f);
         area.enabled = false;
         spells.SpellCasters = new SpellCastBase[] {

@@ -4,9 +4,9 @@ using UnityEngine;
 
 public class PrivevioBilling
 {
-    public bool IsConnected { get; set; } = true;
+    public bool IsConnected { get; } = true;
 
-    public List<object> Products { get; } = new List<object>();
+    private List<object> Products { get; } = new List<object>();
 
     public void RegisterProduct(object product)
     {

@@ -16,12 +16,10 @@ public struct LayerMask
 public class Rigidbody2D : Component
 {
     public Vector2 velocity { get; set; }
-    public bool isKinematic { get; set; }
 }
 
 public class Collider2D : Behaviour
 {
-    public bool isTrigger { get; set; }
     public Vector2 offset { get; set; }
     public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
     public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
