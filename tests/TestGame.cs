@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game as the host does, on an empty save folder of its own.
+/// Starts the game as the host does, on an empty save folder of its own, removed at the end of the run.
 /// </summary>
 public static class TestGame
 {
@@ -17,6 +17,13 @@ public static class TestGame
     {
         Environment.SetEnvironmentVariable("GAME_SAVE", save);
         Program.RegisterScenes();
+        AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+        {
+            if (Directory.Exists(save))
+            {
+                Directory.Delete(save, true);
+            }
+        };
     }
 
     /// <summary>Wipes the save unless kept, resets the engine and loads the scene.</summary>
