@@ -1,4 +1,3 @@
-using DG.Tweening;
 using PigeonCoopToolkit.Effects.Trails;
 using TMPro;
 using UnityEngine;
@@ -12,9 +11,6 @@ public static class GameplayTutorial
 {
     public static void Build()
     {
-        // DOTween's settings asset: tweens run on unscaled time, so hints and drags go on while a
-        // tutorial holds the game's time.
-        DOTween.defaultTimeScaleIndependent = true;
         GameplayScene.Globals.AddComponent<TutorialMgr>();
 
         RectTransform rect = MenuScene.Ui("Tutorial", GameplayScene.Mgr.transform);

@@ -1,4 +1,5 @@
 using System.IO;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -9,6 +10,9 @@ public static class Program
 {
     public static void RegisterScenes()
     {
+        // DOTween's settings asset: tweens run on unscaled time, so hints and drags go on while a
+        // tutorial holds the game's time.
+        DOTween.defaultTimeScaleIndependent = true;
         SceneManager.Register(Scenes.Menu, MenuScene.Build);
         SceneManager.Register(Scenes.Gameplay, GameplayScene.Build);
         // The comic's pages are art the code doesn't hold: a blank scene.
