@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class RSManager
 {
-    private const string KeyNames = "RSManager.Keys";
+    private const string KeyNames = "RSManager.Names";
 
     private static List<string> Names()
     {
