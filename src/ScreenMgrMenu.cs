@@ -35,9 +35,10 @@ public class ScreenMgrMenu : ScreenMgrBase<ScreenMgrMenu, ScreenMenuBase>
     {
         if (PrivevioLoader.OpenMap)
         {
-            // The map's back leads to the title, which stays closed until then.
-            opened.Add(ScrTitle);
+            // The map's back leads to the title, which stays closed until then. Put below the map
+            // after the push: closing it would slide its window before its Awake takes the rest.
             Push(ScrLevelSelect);
+            opened.Insert(0, ScrTitle);
         }
         else
         {

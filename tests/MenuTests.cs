@@ -159,6 +159,7 @@ public class MenuTests
         Assert.False(Mgr.ScrTitle.gameObject.activeSelf);
         Do("click Back", "wait 1");
         Assert.True(Mgr.IsOnTop(Mgr.ScrTitle));
+        Assert.Equal(0.5f, Mgr.ScrTitle.WindowRef.GetComponent<RectTransform>().anchorMin.y);
     }
 
     [Fact]
