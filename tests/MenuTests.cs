@@ -163,6 +163,18 @@ public class MenuTests
     }
 
     [Fact]
+    public void FingerDragScrollsTheMapWithinItsBounds()
+    {
+        TestGame.Start(Scenes.Menu);
+        // The map opens at its bottom, on level 1.
+        LevelMgr.LevelLastPlayed = -1;
+        Do("wait 1", "click Next", "wait 2", "down 0 300 500", "move 0 300 200");
+        Assert.Equal(1700, MenuScene.MapContent.anchoredPosition.y, 1);
+        Do("move 0 300 900", "up 0");
+        Assert.Equal(2000, MenuScene.MapContent.anchoredPosition.y, 1);
+    }
+
+    [Fact]
     public void OverlaysFollowTheTopScreen()
     {
         string[] all = { "Back", "Gold", "Shop", "Defense", "Settings", "Comic", "Notify", "Stars", "Debug" };

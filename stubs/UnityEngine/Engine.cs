@@ -61,7 +61,7 @@ public static class Engine
             if (c is MonoBehaviour mb && mb.on && !mb.destroyed) { mb.on = false; Send(mb, "OnDisable"); }
         foreach (var c in comps) { c.destroyed = true; c.gameObject.destroyed = true; }
         comps.Clear(); roots.Clear(); assets.Clear(); routines.Clear(); later.Clear();
-        Physics2D.touching.Clear(); LayoutRebuilder.marked.Clear(); Resources.Clear(); EventSystems.EventSystem.pressed.Clear();
+        Physics2D.touching.Clear(); LayoutRebuilder.marked.Clear(); Resources.Clear(); EventSystems.EventSystem.pressed.Clear(); EventSystems.EventSystem.pressedAt.Clear();
         inFrame = dirty = Application.quitting = false;
         hold = 0;
         SceneManager.pending = null;

@@ -29,6 +29,8 @@ public class EventSystem : UIBehaviour
     // The touch input module's part, run before Update: a finger going down on a UI object
     // presses it, its moves drag it and lifting releases it (handlers found up the hierarchy).
     internal static readonly Dictionary<int, GameObject> pressed = new Dictionary<int, GameObject>();
+    // Where each pressed finger went down, until its first move begins a drag from there.
+    internal static readonly Dictionary<int, Vector2> pressedAt = new Dictionary<int, Vector2>();
     internal static void Process()
     {
         for (int i = 0; i < Input.touchCount; i++)
@@ -38,15 +40,21 @@ public class EventSystem : UIBehaviour
             if (t.phase == TouchPhase.Began && UI.Graphic.Hit(t.position) is GameObject go)
             {
                 pressed[t.fingerId] = go;
+                pressedAt[t.fingerId] = t.position;
                 Execute<IPointerDownHandler>(go, h => h.OnPointerDown(e));
             }
             else if (pressed.TryGetValue(t.fingerId, out var p))
             {
-                if (t.phase == TouchPhase.Moved) Execute<IDragHandler>(p, h => h.OnDrag(e));
+                if (t.phase == TouchPhase.Moved)
+                {
+                    if (pressedAt.Remove(t.fingerId, out var at)) Execute<IBeginDragHandler>(p, h => h.OnBeginDrag(new PointerEventData(null) { position = at }));
+                    Execute<IDragHandler>(p, h => h.OnDrag(e));
+                }
                 else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                 {
                     pressed.Remove(t.fingerId);
                     Execute<IPointerUpHandler>(p, h => h.OnPointerUp(e));
+                    if (!pressedAt.Remove(t.fingerId)) Execute<IEndDragHandler>(p, h => h.OnEndDrag(e));
                 }
             }
         }

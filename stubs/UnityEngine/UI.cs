@@ -87,10 +87,10 @@ public class Slider : Selectable
 
 // Normalized positions are kept as values; a change moves the content by that share of what
 // sticks out of the view.
-public class ScrollRect : UIBehaviour
+public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
 {
     [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
-    Vector2 m_Pos = new Vector2(0, 1);
+    Vector2 m_Pos = new Vector2(0, 1), m_DragFrom, m_PosFrom;
     public RectTransform content { get; set; }
     public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
     public float verticalNormalizedPosition { get => m_Pos.y; set => normalizedPosition = new Vector2(m_Pos.x, value); }
@@ -101,15 +101,19 @@ public class ScrollRect : UIBehaviour
         {
             var d = value - m_Pos;
             m_Pos = value;
-            if (content)
-            {
-                var view = ((RectTransform)transform).rect.size;
-                var over = Vector2.Max(Vector2.zero, content.rect.size - view);
-                content.anchoredPosition -= Vector2.Scale(d, over);
-            }
+            if (content) content.anchoredPosition -= Vector2.Scale(d, Over);
             onValueChanged.Invoke(m_Pos);
         }
     }
+    Vector2 Over => Vector2.Max(Vector2.zero, content.rect.size - ((RectTransform)transform).rect.size);
+    public void OnBeginDrag(PointerEventData e) { m_DragFrom = e.position; m_PosFrom = m_Pos; }
+    // The content follows the finger from where the drag began, held within its bounds.
+    public void OnDrag(PointerEventData e)
+    {
+        Vector2 d = e.position - m_DragFrom, over = Over;
+        normalizedPosition = new Vector2(Follow(m_PosFrom.x, d.x, over.x), Follow(m_PosFrom.y, d.y, over.y));
+    }
+    static float Follow(float from, float d, float over) => over > 0 ? Mathf.Clamp01(from - d / over) : from;
 }
 
 public class RectMask2D : UIBehaviour { }
