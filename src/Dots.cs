@@ -17,7 +17,8 @@ namespace WelnoRio
 
         private RectTransform RectSelf => (RectTransform)transform;
 
-        private void Start()
+        // Awake, before the map's OnOpen, where the reward step shuts its dot until it shows it.
+        private void Awake()
         {
             RefreshStars();
             RefreshGlow();

@@ -42,6 +42,17 @@ public class MenuTutorialTests
     }
 
     [Fact]
+    public void EarlyClickOnTheRewardDotWaitsForTheStep()
+    {
+        TestGame.Start(Scenes.Menu);
+        Active.LevelUnlocked.Value = 1;
+        Active.SetReward(0, new LevelReward(50, -1));
+        Do("wait 1", "click Next", "wait 0.1", "click Level1", "wait 1");
+        Assert.False(Mgr.IsOpened(Mgr.ScrReward));
+        Assert.True(Mgr.IsOnTop(Mgr.ScrTutorial));
+    }
+
+    [Fact]
     public void ShopStepPaysOnTheFirstShopOpenAndEndsWhenTheShopCloses()
     {
         Profile p = Start(q => q.SpellsUnlocked[SpellBook.FireballId].Value = true);
