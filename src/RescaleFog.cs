@@ -29,6 +29,7 @@ public class RescaleFog : MonoBehaviour
 			gameObject.SetActive(false);
 			return;
 		}
+		gameObject.SetActive(true);
 
 		RectSelf.anchorMin = RectSelf.anchorMin.WithY(pos);
 
