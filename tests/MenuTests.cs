@@ -159,6 +159,19 @@ public class MenuTests
         Assert.False(Mgr.ScrTitle.gameObject.activeSelf);
         Do("click Back", "wait 1");
         Assert.True(Mgr.IsOnTop(Mgr.ScrTitle));
+        Assert.Equal(0.5f, Mgr.ScrTitle.WindowRef.GetComponent<RectTransform>().anchorMin.y);
+    }
+
+    [Fact]
+    public void FingerDragScrollsTheMapWithinItsBounds()
+    {
+        TestGame.Start(Scenes.Menu);
+        // The map opens at its bottom, on level 1.
+        LevelMgr.LevelLastPlayed = -1;
+        Do("wait 1", "click Next", "wait 2", "down 0 300 500", "move 0 300 200");
+        Assert.Equal(1700, MenuScene.MapContent.anchoredPosition.y, 1);
+        Do("move 0 300 900", "up 0");
+        Assert.Equal(2000, MenuScene.MapContent.anchoredPosition.y, 1);
     }
 
     [Fact]
