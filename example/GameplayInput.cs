@@ -42,8 +42,9 @@ public static class GameplayInput
         {
             SpriteRenderer sprite = Sprite("Trail" + i, trailsGo.transform, "finger_trail");
             sprite.enabled = false;
-            trails[i] = sprite.gameObject.AddComponent<FxFingerTrail>()
-                .Set("TrailRef", sprite.gameObject.AddComponent<Trail>()).Set("SpriteRef", sprite);
+            Trail trail = sprite.gameObject.AddComponent<Trail>();
+            trail.Emit = false;
+            trails[i] = sprite.gameObject.AddComponent<FxFingerTrail>().Set("TrailRef", trail).Set("SpriteRef", sprite);
             trails[i].enabled = false;
         }
 

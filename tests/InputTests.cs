@@ -86,7 +86,7 @@ public class InputTests
         Device.Do("down 1 640 360");
         Device.Do("move 1 960 540");
         Assert.True(trails.IsEnabled(1));
-        Assert.Contains("Trail1 [finger_trail] @(4.44, 2.50)", Device.Show());
+        Assert.Contains("Trail1 [finger_trail] emit @(4.44, 2.50)", Device.Show());
         Device.Do("up 1");
         Assert.False(trails.IsAnyEnabled);
     }

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using PigeonCoopToolkit.Effects.Trails;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -89,8 +90,9 @@ public static class Device
     }
 
     // One line per active object that shows something, in hierarchy order: path, "text", [sprite]
-    // (or [#RRGGBBAA] for a plain image), fill, button or button(off), slider and bar values, and
-    // @(x, y) for objects outside a canvas. A canvas group at alpha 0 hides what is under it.
+    // (or [#RRGGBBAA] for a plain image), fill, button or button(off), slider and bar values, emit for
+    // an emitting trail, a scale other than 1, w= for a rect a layout controller sizes, and @(x, y)
+    // for objects outside a canvas. A canvas group at alpha 0 hides what is under it.
     public static string Show()
     {
         var sb = new StringBuilder();
@@ -114,6 +116,8 @@ public static class Device
         foreach (var c in go.comps) Describe(c, alpha, parts);
         if (parts.Count > 0)
         {
+            if (t.localScale != Vector3.one) parts.Add(string.Format(Inv, "scale=({0:0.##}, {1:0.##})", t.localScale.x, t.localScale.y));
+            if (go.comps.Any(c => c is ILayoutSelfController)) parts.Add("w=" + N(((RectTransform)t).rect.width));
             if (!ui) parts.Add(string.Format(Inv, "@({0:0.00}, {1:0.00})", t.position.x, t.position.y));
             sb.Append(path).Append(' ').Append(string.Join(" ", parts)).Append('\n');
         }
@@ -138,6 +142,9 @@ public static class Device
                 break;
             case Button b:
                 parts.Add(b.IsActive() && b.IsInteractable() ? "button" : "button(off)");
+                break;
+            case TrailRenderer_Base tr when tr.Emit:
+                parts.Add("emit");
                 break;
             case Slider sl:
                 parts.Add("slider=" + N(sl.value));
