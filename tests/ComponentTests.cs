@@ -150,9 +150,8 @@ public class ComponentTests
     [Fact]
     public void BenchmarkTrailTogglesOneTrailAFrame()
     {
-        TestGame.Start(Scenes.Comic);
-        var trails = Enumerable.Range(0, 3).Select(i => new GameObject("T" + i).AddComponent<Trail>()).ToArray();
-        new GameObject("Bench").AddComponent<TestBenchmarkTrail>();
+        TestGame.Start("TrailBenchmark");
+        var trails = Object.FindObjectsOfType<Trail>();
         Engine.Frame();
         bool[] before = trails.Select(t => t.Emit).ToArray();
         for (int f = 0; f < 3; f++)
