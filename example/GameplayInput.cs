@@ -54,10 +54,12 @@ public static class GameplayInput
         fill.raycastTarget = false;
         indicator.gameObject.SetActive(false);
 
-        // The modes start off; PlayerInput turns them on.
+        // The modes start off; PlayerInput turns them on. GAME_POINTER set: shots fire at the held
+        // finger, faster while it drags fast.
         GameObject input = Child("Input", GameplayScene.Globals.transform);
         MonoBehaviour[] modes = {
-            input.AddComponent<InputModeShoot>(),
+            System.Environment.GetEnvironmentVariable("GAME_POINTER") == null ? input.AddComponent<InputModeShoot>()
+                : input.AddComponent<InputModeShootPointer>().Set("CurveTime", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.1f, 0.25f))),
             input.AddComponent<InputModeDrag>().Set("LayerDrag", (LayerMask)(1 << LayerTouch)).Set("Indicator", fill),
             input.AddComponent<InputModeCastGesture>(),
             input.AddComponent<InputModeCastButton>() };

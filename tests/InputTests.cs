@@ -1,4 +1,3 @@
-using Lean;
 using UnityEngine;
 using Xunit;
 
@@ -122,21 +121,17 @@ public class InputTests
     [Fact]
     public void ThePointerModeFiresFasterOnAFasterDrag()
     {
+        System.Environment.SetEnvironmentVariable("GAME_POINTER", "1");
         StartLevel();
-        InputModeShootPointer pointer = new GameObject("Pointer").AddComponent<InputModeShootPointer>();
-        pointer.enabled = false;
-        // A drag of a tenth of the screen height a frame fires four times as often.
-        pointer.Set("CurveTime", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.1f, 0.25f)));
-        pointer.Init(GlobalBehaviour<PlayerInput>.Instance, Camera.main);
-        pointer.On = true;
-        LeanFinger finger = new LeanFinger { ScreenPosition = new Vector2(900, 600), LastScreenPosition = new Vector2(900, 600) };
-        pointer.OnFingerDown(finger);
-        pointer.OnFingerDragged(finger);
+        System.Environment.SetEnvironmentVariable("GAME_POINTER", null);
+        Device.Do("down 0 900 600");
         Engine.Run(1f);
         int slow = Score.BulletsShot;
-        finger.LastScreenPosition = new Vector2(900, 528);
-        pointer.OnFingerDragged(finger);
-        Engine.Run(1f);
+        // A drag of a tenth of the screen height a frame fires four times as often.
+        for (int i = 0; i < 30; i++)
+        {
+            TestGame.Do("move 0 900 528", "move 0 900 600");
+        }
         Assert.InRange(slow, 4, 5);
         Assert.True(Score.BulletsShot - slow > 2 * slow);
     }
