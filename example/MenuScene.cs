@@ -163,10 +163,14 @@ public static class MenuScene
             RectTransform cloud = Ui("Cloud" + (i + 1), content, 200 + i * 450, 700 + i * 800, 300, 150);
             cloud.gameObject.AddComponent<RandomImage>().Set("ImageRef", Img(cloud, "cloud1"))
                 .Set("Sprites", new[] { Resources.Load<Sprite>("cloud1"), Resources.Load<Sprite>("cloud2") });
+            cloud.gameObject.AddComponent<RandomSize>();
         }
         RectTransform critter = Ui("Critter", content, 1000, 400);
         Img(critter, "critter");
         critter.gameObject.AddComponent<RandomizedAnim>().Set("animRef", critter.gameObject.AddComponent<Animator>());
+        // Its "fx" clip calls PlaySound.
+        critter.GetComponent<Animator>().AddEvent("fx", "PlaySound");
+        critter.gameObject.AddComponent<AnimationSoundEvent>().Set("sfx", "Critter");
 
         RectTransform dots = Ui("Dots", content);
         LevelButton[] buttons = new LevelButton[LevelMgr.LevelMax];

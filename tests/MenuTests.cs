@@ -177,4 +177,12 @@ public class MenuTests
         Do("click Close", "wait 1", "click Debug", "wait 1");
         Assert.Equal(new[] { "Back" }, all.Where(o => Line("Overlays/" + o) != null));
     }
+
+    [Fact]
+    public void TheMapsCritterPlaysItsSoundWhenTapped()
+    {
+        TestGame.Start(Scenes.Menu);
+        Do("wait 1", "click Next", "wait 1.5");
+        Assert.Contains("Sound play: Critter", Printed("click Critter"));
+    }
 }

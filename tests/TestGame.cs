@@ -69,6 +69,23 @@ public static class TestGame
         }
     }
 
+    /// <summary>What the game prints while the device commands play.</summary>
+    public static string Printed(params string[] lines)
+    {
+        TextWriter was = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            Do(lines);
+        }
+        finally
+        {
+            Console.SetOut(was);
+        }
+        return printed.ToString();
+    }
+
     /// <summary>The screen's line for the object at the end of that path, or null when it doesn't show.</summary>
     public static string Line(string path)
     {

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Animator (parameters and a current state whose normalizedTime grows 1 a second),
-// AnimationCurve and Gradient (both linear between keys).
+// Stand-in for Unity's Animator (parameters and a current state whose normalizedTime grows 1 a second;
+// a state's clip event reaches the object's scripts as the state starts), AnimationCurve and Gradient
+// (both linear between keys).
 using System;
 using System.Collections.Generic;
 
@@ -14,6 +15,7 @@ public struct AnimatorStateInfo
 public class Animator : Behaviour
 {
     readonly Dictionary<int, bool> flags = new Dictionary<int, bool>();
+    readonly Dictionary<int, string> events = new Dictionary<int, string>();
     int state;
     float time;
     public float speed { get; set; } = 1;
@@ -26,6 +28,9 @@ public class Animator : Behaviour
         return (int)h;
     }
 
+    // The host's part: the function a state's clip calls at its start, as the scene's controller holds it.
+    public void AddEvent(string stateName, string functionName) { events[StringToHash(stateName)] = functionName; }
+
     internal void Tick() { if (isActiveAndEnabled) time += Time.deltaTime * speed; }
 
     public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(StringToHash(stateName), layer, normalizedTime); }
@@ -34,6 +39,8 @@ public class Animator : Behaviour
         if (!float.IsNegativeInfinity(normalizedTime)) time = normalizedTime;
         else if (state != stateNameHash) time = 0;
         state = stateNameHash;
+        if (time == 0 && isActiveAndEnabled && events.TryGetValue(state, out var f))
+            foreach (var c in gameObject.comps.ToArray()) if (c is MonoBehaviour) Engine.Send(c, f);
     }
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { shortNameHash = state, normalizedTime = time };
 
