@@ -128,6 +128,8 @@ public static class GameplaySpells
         {
             MenuShop.Slot(body, i, Names[i], 150 + i * 250);
         }
+        RectTransform coins = MenuScene.Ui("Gold", shop.transform, 1100, 680, 200, 50);
+        MenuScene.Img(coins, "coins").gameObject.AddComponent<GoldOverlay>().Set("labelGold", MenuShop.Tmp("Amount", coins, 100, 25));
         ScreenMenuMoreGold gold = Screen<ScreenMenuMoreGold>("MoreGold");
         MenuScene.Label("Offer", MenuScene.Window(gold, null, "Continue", null), "Get more gold");
         shop.ScrGold = gold;

@@ -99,6 +99,7 @@ public class SpellTests
         Do("click BuyFireball");
         Assert.Equal(1, Active.SpellCharges[SpellBook.FireballId].Value);
         Assert.True(Active.Gold.Value < 500);
+        Assert.EndsWith("\"" + Active.Gold.Value + "\"", Line("Shop/Gold/Amount"));
         Assert.Contains("Notifications/SpellNotification(Clone)/Label \"+1\"", Device.Show());
         Do("wait 4");
         Assert.DoesNotContain("SpellNotification", Device.Show());
