@@ -94,7 +94,7 @@ public static class MenuShop
             .Set("SpellIcon", MenuScene.Img(MenuScene.Ui("Icon", rect, 60, 90, 80, 80), "icon"))
             .Set("SpellFrame", MenuScene.Img(MenuScene.Ui("Frame", rect, 60, 90, 90, 90), "frame0"))
             .Set("ParticlesFrame", Particles(rect)).Set("LockIcon", lockIcon)
-            .Set("SpellId", id).Set("Level2Frame", Sprites("frame"));
+            .Set("SpellId", id).Set("Level2Frame", Sprites("frame")).Set("SndBought", "ShopBought").Set("SndError", "ShopError");
     }
 
     // UiButtonUpgradeSkill is internal to the game's assembly.

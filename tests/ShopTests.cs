@@ -96,7 +96,8 @@ public class ShopTests
         p.TutMine.Value = p.TutOpenShop.Value = p.TutOpenDefense.Value = true;
         p.SpellLevels[SpellBook.FireballId].Value = SpellBook.LvlMax - 1;
         p.SpellCharges[SpellBook.FireballId].Value = SpellBook.CalcMaxCharges(SpellBook.LvlMax - 1);
-        Do("wait 1", "click Next", "wait 1", "click Shop", "wait 1", "click BuyFireball");
+        Do("wait 1", "click Next", "wait 1", "click Shop", "wait 1");
+        Assert.Contains("Sound play: ShopError", Printed("click BuyFireball"));
         Assert.Equal(5000, p.Gold.Value);
         Assert.Equal(22, p.SpellCharges[SpellBook.FireballId].Value);
         Assert.EndsWith("\"Max Level\"", Line("UpgradeFireball/Caption"));
