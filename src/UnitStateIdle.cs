@@ -1,12 +1,12 @@
 /// <summary>
-/// The unit stands. One that stood because something blocked its way walks on once the way is
-/// clear: the trigger exit can come while the one in front is still within the ray's reach.
+/// The unit stands. One that stopped walking, or stands, with its way blocked walks on once the
+/// way is clear, even if it cleared before Idle began (the trigger exit comes within the ray's reach).
 /// </summary>
 public class UnitStateIdle : UnitState {
     private bool blocked;
 
     private void OnEnable() {
-        blocked = Refs.CollisionsRef.IsCollidingRight(Refs.StatsRef.MaskStop);
+        blocked = Refs.MoveRef.Blocked || Refs.CollisionsRef.IsCollidingRight(Refs.StatsRef.MaskStop);
     }
 
     private void Update() {

@@ -4,12 +4,16 @@ using UnityEngine;
 /// Moves the unit right at UnitMgr's speed times its controller's timescale.
 /// </summary>
 public class UnitStateWalking : UnitState {
+    // Whether the way was blocked when the unit stopped walking; Idle reads it.
+    public bool Blocked;
+
     private void OnEnable() {
         SetVelocity();
     }
 
     private void OnDisable() {
         Refs.BodyRef.velocity = Vector2.zero;
+        Blocked = Refs.CollisionsRef.IsCollidingRight(Refs.StatsRef.MaskStop);
     }
 
     /// <summary>

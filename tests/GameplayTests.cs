@@ -195,6 +195,17 @@ public class GameplayTests
     }
 
     [Fact]
+    public void AlienStoppedBehindAFlinchingOneWalksOnWhenItsWayClears()
+    {
+        StartLevel(0);
+        // The one behind is stopped by it a few frames before its flinch ends: the way clears before Idle.
+        UnitRefs front = Spawn("Alien1", 0, 1f), back = Spawn("Alien1", 0, -0.39f);
+        front.CtrlRef.Hit();
+        Engine.Run(2f);
+        Assert.Equal(EUnitStates.Walking, back.StateMachineRef.StateCurrent);
+    }
+
+    [Fact]
     public void SameLevelAndWaveGenerateTheSameUnits()
     {
         StartLevel(0);
