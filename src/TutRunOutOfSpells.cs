@@ -37,7 +37,12 @@ public class TutRunOutOfSpells : TutorialEntry {
             p.SpellCharges[SpellBook.BlizzardId].OnChanged += SpellCharges_OnChanged;
         }
 
-        yield break;
+        // One step at a time: a spell run out during another step opens this one after it ends.
+        ScreenMgrGame screens = GlobalBehaviour<ScreenMgrGame>.Instance;
+        while (slotId < 0 || screens.IsOpened(screens.ScrTutorial)) {
+            yield return null;
+        }
+        Open();
     }
 
     private void SpellCharges_OnChanged(int charges) {
@@ -56,8 +61,6 @@ public class TutRunOutOfSpells : TutorialEntry {
                     slotId = i;
                 }
             }
-
-            Open();
         }
     }
 

@@ -71,6 +71,17 @@ public class TutorialTests
     }
 
     [Fact]
+    public void LevelFourStepsLastChargeOpensTheOutOfSpellsStepAfterTheStepEnds()
+    {
+        StartLevel(4, 3, SpellBook.FireballId);
+        Do("down 0 190 420", "down 1 230 420", "move 0 190 350", "move 1 230 350", "move 0 190 280", "move 1 230 280", "up 0", "up 1", "wait 1");
+        Assert.Contains("Tutorial/Root/SlotFireball/Charges \"0\"", Device.Show());
+        Do("down 0 80 640", "up 0", "wait 1", "click Close", "wait 1");
+        Assert.False(TutorialUp);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void ReplayOfLevelSixWithLightningLockedLeavesLightningAndBlizzardDisabled()
     {
         StartLevel(6, 12, SpellBook.FireballId);
