@@ -28,8 +28,9 @@ public class SpellSlot : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoin
     private int charges;
     private ObservableI32 chargesRef;
 
+    // A locked or disabled slot has none to give, so no gesture picks or casts its spell.
     public bool ChargesLeft {
-        get { return GlobalBehaviour<ProfileLoader>.Instance.Active.SpellCharges[SpellId].Value > 0; }
+        get { return !locked && GlobalBehaviour<ProfileLoader>.Instance.Active.SpellCharges[SpellId].Value > 0; }
     }
 
     public bool IsOnCooldown {

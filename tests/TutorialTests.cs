@@ -82,6 +82,16 @@ public class TutorialTests
     }
 
     [Fact]
+    public void LockedFireballIsNotCastByGestureDuringTheLightningStep()
+    {
+        StartLevel(10, 9, SpellBook.FireballId, SpellBook.LightningId);
+        Active.SpellCharges[SpellBook.FireballId].Value = 2;
+        Do("down 0 600 420", "down 1 640 420", "move 0 600 350", "move 1 640 350", "move 0 600 280", "move 1 640 280", "up 0", "up 1");
+        Assert.Equal(2, Active.SpellCharges[SpellBook.FireballId].Value);
+        Assert.True(TutorialUp);
+    }
+
+    [Fact]
     public void ReplayOfLevelSixWithLightningLockedLeavesLightningAndBlizzardDisabled()
     {
         StartLevel(6, 12, SpellBook.FireballId);
