@@ -34,7 +34,7 @@ public class SequenceSpawner : GlobalBehaviour<SequenceSpawner> {
         StartCoroutine(Run());
     }
 
-    private bool Over {
+    public bool Over {
         get { return GlobalBehaviour<ScreenMgrGame>.Instance.IsOpened(GlobalBehaviour<ScreenMgrGame>.Instance.ScrCompleted); }
     }
 

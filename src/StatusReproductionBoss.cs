@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The mega boss spawns aliens beside it now and then, from the wave's table: Count of them, on
-/// the rails below and above by turns.
+/// the rails below and above by turns; none once the game is over.
 /// </summary>
 public class StatusReproductionBoss : StatusEffect {
     [SerializeField]
@@ -12,7 +12,7 @@ public class StatusReproductionBoss : StatusEffect {
 
     private void Update() {
         timer += Time.deltaTime;
-        if (timer < Interval || !owner.OnScreen) {
+        if (timer < Interval || !owner.OnScreen || GlobalBehaviour<SequenceSpawner>.Instance.Over) {
             return;
         }
         timer = 0f;
