@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Blizzard: for power seconds its area, the whole field, turns on and every alien in it walks at
-/// the Freeze timescale.
+/// Blizzard: deals the level's Damage to every alien on screen, and for its Freeze seconds its area,
+/// the whole field, turns on and every alien in it walks at the Freeze timescale. The cast's power
+/// has no role.
 /// </summary>
 public class SpellCastBlizzard : SpellCastBase, IArea {
     [SerializeField]
@@ -15,7 +16,15 @@ public class SpellCastBlizzard : SpellCastBase, IArea {
     private float timeLeft;
 
     public override void Cast(Vector3 pos, float power) {
-        timeLeft = power;
+        timeLeft = SpellValue(SpellBook.BlizzardId, true);
+        float damage = SpellValue(SpellBook.BlizzardId, false);
+        UnitMgr units = GlobalBehaviour<UnitMgr>.Instance;
+        for (int i = units.UsedCount - 1; i >= 0; i--) {
+            UnitRefs unit = units.GetUsed(i);
+            if (unit.IsAlien && unit.OnScreen) {
+                unit.DamagableRef.ApplyDamage(damage, EDamageSource.Spell);
+            }
+        }
         AreaRef.enabled = true;
         SnowRef.enabled = true;
     }

@@ -81,12 +81,27 @@ public class SpellTests
         Assert.Equal(2, Active.SpellCharges[SpellBook.BlizzardId].Value);
         Assert.Contains("Casters/Blizzard [blizzard]", Device.Show());
         Assert.Equal(0.3f, alien.CtrlRef.TimescaleFreeze);
+        Engine.Run(1.1f); // the blow's flinch, slowed too
         float x = alien.tr.position.x;
         Engine.Run(1);
         Assert.Equal(1.5f * 0.3f, alien.tr.position.x - x, 0.01f);
         Engine.Run(4);
         Assert.Equal(1f, alien.CtrlRef.TimescaleFreeze);
         Assert.DoesNotContain("Casters/Blizzard", Device.Show());
+    }
+
+    [Fact]
+    public void BlizzardAtLevelTwoHurtsAndFreezesAsTheShopSays()
+    {
+        StartLevel();
+        Active.SpellLevels[SpellBook.BlizzardId].Value = 1;
+        UnitRefs alien = Spawn("Alien1", 4, 3f);
+        Spells.CastSpell(SpellBook.BlizzardId);
+        Assert.Equal(0.76f, alien.DamagableRef.Health, 3);
+        Engine.Run(3.9f);
+        Assert.Equal(0.3f, alien.CtrlRef.TimescaleFreeze);
+        Engine.Run(0.2f);
+        Assert.Equal(1f, alien.CtrlRef.TimescaleFreeze);
     }
 
     [Fact]
