@@ -5,13 +5,16 @@ public class GoldMine
 {
     public int AccumulatedGold;
 
-    private float part;
+    /// <summary>
+    /// The gold not yet whole.
+    /// </summary>
+    public float Part;
 
     public void Gather(float goldPerMinute, float seconds)
     {
-        part += goldPerMinute * seconds / 60f;
-        int whole = (int)part;
+        Part += goldPerMinute * seconds / 60f;
+        int whole = (int)Part;
         AccumulatedGold += whole;
-        part -= whole;
+        Part -= whole;
     }
 }

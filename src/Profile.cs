@@ -20,6 +20,12 @@ public class Profile
     public readonly ObservableI32 ShieldLevel = new ObservableI32();
     public readonly ObservableI32 ObstaclesLevel = new ObservableI32();
     public readonly ObservableBool[] GoldMineUnlocked = NewBools(GoldMineCount);
+    public readonly ObservableI32[] GoldMineGold = NewInts(GoldMineCount);
+
+    /// <summary>
+    /// When each mine's gold was last counted, by CollectGoldMgr's clock; 0 before the first time.
+    /// </summary>
+    public readonly ObservableI32[] GoldMineTime = NewInts(GoldMineCount);
 
     public readonly ObservableBool TutDrag = new ObservableBool();
     public readonly ObservableBool TutGetReward = new ObservableBool();
@@ -89,6 +95,8 @@ public class Profile
         for (int i = 0; i < GoldMineCount; i++)
         {
             Read(GoldMineUnlocked[i], "GoldMineUnlocked" + i);
+            Read(GoldMineGold[i], "GoldMineGold" + i);
+            Read(GoldMineTime[i], "GoldMineTime" + i);
         }
         Read(TutDrag, "TutDrag");
         Read(TutGetReward, "TutGetReward");
@@ -121,6 +129,8 @@ public class Profile
         for (int i = 0; i < GoldMineCount; i++)
         {
             Write(GoldMineUnlocked[i].Value ? 1 : 0, "GoldMineUnlocked" + i);
+            Write(GoldMineGold[i].Value, "GoldMineGold" + i);
+            Write(GoldMineTime[i].Value, "GoldMineTime" + i);
         }
         Write(TutDrag.Value ? 1 : 0, "TutDrag");
         Write(TutGetReward.Value ? 1 : 0, "TutGetReward");
@@ -163,6 +173,8 @@ public class Profile
         for (int i = 0; i < GoldMineCount; i++)
         {
             GoldMineUnlocked[i].Value = other.GoldMineUnlocked[i].Value;
+            GoldMineGold[i].Value = other.GoldMineGold[i].Value;
+            GoldMineTime[i].Value = other.GoldMineTime[i].Value;
         }
         TutDrag.Value = other.TutDrag.Value;
         TutGetReward.Value = other.TutGetReward.Value;

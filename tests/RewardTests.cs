@@ -125,4 +125,15 @@ public class RewardTests
         Assert.Equal(5, p.Gold.Value);
         Assert.Equal(0, GlobalBehaviour<CollectGoldMgr>.Instance.GetMine(0).AccumulatedGold);
     }
+
+    [Fact]
+    public void MineGoldGatheredBeforeALevelIsKeptAndGrownAfterIt()
+    {
+        Start(2);
+        Do("wait 30", "click Level3", "wait 33");
+        ((ScreenCompleted)GlobalBehaviour<ScreenMgrGame>.Instance.ScrCompleted).BackClicked();
+        Do("wait 1");
+        PrivevioLoader.OpenMap = false;
+        Assert.Equal(10, GlobalBehaviour<CollectGoldMgr>.Instance.GetMine(0).AccumulatedGold);
+    }
 }
