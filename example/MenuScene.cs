@@ -239,7 +239,6 @@ public static class MenuScene
         Button shop = Btn("Shop", rect, 1180, 300, map.OpenShop);
         Button defense = Btn("Defense", rect, 1180, 450, map.OpenDefense);
         RectTransform notify = Ui("Notify", rect, 100, 450);
-        Img(notify, "bell");
         notify.gameObject.SetActive(false);
         RectTransform stars = Ui("Stars", rect, 640, 680, 200, 50);
         Img(stars, "star");
@@ -255,7 +254,7 @@ public static class MenuScene
             .Set("lockDefense", Img(Ui("Lock", defense.transform), "lock").gameObject)
             .Set("buttonSettings", Btn("Settings", rect, 100, 100, () => Mgr.Push(Mgr.ScrSettings)))
             .Set("buttonComic", Btn("Comic", rect, 100, 250, map.OpenComic))
-            .Set("buttonNotify", notify.gameObject.AddComponent<UiButtonCollectNotification>())
+            .Set("buttonNotify", notify.gameObject.AddComponent<UiButtonCollectNotification>().Set("bellRef", Img(notify, "bell")))
             .Set("stars", stars.gameObject.AddComponent<StarsOverlay>().Set("labelRef", starsLabel))
             .Set("debugK2p", Btn("Debug", rect, 640, 40, () => Mgr.Push(Mgr.ScrDebug)).gameObject);
         Mgr.OverlaysRef = Overlays;

@@ -169,7 +169,8 @@ public class MenuTests
         Do("wait 1");
         Assert.DoesNotContain(all, o => Line("Overlays/" + o) != null);
         Do("click Next", "wait 1");
-        Assert.Equal(all, all.Where(o => Line("Overlays/" + o) != null));
+        // No mine is open, so the bell stays hidden.
+        Assert.Equal(all.Where(o => o != "Notify"), all.Where(o => Line("Overlays/" + o) != null));
         Assert.EndsWith("Count \"0/20\"", Line("Stars/Count"));
         Assert.EndsWith("Shop [button] button(off)", Line("Overlays/Shop"));
         Do("click Settings", "wait 1");
