@@ -119,7 +119,7 @@ public class PlayerState : GlobalBehaviour<PlayerState>, IGlobal {
         if(!Endless && profile.LevelUnlocked.Value==GlobalBehaviour<LevelMgr>.Instance.Level) {
             profile.LevelUnlocked.Value++;
             // The first win leaves the level's reward on its map dot.
-            LevelData data=GlobalBehaviour<LevelMgr>.Instance.Data;
+            LevelData data = GlobalBehaviour<LevelMgr>.Instance.Data;
             profile.SetReward(GlobalBehaviour<LevelMgr>.Instance.Level, new LevelReward(data.RewardGold, data.RewardTrophy));
         }
     }
