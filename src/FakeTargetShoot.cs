@@ -16,10 +16,6 @@ public class FakeTargetShoot : Targetable, IPoolable {
     public void OnUnpooled() {
     }
 
-    public void OnSpawned() {
-        gameObject.SetActive(true);
-    }
-
     public void OnPooled() {
     }
 }

@@ -2,9 +2,8 @@ using UnityEngine;
 
 public class FakeTargetShootMgr : PoolBehaviour<FakeTargetShootMgr, FakeTargetShoot> {
     public FakeTargetShoot Spawn(Vector3 pos) {
-        FakeTargetShoot target = pool.Get(true);
+        FakeTargetShoot target = pool.Get();
         target.transform.position = pos;
-        target.OnSpawned();
         return target;
     }
 }
