@@ -10,10 +10,6 @@ public abstract class InfoEntry<T> where T : InfoContext
 {
     protected bool waitingForClose;
 
-    protected InfoEntry()
-    {
-    }
-
     public abstract IEnumerator WaitForShow();
 
     protected abstract void Open();
