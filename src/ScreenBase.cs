@@ -17,7 +17,6 @@ public class ScreenBase : MonoBehaviour
     public virtual void OnOpen()
     {
         open = true;
-        gameObject.SetActive(true);
         if (WindowRef != null)
         {
             // A close still sliding out must not end this opening.
