@@ -8,7 +8,7 @@ public class ProfileLoader : GlobalBehaviour<ProfileLoader>
     private Profile active;
 
     /// <summary>
-    /// Loads slot 0 on first use, should anything ask before this object's Awake.
+    /// Loads slot 0 on first use.
     /// </summary>
     public Profile Active
     {
@@ -35,14 +35,6 @@ public class ProfileLoader : GlobalBehaviour<ProfileLoader>
     private void Awake()
     {
         InitInstance();
-    }
-
-    protected override void InitSelf()
-    {
-        if (active == null)
-        {
-            Load(0);
-        }
     }
 
     /// <summary>
