@@ -130,7 +130,7 @@ public class PlayerInput : GlobalBehaviour<PlayerInput> {
 
     private void LeanTouch_OnFingerDrag(LeanFinger finger) {
         // A finger that leaves the obstacle before the drag starts goes on as a swipe.
-        if (modeCurrent == ModeDrag && !ModeDrag.IsDragging) {
+        if (modeCurrent == (IInputMode)ModeDrag && !ModeDrag.IsDragging) {
             SetMode(ModeShootAllowed);
         }
         if (modeCurrent != null) {
