@@ -48,24 +48,17 @@ public static class RSManager
     }
 
     /// <summary>
-    /// Deletes the key, or with a trailing '*' every key starting with what comes before it.
+    /// Deletes every key starting with the pattern's part before its trailing '*'.
     /// </summary>
     public static void RemoveAllWithoutChecking(string pattern)
     {
-        if (pattern.EndsWith("*"))
+        string prefix = pattern.TrimEnd('*');
+        List<string> names = Names();
+        foreach (string key in names.Where(k => k.StartsWith(prefix)))
         {
-            string prefix = pattern.Substring(0, pattern.Length - 1);
-            List<string> names = Names();
-            foreach (string key in names.Where(k => k.StartsWith(prefix)))
-            {
-                PlayerPrefs.DeleteKey(key);
-            }
-            PlayerPrefs.SetString(KeyNames, string.Join("\n", names.Where(k => !k.StartsWith(prefix))));
+            PlayerPrefs.DeleteKey(key);
         }
-        else
-        {
-            PlayerPrefs.DeleteKey(pattern);
-        }
+        PlayerPrefs.SetString(KeyNames, string.Join("\n", names.Where(k => !k.StartsWith(prefix))));
         PlayerPrefs.Save();
     }
 }
