@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// An effect on a unit, carried along under it. Pooled ones come from a StatusEffectMgr and go
-/// back to it on Remove.
+/// An effect on a unit, carried along under it. It comes from a StatusEffectMgr and goes back to
+/// it on Remove.
 /// </summary>
 public class StatusEffect : MonoBehaviour, IPoolable {
     [HideInInspector]
@@ -25,10 +25,8 @@ public class StatusEffect : MonoBehaviour, IPoolable {
     public virtual void Remove() {
         owner.StatusRef.Remove(this);
         owner = null;
-        if (Mgr != null) {
-            transform.SetParent(Mgr.transform, false);
-            Mgr.Recycle(this);
-        }
+        transform.SetParent(Mgr.transform, false);
+        Mgr.Recycle(this);
     }
 
     public virtual void OnCreated() {
