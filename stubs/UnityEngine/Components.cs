@@ -74,14 +74,17 @@ public class SpriteRenderer : Renderer
     public Bounds bounds => new Bounds(transform.position, sprite ? new Vector3(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y)) : Vector3.zero);
 }
 
-// Holds its particle count; no particles are drawn.
+// Holds its particle count and shape; no particles are drawn.
 public class ParticleSystem : Component
 {
+    // As in Unity, a handle that writes through to its system.
     public struct ShapeModule
     {
-        public Vector3 box { get; set; }
+        internal ParticleSystem system;
+        public Vector3 box { get => system.m_Box; set => system.m_Box = value; }
     }
-    public ShapeModule shape => default;
+    Vector3 m_Box;
+    public ShapeModule shape => new ShapeModule { system = this };
     public int maxParticles { get; set; } = 1000;
     public void Play() { }
 }
