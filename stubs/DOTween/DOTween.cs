@@ -23,16 +23,10 @@ namespace DG.Tweening
             return new Sequence();
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static void Kill(object targetOrId)
         {
-            int count = 0;
             foreach (Tween t in tweens.ToArray())
-            {
-                if (t.killed || t.nested || !Equals(t.target, targetOrId)) continue;
-                t.Kill(complete);
-                count++;
-            }
-            return count;
+                if (!t.nested && Equals(t.target, targetOrId)) t.Kill();
         }
 
         // Tweens play on their own from the frame after they are made (DOTween's default autoplay).

@@ -10,14 +10,11 @@ namespace DG.Tweening
 
     public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InCubic, InOutCubic, InOutCirc, OutBounce }
 
-    public enum LoopType { Restart, Yoyo }
-
     public abstract class Tween
     {
         internal object target;
         internal float duration, delay, elapsed, at;
         internal int loops = 1, done;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal bool unscaled = DOTween.defaultTimeScaleIndependent;
         internal bool speedBased, started, killed, nested;
@@ -40,7 +37,7 @@ namespace DG.Tweening
             float d = Math.Max(duration, 1e-4f);
             while (t >= (done + 1) * d)
             {
-                ApplyLoop(d);
+                Apply(d);
                 done++;
                 if (onStepComplete != null) onStepComplete();
                 if (loops >= 0 && done >= loops)
@@ -52,13 +49,8 @@ namespace DG.Tweening
                 if (killed) return true;
             }
             elapsed = t;
-            ApplyLoop(t - done * d);
+            Apply(t - done * d);
             return false;
-        }
-
-        void ApplyLoop(float t)
-        {
-            Apply(loopType == LoopType.Yoyo && done % 2 == 1 ? duration - t : t);
         }
 
         // Kill(true): an endless tween ends with the loop it is in.

@@ -25,10 +25,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
             t.loops = loops;
-            t.loopType = loopType;
             return t;
         }
 
@@ -121,15 +120,14 @@ namespace DG.Tweening
                 (a, b, t) => a + (b - a) * t, (a, b) => 0);
         }
 
-        public static Tweener DOVerticalNormalizedPos(this ScrollRect target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOVerticalNormalizedPos(this ScrollRect target, float endValue, float duration)
         {
-            return Float(target, () => target.verticalNormalizedPosition, y => target.verticalNormalizedPosition = snapping ? Mathf.Round(y) : y,
-                endValue, duration);
+            return Float(target, () => target.verticalNormalizedPosition, y => target.verticalNormalizedPosition = y, endValue, duration);
         }
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return Vector(target, () => target.position, p => target.position = p, endValue, duration, snapping);
+            return Vector(target, () => target.position, p => target.position = p, endValue, duration);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -137,12 +135,12 @@ namespace DG.Tweening
             return Vector(target, () => target.localPosition, p => target.localPosition = p, endValue, duration, snapping);
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             return Float(target, () => target.localPosition.y, y =>
             {
                 Vector3 p = target.localPosition;
-                p.y = snapping ? Mathf.Round(y) : y;
+                p.y = y;
                 target.localPosition = p;
             }, endValue, duration);
         }

@@ -9,7 +9,6 @@ public class EnergyBar : MonoBehaviour
     // The filled part, 0 to 1.
     public float ValueF
     {
-        get { return valueMax > 0 ? Mathf.Clamp01(valueCurrent / (float)valueMax) : 0f; }
         set { valueCurrent = Mathf.RoundToInt(value * valueMax); }
     }
 

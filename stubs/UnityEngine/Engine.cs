@@ -13,7 +13,7 @@ public static class Engine
     internal static readonly List<Component> comps = new List<Component>();
     internal static readonly List<Transform> roots = new List<Transform>(), assets = new List<Transform>();
     internal static readonly List<Coroutine> routines = new List<Coroutine>();
-    internal static readonly List<(Object obj, double at)> later = new List<(Object, double)>();
+    internal static readonly List<Object> later = new List<Object>();
     internal static bool inFrame, dirty;
     internal static int hold;
     static readonly Dictionary<(Type, string), (MethodInfo, int)> methods = new Dictionary<(Type, string), (MethodInfo, int)>();
@@ -40,8 +40,7 @@ public static class Engine
             Call("LateUpdate");
             LayoutRebuilder.Run();
             Step(true);
-            foreach (var l in later.ToArray())
-                if (l.at <= Time.t) { later.Remove(l); Object.DestroyImmediate(l.obj); }
+            foreach (var o in later.ToArray()) { later.Remove(o); Object.DestroyImmediate(o); }
             comps.RemoveAll(c => c.destroyed);
             SceneManager.Load();
         }

@@ -7,11 +7,9 @@ namespace UnityEngine.EventSystems;
 [RequireComponent(typeof(RectTransform))]
 public abstract class UIBehaviour : MonoBehaviour
 {
-    protected virtual void Awake() { }
     protected virtual void OnEnable() { }
     protected virtual void Start() { }
     protected virtual void OnDisable() { }
-    protected virtual void OnDestroy() { }
     public virtual bool IsActive() => isActiveAndEnabled;
 }
 
@@ -19,11 +17,7 @@ public class EventSystem : UIBehaviour
 {
     static EventSystem m_Current;
     // The scene's event system; one is made when the scene has none.
-    public static EventSystem current
-    {
-        get => m_Current ? m_Current : (m_Current = FindObjectOfType<EventSystem>() ?? new GameObject("EventSystem").AddComponent<EventSystem>());
-        set => m_Current = value;
-    }
+    public static EventSystem current => m_Current ? m_Current : (m_Current = FindObjectOfType<EventSystem>() ?? new GameObject("EventSystem").AddComponent<EventSystem>());
     protected override void OnEnable() { if (!m_Current) m_Current = this; }
 
     // The touch input module's part, run before Update: a finger going down on a UI object
@@ -72,17 +66,8 @@ public class EventSystem : UIBehaviour
                 }
     }
 
-    public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
-    // True when the finger (any one for -1) is over a raycast target of an active canvas.
-    public bool IsPointerOverGameObject(int pointerId)
-    {
-        for (int i = 0; i < Input.touchCount; i++)
-        {
-            var t = Input.GetTouch(i);
-            if (pointerId < 0 || t.fingerId == pointerId) return UI.Graphic.Over(t.position);
-        }
-        return false;
-    }
+    // True when the first finger is over a raycast target of an active canvas.
+    public bool IsPointerOverGameObject() => Input.touchCount > 0 && UI.Graphic.Over(Input.GetTouch(0).position);
 }
 
 public class PointerEventData

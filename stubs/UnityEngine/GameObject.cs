@@ -90,17 +90,16 @@ public sealed class GameObject : Object
         foreach (var c in comps) if (c is T t) l.Add(t);
         return l.ToArray();
     }
-    public T GetComponentInChildren<T>(bool includeInactive = false)
+    public T GetComponentInChildren<T>()
     {
-        var l = new List<T>();
-        Collect(l, includeInactive);
-        return l.Count > 0 ? l[0] : default;
-    }
-    void Collect<T>(List<T> l, bool inactive)
-    {
-        if (!inactive && !activeInHierarchy) return;
-        foreach (var c in comps) if (c is T t) { l.Add(t); return; }
-        foreach (var ch in m_tr.children) { ch.m_go.Collect(l, inactive); if (l.Count > 0) return; }
+        if (!activeInHierarchy) return default;
+        foreach (var c in comps) if (c is T t) return t;
+        foreach (var ch in m_tr.children)
+        {
+            var r = ch.m_go.GetComponentInChildren<T>();
+            if (r != null) return r;
+        }
+        return default;
     }
     public T GetComponentInParent<T>()
     {

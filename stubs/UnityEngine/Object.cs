@@ -23,7 +23,7 @@ public class Object
 
     internal virtual void Kill() { destroyed = true; }
 
-    public static void Destroy(Object obj, float t = 0) { if (!Dead(obj)) Engine.later.Add((obj, Time.t + t)); }
+    public static void Destroy(Object obj) { if (!Dead(obj)) Engine.later.Add(obj); }
     public static void DestroyImmediate(Object obj) { if (!Dead(obj)) obj.Kill(); }
     public static void DontDestroyOnLoad(Object target)
     {
@@ -41,7 +41,7 @@ public class Object
         foreach (var t in Found<T>(includeInactive)) return t;
         return null;
     }
-    public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object => new List<T>(Found<T>(includeInactive)).ToArray();
+    public static T[] FindObjectsOfType<T>() where T : Object => new List<T>(Found<T>(false)).ToArray();
 
     public static T Instantiate<T>(T original) where T : Object => Clone(original, null);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent);
@@ -169,7 +169,7 @@ public class Component : Object
     public override string name { get => m_go.name; set => m_go.name = value; }
     public T GetComponent<T>() => m_go.GetComponent<T>();
     public T[] GetComponents<T>() => m_go.GetComponents<T>();
-    public T GetComponentInChildren<T>(bool includeInactive = false) => m_go.GetComponentInChildren<T>(includeInactive);
+    public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
     public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
 
     internal override void Kill()

@@ -20,8 +20,7 @@ public class Rigidbody2D : Component
 
 public class Collider2D : Behaviour
 {
-    public Vector2 offset { get; set; }
-    public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
+    public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 }
 
@@ -30,7 +29,7 @@ public class BoxCollider2D : Collider2D
     public Vector2 size { get; set; } = Vector2.one;
     public override Bounds bounds
     {
-        get { var s = transform.lossyScale; return new Bounds(transform.TransformPoint(offset), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0)); }
+        get { var s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0)); }
     }
 }
 

@@ -4,14 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine;
 
 public static class PlayerPrefs
 {
     static readonly Dictionary<string, object> data = new Dictionary<string, object>();
-    static readonly JsonSerializerOptions options = new JsonSerializerOptions { WriteIndented = true, NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals };
+    static readonly JsonSerializerOptions options = new JsonSerializerOptions { WriteIndented = true };
 
     static PlayerPrefs() { Load(); }
 
@@ -21,7 +20,7 @@ public static class PlayerPrefs
     }
     static string FilePath => Path.Combine(Folder, "prefs.json");
 
-    // The file holds {"int": {...}, "float": {...}, "string": {...}}.
+    // The file holds {"int": {...}, "string": {...}}.
     internal static void Load()
     {
         data.Clear();
@@ -29,16 +28,16 @@ public static class PlayerPrefs
         using var doc = JsonDocument.Parse(File.ReadAllText(FilePath));
         foreach (var kind in doc.RootElement.EnumerateObject())
             foreach (var p in kind.Value.EnumerateObject())
-                data[p.Name] = kind.Name == "int" ? p.Value.GetInt32() : kind.Name == "float" ? p.Value.GetSingle() : (object)p.Value.GetString();
+                data[p.Name] = kind.Name == "int" ? p.Value.GetInt32() : (object)p.Value.GetString();
     }
 
     public static void Save()
     {
         var o = new Dictionary<string, SortedDictionary<string, object>>
         {
-            ["int"] = new SortedDictionary<string, object>(), ["float"] = new SortedDictionary<string, object>(), ["string"] = new SortedDictionary<string, object>()
+            ["int"] = new SortedDictionary<string, object>(), ["string"] = new SortedDictionary<string, object>()
         };
-        foreach (var kv in data) o[kv.Value is int ? "int" : kv.Value is float ? "float" : "string"][kv.Key] = kv.Value;
+        foreach (var kv in data) o[kv.Value is int ? "int" : "string"][kv.Key] = kv.Value;
         Directory.CreateDirectory(Folder);
         File.WriteAllText(FilePath, JsonSerializer.Serialize(o, options));
     }

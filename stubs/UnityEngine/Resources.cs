@@ -52,9 +52,8 @@ public static class Resources
         if (t == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : e.GetRawText();
         if (t == typeof(bool)) return e.GetBoolean();
         if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt64());
-        if (t.IsPrimitive || t == typeof(decimal)) return Convert.ChangeType(e.GetDouble(), t, CultureInfo.InvariantCulture);
+        if (t.IsPrimitive) return Convert.ChangeType(e.GetDouble(), t, CultureInfo.InvariantCulture);
         if (t == typeof(LayerMask)) return (LayerMask)e.GetInt32();
-        if (t == typeof(Type)) return FindType(e.GetString());
         if (t == typeof(AnimationCurve))
         {
             var k = new List<Keyframe>();
@@ -86,14 +85,5 @@ public static class Resources
         var o = t == typeof(Color) ? Color.black : Activator.CreateInstance(t, true);
         Fill(o, e);
         return o;
-    }
-
-    static Type FindType(string name)
-    {
-        var t = Type.GetType(name);
-        if (t != null) return t;
-        foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-            if ((t = a.GetType(name)) != null) return t;
-        return null;
     }
 }

@@ -27,7 +27,7 @@ public class Transform : Component
         get => m_parent == null ? m_rot : m_parent.rotation * m_rot;
         set => m_rot = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value;
     }
-    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+    public Vector3 eulerAngles { set => rotation = Quaternion.Euler(value); }
     public Vector3 lossyScale => m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale);
 
     public Vector3 TransformPoint(Vector3 p)
@@ -42,13 +42,12 @@ public class Transform : Component
     }
     static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-    public Transform parent { get => m_parent; set => SetParent(value); }
+    public Transform parent => m_parent;
     public Transform root => m_parent == null ? this : m_parent.root;
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
     public bool IsChildOf(Transform p) => this == p || (m_parent != null && m_parent.IsChildOf(p));
 
-    public void SetParent(Transform p) { SetParent(p, true); }
     public void SetParent(Transform p, bool worldPositionStays)
     {
         if (p == m_parent || (p != null && p.IsChildOf(this))) return;
@@ -153,7 +152,7 @@ public sealed class RectTransform : Transform
     {
         var c = new Vector3[4];
         GetWorldCorners(c);
-        Vector2 min = Vector3.Min(c[0], c[2]), max = Vector3.Max(c[0], c[2]);
+        Vector2 min = Vector2.Min(c[0], c[2]), max = Vector2.Max(c[0], c[2]);
         return new Rect(min, max - min);
     }
 }

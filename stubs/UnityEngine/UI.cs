@@ -89,10 +89,8 @@ public class Slider : Selectable
 // sticks out of the view.
 public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
 {
-    [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
     Vector2 m_Pos = new Vector2(0, 1), m_DragFrom, m_PosFrom;
     public RectTransform content { get; set; }
-    public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
     public float verticalNormalizedPosition { get => m_Pos.y; set => normalizedPosition = new Vector2(m_Pos.x, value); }
     public Vector2 normalizedPosition
     {
@@ -102,7 +100,6 @@ public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
             var d = value - m_Pos;
             m_Pos = value;
             if (content) content.anchoredPosition -= Vector2.Scale(d, Over);
-            onValueChanged.Invoke(m_Pos);
         }
     }
     Vector2 Over => Vector2.Max(Vector2.zero, content.rect.size - ((RectTransform)transform).rect.size);
