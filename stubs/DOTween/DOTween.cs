@@ -14,8 +14,7 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return new TweenerCore<float>(null, getter, setter, endValue, duration,
-                (a, b, t) => a + (b - a) * t, (a, b) => Mathf.Abs(b - a));
+            return ShortcutExtensions.Float(null, getter, setter, endValue, duration);
         }
 
         public static Sequence Sequence()

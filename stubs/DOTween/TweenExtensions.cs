@@ -73,7 +73,7 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Tweener Float(object target, DOGetter<float> get, DOSetter<float> set, float end, float duration)
+        internal static Tweener Float(object target, DOGetter<float> get, DOSetter<float> set, float end, float duration)
         {
             return new TweenerCore<float>(target, get, set, end, duration,
                 (a, b, t) => a + (b - a) * t, (a, b) => Mathf.Abs(b - a));

@@ -97,12 +97,4 @@ public class CanvasGroup : Behaviour
     float m_Alpha = 1;
     public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
     public bool interactable { get; set; } = true;
-
-    // Enabled groups on the way up to the root.
-    internal static IEnumerable<CanvasGroup> Above(Transform t)
-    {
-        for (; t != null; t = t.parent)
-            foreach (var g in t.GetComponents<CanvasGroup>())
-                if (g.enabled) yield return g;
-    }
 }

@@ -149,9 +149,8 @@ public static class Device
             case Slider sl:
                 parts.Add("slider=" + N(sl.value));
                 break;
-            case MonoBehaviour m when !(m is UIBehaviour) && (Member(m, "valueCurrent") ?? Member(m, "value")) is IConvertible v && !(v is string):
-                var max = Member(m, "valueMax");
-                parts.Add("bar=" + N(v.ToSingle(Inv)) + (max is IConvertible mx ? "/" + N(mx.ToSingle(Inv)) : ""));
+            case EnergyBar bar:
+                parts.Add("bar=" + N(bar.valueCurrent) + "/" + N(bar.valueMax));
                 break;
         }
     }

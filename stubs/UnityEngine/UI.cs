@@ -24,11 +24,6 @@ public abstract class Graphic : UIBehaviour
                     && g.rectTransform.ScreenRect().Contains(p)) top = go;
         return top;
     }
-    internal static bool CanvasGroupsAllow(Transform t, Func<CanvasGroup, bool> allows)
-    {
-        foreach (var g in CanvasGroup.Above(t)) if (!allows(g)) return false;
-        return true;
-    }
 }
 
 public abstract class MaskableGraphic : Graphic { }
@@ -52,7 +47,14 @@ public class Text : MaskableGraphic
 public class Selectable : UIBehaviour
 {
     public bool interactable { get; set; } = true;
-    public virtual bool IsInteractable() => interactable && Graphic.CanvasGroupsAllow(transform, g => g.interactable);
+    // Enabled canvas groups on the way up to the root may turn it off.
+    public virtual bool IsInteractable()
+    {
+        for (var t = transform; t != null; t = t.parent)
+            foreach (var g in t.GetComponents<CanvasGroup>())
+                if (g.enabled && !g.interactable) return false;
+        return interactable;
+    }
     public virtual void OnPointerEnter(PointerEventData eventData) { }
     public virtual void OnPointerExit(PointerEventData eventData) { }
 }
