@@ -25,7 +25,9 @@ namespace DG.Tweening
         public static void Kill(object targetOrId)
         {
             foreach (Tween t in tweens.ToArray())
+            {
                 if (!t.nested && Equals(t.target, targetOrId)) t.Kill();
+            }
         }
 
         // Tweens play on their own from the frame after they are made (DOTween's default autoplay).
