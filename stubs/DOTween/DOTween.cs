@@ -14,8 +14,7 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return new TweenerCore<float>(null, getter, setter, endValue, duration,
-                (a, b, t) => a + (b - a) * t, (a, b) => Mathf.Abs(b - a));
+            return ShortcutExtensions.Float(null, getter, setter, endValue, duration);
         }
 
         public static Sequence Sequence()
@@ -23,16 +22,12 @@ namespace DG.Tweening
             return new Sequence();
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static void Kill(object targetOrId)
         {
-            int count = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (t.killed || t.nested || !Equals(t.target, targetOrId)) continue;
-                t.Kill(complete);
-                count++;
+                if (!t.nested && Equals(t.target, targetOrId)) t.Kill();
             }
-            return count;
         }
 
         // Tweens play on their own from the frame after they are made (DOTween's default autoplay).

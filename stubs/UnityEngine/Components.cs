@@ -74,14 +74,17 @@ public class SpriteRenderer : Renderer
     public Bounds bounds => new Bounds(transform.position, sprite ? new Vector3(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y)) : Vector3.zero);
 }
 
-// Holds its particle count; no particles are drawn.
+// Holds its particle count and shape; no particles are drawn.
 public class ParticleSystem : Component
 {
+    // As in Unity, a handle that writes through to its system.
     public struct ShapeModule
     {
-        public Vector3 box { get; set; }
+        internal ParticleSystem system;
+        public Vector3 box { get => system.m_Box; set => system.m_Box = value; }
     }
-    public ShapeModule shape => default;
+    Vector3 m_Box;
+    public ShapeModule shape => new ShapeModule { system = this };
     public int maxParticles { get; set; } = 1000;
     public void Play() { }
 }
@@ -94,12 +97,4 @@ public class CanvasGroup : Behaviour
     float m_Alpha = 1;
     public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
     public bool interactable { get; set; } = true;
-
-    // Enabled groups on the way up to the root.
-    internal static IEnumerable<CanvasGroup> Above(Transform t)
-    {
-        for (; t != null; t = t.parent)
-            foreach (var g in t.GetComponents<CanvasGroup>())
-                if (g.enabled) yield return g;
-    }
 }

@@ -24,11 +24,6 @@ public abstract class Graphic : UIBehaviour
                     && g.rectTransform.ScreenRect().Contains(p)) top = go;
         return top;
     }
-    internal static bool CanvasGroupsAllow(Transform t, Func<CanvasGroup, bool> allows)
-    {
-        foreach (var g in CanvasGroup.Above(t)) if (!allows(g)) return false;
-        return true;
-    }
 }
 
 public abstract class MaskableGraphic : Graphic { }
@@ -52,7 +47,14 @@ public class Text : MaskableGraphic
 public class Selectable : UIBehaviour
 {
     public bool interactable { get; set; } = true;
-    public virtual bool IsInteractable() => interactable && Graphic.CanvasGroupsAllow(transform, g => g.interactable);
+    // Enabled canvas groups on the way up to the root may turn it off.
+    public virtual bool IsInteractable()
+    {
+        for (var t = transform; t != null; t = t.parent)
+            foreach (var g in t.GetComponents<CanvasGroup>())
+                if (g.enabled && !g.interactable) return false;
+        return interactable;
+    }
     public virtual void OnPointerEnter(PointerEventData eventData) { }
     public virtual void OnPointerExit(PointerEventData eventData) { }
 }
@@ -89,10 +91,8 @@ public class Slider : Selectable
 // sticks out of the view.
 public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
 {
-    [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
     Vector2 m_Pos = new Vector2(0, 1), m_DragFrom, m_PosFrom;
     public RectTransform content { get; set; }
-    public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
     public float verticalNormalizedPosition { get => m_Pos.y; set => normalizedPosition = new Vector2(m_Pos.x, value); }
     public Vector2 normalizedPosition
     {
@@ -102,7 +102,6 @@ public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
             var d = value - m_Pos;
             m_Pos = value;
             if (content) content.anchoredPosition -= Vector2.Scale(d, Over);
-            onValueChanged.Invoke(m_Pos);
         }
     }
     Vector2 Over => Vector2.Max(Vector2.zero, content.rect.size - ((RectTransform)transform).rect.size);
