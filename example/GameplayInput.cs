@@ -9,18 +9,12 @@ using UnityEngine.UI;
 /// </summary>
 public static class GameplayInput
 {
-    // The obstacles' touch areas (GameplayObstacles), which the drag mode grabs.
-    const int LayerTouch = 19;
     static readonly string[] Bullets = { "bullet_fireball", "bullet_lightning", "bullet_blizzard" };
 
     public static void Build()
     {
         Transform field = GameplayScene.Field;
         new GameObject("LeanTouch").AddComponent<LeanTouch>();
-
-        // Every unit may be shot.
-        UnitPoolable unit = GlobalBehaviour<UnitMgr>.Instance.Get<UnitPoolable>("Prefab");
-        unit.gameObject.AddComponent<Targetable>().Set("DamagableRef", unit.Refs.DamagableRef);
         GameplayScene.Globals.AddComponent<PlayerAttack>()
             .Set("layerShoot", (LayerMask)(1 << Layers.Enemy | 1 << Layers.Boss | 1 << Layers.Obstacle));
 
@@ -30,17 +24,17 @@ public static class GameplayInput
         for (int i = 0; i < heroes.Length; i++)
         {
             mages[i] = heroes[i].transform;
-            bullets[i] = Engine.Prefab(Sprite("Bullet", null, Bullets[i]).gameObject);
+            bullets[i] = Engine.Prefab(GameplayScene.Sprite("Bullet", null, Bullets[i]).gameObject);
         }
-        Child("Bullets", field).AddComponent<BulletMgr>().Set("MageRefs", mages).Set("Prefabs", bullets);
+        GameplayScene.Child("Bullets", field).AddComponent<BulletMgr>().Set("MageRefs", mages).Set("Prefabs", bullets);
         GameObject fake = Engine.Prefab(new GameObject("FakeTarget"));
-        Child("FakeTargets", field).AddComponent<FakeTargetShootMgr>().Set("Prefab", fake.AddComponent<FakeTargetShoot>());
+        GameplayScene.Child("FakeTargets", field).AddComponent<FakeTargetShootMgr>().Set("Prefab", fake.AddComponent<FakeTargetShoot>());
 
         FxFingerTrail[] trails = new FxFingerTrail[FingerTrails.MaxFingers];
-        GameObject trailsGo = Child("FingerTrails", field);
+        GameObject trailsGo = GameplayScene.Child("FingerTrails", field);
         for (int i = 0; i < trails.Length; i++)
         {
-            SpriteRenderer sprite = Sprite("Trail" + i, trailsGo.transform, "finger_trail");
+            SpriteRenderer sprite = GameplayScene.Sprite("Trail" + i, trailsGo.transform, "finger_trail");
             sprite.enabled = false;
             Trail trail = sprite.gameObject.AddComponent<Trail>();
             trail.Emit = false;
@@ -56,11 +50,11 @@ public static class GameplayInput
 
         // The modes start off; PlayerInput turns them on. GAME_POINTER set: shots fire at the held
         // finger, faster while it drags fast.
-        GameObject input = Child("Input", GameplayScene.Globals.transform);
+        GameObject input = GameplayScene.Child("Input", GameplayScene.Globals.transform);
         MonoBehaviour[] modes = {
             System.Environment.GetEnvironmentVariable("GAME_POINTER") == null ? input.AddComponent<InputModeShoot>()
                 : input.AddComponent<InputModeShootPointer>().Set("CurveTime", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.1f, 0.25f))),
-            input.AddComponent<InputModeDrag>().Set("LayerDrag", (LayerMask)(1 << LayerTouch)).Set("Indicator", fill),
+            input.AddComponent<InputModeDrag>().Set("LayerDrag", (LayerMask)(1 << GameplayObstacles.LayerTouch)).Set("Indicator", fill),
             input.AddComponent<InputModeCastGesture>(),
             input.AddComponent<InputModeCastButton>() };
         foreach (MonoBehaviour mode in modes)
@@ -70,19 +64,5 @@ public static class GameplayInput
         input.AddComponent<PlayerInput>().Set("CamInput", Camera.main).Set("ModeShoot", modes[0]).Set("ModeDrag", modes[1])
             .Set("ModeCastGesture", modes[2]).Set("ModeCastButton", modes[3])
             .Set("TrailsRef", trailsGo.AddComponent<FingerTrails>().Set("trails", trails));
-    }
-
-    static GameObject Child(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    static SpriteRenderer Sprite(string name, Transform parent, string sprite)
-    {
-        SpriteRenderer r = Child(name, parent).AddComponent<SpriteRenderer>();
-        r.sprite = Resources.Load<Sprite>(sprite);
-        return r;
     }
 }

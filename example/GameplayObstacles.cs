@@ -7,19 +7,15 @@ using UnityEngine;
 public static class GameplayObstacles
 {
     // A user layer Layers doesn't name: the obstacles' touch areas, which InputModeDrag looks for.
-    const int LayerTouch = 19;
+    public const int LayerTouch = 19;
 
     public static void Build()
     {
-        var mgr = new GameObject("Obstacles");
-        mgr.transform.SetParent(GameplayScene.Field, false);
-        mgr.AddComponent<ObstacleMgr>().Set("Prefab", Obstacle());
+        GameplayScene.Child("Obstacles", GameplayScene.Field).AddComponent<ObstacleMgr>().Set("Prefab", Obstacle());
 
-        var puff = Part("Puff", null, "puff").gameObject.AddComponent<FxPuff>();
+        var puff = GameplayScene.Sprite("Puff", null, "puff").gameObject.AddComponent<FxPuff>();
         Engine.Prefab(puff.gameObject);
-        var fx = new GameObject("Fx");
-        fx.transform.SetParent(GameplayScene.Field, false);
-        fx.AddComponent<FxMetaMgr>().Set("Prefabs", new Fx[] { puff });
+        GameplayScene.Child("Fx", GameplayScene.Field).AddComponent<FxMetaMgr>().Set("Prefabs", new Fx[] { puff });
     }
 
     static ObstaclePoolable Obstacle()
@@ -29,24 +25,23 @@ public static class GameplayObstacles
         var box = go.AddComponent<BoxCollider2D>();
         var anim = go.AddComponent<Animator>();
 
-        o.ShadowRef = Part("Shadow", go.transform, null);
+        o.ShadowRef = GameplayScene.Sprite("Shadow", go.transform, null);
         o.ShadowRef.transform.localScale = new Vector3(4, 2, 1);
-        o.RenderRef = Part("Sprite", go.transform, null);
+        o.RenderRef = GameplayScene.Sprite("Sprite", go.transform, null);
         o.RandomSpriteRef = o.RenderRef.gameObject.AddComponent<RandomSprite>().Set("RenderRef", o.RenderRef);
         var scale = o.RenderRef.gameObject.AddComponent<TweenScaleCurve>();
         scale.enabled = false;
-        var glow = Part("Glow", go.transform, null);
-        var glow2 = Part("Glow2", glow.transform, null);
+        var glow = GameplayScene.Sprite("Glow", go.transform, null);
+        var glow2 = GameplayScene.Sprite("Glow2", glow.transform, null);
         glow.gameObject.SetActive(false);
-        o.DragRef = Part("Drag", go.transform, "drag_marker");
+        o.DragRef = GameplayScene.Sprite("Drag", go.transform, "drag_marker");
         o.DragRef.gameObject.SetActive(false);
-        var head = new GameObject("Head").transform;
-        head.SetParent(go.transform, false);
+        var head = GameplayScene.Child("Head", go.transform).transform;
         head.localPosition = new Vector3(0, 0.8f);
         o.Set("HeadRef", head);
 
-        var touchGo = new GameObject("Touch") { layer = LayerTouch };
-        touchGo.transform.SetParent(go.transform, false);
+        var touchGo = GameplayScene.Child("Touch", go.transform);
+        touchGo.layer = LayerTouch;
         touchGo.AddComponent<BoxCollider2D>();
         o.TouchRef = touchGo.AddComponent<ObstacleTouch>().Set("Target", go.transform).Set("ObstacleRef", o)
             .Set("SpriteGlow", glow).Set("SpriteGlow2", glow2).Set("ScaleCurve", scale)
@@ -63,13 +58,5 @@ public static class GameplayObstacles
 
         Engine.Prefab(go);
         return o;
-    }
-
-    static SpriteRenderer Part(string name, Transform parent, string sprite)
-    {
-        var r = new GameObject(name).AddComponent<SpriteRenderer>();
-        r.transform.SetParent(parent, false);
-        r.sprite = sprite == null ? null : Resources.Load<Sprite>(sprite);
-        return r;
     }
 }

@@ -56,11 +56,8 @@ public static class GameplayScene
         GameplayTutorial.Build();
         GameplayInput.Build();
 
-        if (Mgr.ScrShop != null)
-        {
-            // Back during play opens the shop.
-            Hud.gameObject.AddComponent<PlayerBack>().Set("ScreenTarget", Mgr.ScrShop);
-        }
+        // Back during play opens the shop.
+        Hud.gameObject.AddComponent<PlayerBack>().Set("ScreenTarget", Mgr.ScrShop);
     }
 
     static Rail Rail(float y)
@@ -68,24 +65,22 @@ public static class GameplayScene
         return new Rail { Position = y };
     }
 
-    static GameObject Child(string name, Transform parent)
+    public static GameObject Child(string name, Transform parent)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent, false);
         return go;
     }
 
-    static SpriteRenderer Sprite(GameObject go, string sprite)
+    // A child drawing that sprite (null: one a script sets).
+    public static SpriteRenderer Sprite(string name, Transform parent, string sprite)
     {
-        SpriteRenderer r = go.AddComponent<SpriteRenderer>();
-        if (sprite != null)
-        {
-            r.sprite = Resources.Load<Sprite>(sprite);
-        }
+        SpriteRenderer r = Child(name, parent).AddComponent<SpriteRenderer>();
+        r.sprite = sprite == null ? null : Resources.Load<Sprite>(sprite);
         return r;
     }
 
-    static T Screen<T>(string name) where T : ScreenBase
+    public static T Screen<T>(string name) where T : ScreenBase
     {
         RectTransform rect = MenuScene.Ui(name, Mgr.transform);
         rect.gameObject.SetActive(false);
@@ -95,7 +90,6 @@ public static class GameplayScene
     static ScreenCompleted BuildCompleted()
     {
         ScreenCompleted scr = Screen<ScreenCompleted>("Completed");
-        scr.ShowBack = false;
         Transform t = scr.transform;
         MenuScene.Img(MenuScene.Ui("Panel", t, 640, 360, 800, 500), "window");
         MenuScene.Btn("Map", t, 340, 180, scr.BackClicked);
@@ -108,14 +102,15 @@ public static class GameplayScene
 
     static void BuildBase()
     {
-        GameObject go = Child("Base", Field);
+        SpriteRenderer sprite = Sprite("Base", Field, "base");
+        GameObject go = sprite.gameObject;
         go.layer = Layers.Base;
         go.transform.position = new Vector3(7.4f, -1.2f);
         BoxCollider2D col = go.AddComponent<BoxCollider2D>();
         col.size = new Vector2(1f, 7f);
         go.AddComponent<BaseDamagable>()
             .Set("ColliderRef", col)
-            .Set("SpriteRef", Sprite(go, "base"))
+            .Set("SpriteRef", sprite)
             .Set("SpriteBroken", Resources.Load<Sprite>("base_broken"))
             .Set("HeadRef", Child("Head", go.transform).transform);
         go.transform.Find("Head").localPosition = new Vector3(0f, 3.8f);
@@ -143,10 +138,8 @@ public static class GameplayScene
 
     static T Effect<T>(string sprite) where T : StatusEffect
     {
-        GameObject go = new GameObject(typeof(T).Name);
-        Sprite(go, sprite);
-        T effect = go.AddComponent<T>();
-        Engine.Prefab(go);
+        T effect = Sprite(typeof(T).Name, null, sprite).gameObject.AddComponent<T>();
+        Engine.Prefab(effect.gameObject);
         return effect;
     }
 
@@ -182,7 +175,9 @@ public static class GameplayScene
         refs.BodyRef = go.AddComponent<Rigidbody2D>();
         refs.SpriteRef = go.AddComponent<SpriteRenderer>();
         refs.AnimRef = go.AddComponent<Animator>();
-        refs.ShadowRef = go.AddComponent<UnitShadow>().Set("RenderRef", Sprite(Child("Shadow", go.transform), null));
+        refs.ShadowRef = go.AddComponent<UnitShadow>().Set("RenderRef", Sprite("Shadow", go.transform, null));
+        // Every unit may be shot.
+        go.AddComponent<Targetable>().Set("DamagableRef", refs.DamagableRef);
         Engine.Prefab(go);
         return refs.PoolableRef;
     }

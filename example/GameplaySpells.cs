@@ -16,7 +16,7 @@ public static class GameplaySpells
         Transform field = GameplayScene.Field;
         GameplayScene.Globals.AddComponent<SpellLoader>();
 
-        SpriteRenderer mark = Sprite("SpellCursor", field, null);
+        SpriteRenderer mark = GameplayScene.Sprite("SpellCursor", field, null);
         mark.enabled = false;
         spells.Set("CursorRef", mark.gameObject.AddComponent<SpellCursor>().Set("SpriteRef", mark)
             .Set("Sprites", new[] { Sprite("cursor_fireball"), Sprite("cursor_lightning"), Sprite("cursor_blizzard") }));
@@ -34,16 +34,13 @@ public static class GameplaySpells
         icon.raycastTarget = false;
         spells.DragCursor = drag.gameObject.AddComponent<SpellDragged>().Set("IconRef", icon);
         drag.gameObject.SetActive(false);
-        GameObject heroesGo = new GameObject("Heroes");
-        heroesGo.transform.SetParent(field, false);
-        spells.HeroesRef = heroesGo.AddComponent<Heroes>().Set("Refs", heroes);
+        spells.HeroesRef = GameplayScene.Child("Heroes", field).AddComponent<Heroes>().Set("Refs", heroes);
 
-        GameObject casters = new GameObject("Casters");
-        casters.transform.SetParent(field, false);
-        SpriteRenderer bolt = Sprite("Bolt", casters.transform, "lightning");
+        GameObject casters = GameplayScene.Child("Casters", field);
+        SpriteRenderer bolt = GameplayScene.Sprite("Bolt", casters.transform, "lightning");
         bolt.enabled = false;
         bolt.transform.localScale = new Vector3(30f, 1f, 1f);
-        SpriteRenderer snow = Sprite("Blizzard", casters.transform, "blizzard");
+        SpriteRenderer snow = GameplayScene.Sprite("Blizzard", casters.transform, "blizzard");
         snow.enabled = false;
         snow.gameObject.layer = Layers.Spell;
         BoxCollider2D area = snow.gameObject.AddComponent<BoxCollider2D>();
@@ -54,11 +51,9 @@ public static class GameplaySpells
             casters.AddComponent<SpellCastLightning>().Set("BoltRef", bolt),
             snow.gameObject.AddComponent<SpellCastBlizzard>().Set("AreaRef", area).Set("SnowRef", snow) };
 
-        SpellFireballExplosion explosion = Sprite("Explosion", null, "explosion").gameObject.AddComponent<SpellFireballExplosion>();
+        SpellFireballExplosion explosion = GameplayScene.Sprite("Explosion", null, "explosion").gameObject.AddComponent<SpellFireballExplosion>();
         Engine.Prefab(explosion.gameObject);
-        GameObject effects = new GameObject("SpellEffects");
-        effects.transform.SetParent(field, false);
-        effects.AddComponent<SpellEffectMetaMgr>().Set("Prefabs", new SpellEffect[] { explosion });
+        GameplayScene.Child("SpellEffects", field).AddComponent<SpellEffectMetaMgr>().Set("Prefabs", new SpellEffect[] { explosion });
 
         RectTransform popups = MenuScene.Ui("Notifications", GameplayScene.Canvas, 640, 460, 200, 60);
         popups.gameObject.AddComponent<NotificationMgr>().Set("Prefab", Notification(book));
@@ -85,13 +80,12 @@ public static class GameplaySpells
     // A mage on the wall, its bones drawn by HeroSkin; Heroes turns it on when the game starts.
     static Hero BuildHero(int id, Transform field)
     {
-        GameObject go = new GameObject("Hero" + Names[id]);
-        go.transform.SetParent(field, false);
+        GameObject go = GameplayScene.Child("Hero" + Names[id], field);
         go.transform.position = new Vector3(8.3f, 1.2f - id * 2f);
         HeroSkin skin = go.AddComponent<HeroSkin>();
         foreach (string bone in new[] { "Head", "ArmLeft", "ArmRight", "Body", "Weapon", "Sign" })
         {
-            skin.Set("Bone" + bone, Sprite(bone, go.transform, bone == "Body" ? "hero_" + Names[id].ToLower() : null));
+            skin.Set("Bone" + bone, GameplayScene.Sprite(bone, go.transform, bone == "Body" ? "hero_" + Names[id].ToLower() : null));
         }
         Hero hero = go.AddComponent<Hero>().Set("SkinRef", skin).Set("AnimRef", go.AddComponent<Animator>());
         hero.enabled = false;
@@ -110,18 +104,9 @@ public static class GameplaySpells
         return n;
     }
 
-    static T Screen<T>(string name) where T : ScreenMenuBase
-    {
-        RectTransform rect = MenuScene.Ui(name, GameplayScene.Mgr.transform);
-        rect.gameObject.SetActive(false);
-        T scr = rect.gameObject.AddComponent<T>();
-        scr.ShowBack = false;
-        return scr;
-    }
-
     static Shop BuildShop()
     {
-        Shop shop = Screen<Shop>("Shop");
+        Shop shop = GameplayScene.Screen<Shop>("Shop");
         RectTransform body = MenuScene.Window(shop, "Close", null, null);
         for (int i = 0; i < PlayerSpells.SlotNum; i++)
         {
@@ -129,7 +114,7 @@ public static class GameplaySpells
         }
         RectTransform coins = MenuScene.Ui("Gold", shop.transform, 1100, 680, 200, 50);
         MenuScene.Img(coins, "coins").gameObject.AddComponent<GoldOverlay>().Set("labelGold", MenuShop.Tmp("Amount", coins, 100, 25));
-        ScreenMenuMoreGold gold = Screen<ScreenMenuMoreGold>("MoreGold");
+        ScreenMenuMoreGold gold = GameplayScene.Screen<ScreenMenuMoreGold>("MoreGold");
         MenuScene.Label("Offer", MenuScene.Window(gold, null, "Continue", null), "Get more gold");
         shop.ScrGold = gold;
         return shop;
@@ -138,13 +123,5 @@ public static class GameplaySpells
     static Sprite Sprite(string name)
     {
         return Resources.Load<Sprite>(name);
-    }
-
-    static SpriteRenderer Sprite(string name, Transform parent, string sprite)
-    {
-        SpriteRenderer r = new GameObject(name).AddComponent<SpriteRenderer>();
-        r.transform.SetParent(parent, false);
-        r.sprite = sprite == null ? null : Sprite(sprite);
-        return r;
     }
 }

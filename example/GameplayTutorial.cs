@@ -13,10 +13,8 @@ public static class GameplayTutorial
     {
         GameplayScene.Globals.AddComponent<TutorialMgr>();
 
-        RectTransform rect = MenuScene.Ui("Tutorial", GameplayScene.Mgr.transform);
-        rect.gameObject.SetActive(false);
-        ScreenTutorial scr = rect.gameObject.AddComponent<ScreenTutorial>();
-        scr.ShowBack = false;
+        ScreenTutorial scr = GameplayScene.Screen<ScreenTutorial>("Tutorial");
+        RectTransform rect = (RectTransform)scr.transform;
         TutorialContext c = rect.gameObject.AddComponent<TutorialContext>();
         scr.Set("GroupRef", rect.gameObject.AddComponent<CanvasGroup>()).Set("ContextRef", c);
         GameplayScene.Mgr.ScrTutorial = scr;

@@ -12,7 +12,6 @@ public static class MenuScene
     public static RectTransform Canvas;
     public static RectTransform Screens;
     public static ScreenMgrMenu Mgr;
-    public static MenuOverlays Overlays;
     // The overlay's gold counter (MenuOverlays shows it where a screen has ShowCoins).
     public static GameObject Gold;
     // The map's scrolled content, 1280 x 2720 px, dots in the middle.
@@ -248,7 +247,7 @@ public static class MenuScene
         Img(stars, "star");
         stars.gameObject.SetActive(false);
         Text starsLabel = Label("Count", stars, "");
-        Overlays = go.AddComponent<MenuOverlays>()
+        Mgr.OverlaysRef = go.AddComponent<MenuOverlays>()
             .Set("overlaysParent", go)
             .Set("buttonBack", Btn("Back", rect, 80, 640, Mgr.Pop))
             .Set("gold", Gold)
@@ -261,7 +260,6 @@ public static class MenuScene
             .Set("buttonNotify", notify.gameObject.AddComponent<UiButtonCollectNotification>().Set("bellRef", Img(notify, "bell")))
             .Set("stars", stars.gameObject.AddComponent<StarsOverlay>().Set("labelRef", starsLabel))
             .Set("debugK2p", Btn("Debug", rect, 640, 40, () => Mgr.Push(Mgr.ScrDebug)).gameObject);
-        Mgr.OverlaysRef = Overlays;
         // The stars bar spans the top from Back's right edge to the gold's left edge.
         stars.anchorMax = Vector2.right;
         stars.gameObject.AddComponent<UiFitBetween>().Set("ControlLeft", rect.Find("Back")).Set("ControlRight", Gold.transform)
