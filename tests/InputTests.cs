@@ -25,8 +25,7 @@ public class InputTests
     // An alien standing still in the middle of the screen, on the rail at y 0 (screen y 360).
     static UnitRefs StillAlien()
     {
-        UnitRefs unit = GlobalBehaviour<UnitMgr>.Instance.SpawnUnit(Resources.Load<UnitStats>("Units/Alien1"), EUnitType.Normal, 1, 0, 0f);
-        unit.tr.position = new Vector3(0f, 0f);
+        UnitRefs unit = TestGame.Spawn("Alien1", 1, 0f);
         unit.CtrlRef.Stop(30f);
         return unit;
     }

@@ -6,14 +6,15 @@ public class ShopTests
 {
     static ScreenMgrMenu Mgr => GlobalBehaviour<ScreenMgrMenu>.Instance;
 
-    // The map over a fresh profile holding that gold and the Fireball, then the shop.
-    static Profile OpenShop(int gold)
+    // The map over a fresh profile holding that gold and the Fireball (and what setup adds), then the shop.
+    static Profile OpenShop(int gold, System.Action<Profile> setup = null)
     {
         TestGame.Start(Scenes.Menu);
         Profile p = GlobalBehaviour<ProfileLoader>.Instance.Active;
         p.Gold.Value = gold;
         p.SpellsUnlocked[SpellBook.FireballId].Value = true;
         p.TutMine.Value = p.TutOpenShop.Value = p.TutOpenDefense.Value = true;
+        setup?.Invoke(p);
         Do("wait 1", "click Next", "wait 1", "click Shop", "wait 1");
         return p;
     }
@@ -77,14 +78,11 @@ public class ShopTests
     [Fact]
     public void ChargeCapLevelCapAndLockedSlot()
     {
-        TestGame.Start(Scenes.Menu);
-        Profile p = GlobalBehaviour<ProfileLoader>.Instance.Active;
-        p.Gold.Value = 5000;
-        p.SpellsUnlocked[SpellBook.FireballId].Value = true;
-        p.TutMine.Value = p.TutOpenShop.Value = p.TutOpenDefense.Value = true;
-        p.SpellLevels[SpellBook.FireballId].Value = SpellBook.LvlMax - 1;
-        p.SpellCharges[SpellBook.FireballId].Value = SpellBook.CalcMaxCharges(SpellBook.LvlMax - 1);
-        Do("wait 1", "click Next", "wait 1", "click Shop", "wait 1");
+        Profile p = OpenShop(5000, q =>
+        {
+            q.SpellLevels[SpellBook.FireballId].Value = SpellBook.LvlMax - 1;
+            q.SpellCharges[SpellBook.FireballId].Value = SpellBook.CalcMaxCharges(SpellBook.LvlMax - 1);
+        });
         Assert.Contains("Sound play: ShopError", Printed("click BuyFireball"));
         Assert.Equal(5000, p.Gold.Value);
         Assert.Equal(22, p.SpellCharges[SpellBook.FireballId].Value);

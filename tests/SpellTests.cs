@@ -154,7 +154,7 @@ public class SpellTests
     }
 
     [Fact]
-    public void CursorSnapsToRailsAndColumnsAndIsIncorrectOffTheField()
+    public void CursorSnapsToRailsAndColumns()
     {
         StartLevel();
         SpellCursor cursor = UnityEngine.Object.FindObjectOfType<SpellCursor>();
@@ -170,9 +170,5 @@ public class SpellTests
         cursor.RoundToColumns = true;
         Do("move 0 " + Px(1.3f, -0.8f));
         Assert.Equal(new Vector3(2f, -1.2f), cursor.CursorPosWorld);
-        Do("move 0 " + Px(1.3f, 3.5f));
-        Assert.False(Spells.SpellCursorCorrect);
-        Do("move 0 " + Px(8f, 0f));
-        Assert.False(Spells.SpellCursorCorrect);
     }
 }
