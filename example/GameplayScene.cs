@@ -17,11 +17,17 @@ public static class GameplayScene
     public static RectTransform Hud;
     public static PlayerSpells Spells;
 
-    public static void Build()
+    // The scene's main camera, as each scene file holds one.
+    public static void MainCamera()
     {
         GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
         cam.transform.position = new Vector3(0, 0, -10);
         cam.AddComponent<Camera>();
+    }
+
+    public static void Build()
+    {
+        MainCamera();
         new GameObject("EventSystem").AddComponent<EventSystem>();
 
         Globals = new GameObject("Globals");

@@ -19,6 +19,7 @@ public static class MenuScene
 
     public static void Build()
     {
+        GameplayScene.MainCamera();
         new GameObject("Services").AddComponent<PrivevioServices>();
         GameObject loaders = new GameObject("Loaders");
         loaders.AddComponent<ProfileLoader>();

@@ -78,6 +78,7 @@ public class ComponentTests
     public void LayoutHelpersDriveTheirRectSizes()
     {
         TestGame.Start(Scenes.Comic);
+        GameplayScene.MainCamera();
         var canvas = Canvas();
         var left = Ui("Left", canvas);
         var right = Ui("Right", canvas);

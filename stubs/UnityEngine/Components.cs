@@ -6,32 +6,20 @@ namespace UnityEngine;
 
 public class Camera : Behaviour
 {
-    static Camera made;
     public float orthographicSize { get; set; } = 5;
     public int pixelWidth => Screen.width;
     public int pixelHeight => Screen.height;
     public float aspect => (float)pixelWidth / pixelHeight;
 
-    // The enabled camera tagged MainCamera, else the first enabled one, else a default one at (0, 0, -10).
+    // The first enabled camera tagged MainCamera, else null.
     public static Camera main
     {
         get
         {
-            Camera first = null;
             foreach (var c in Engine.comps)
-                if (c is Camera cam && cam.isActiveAndEnabled && cam.gameObject.InScene)
-                {
-                    if (cam.gameObject.tag == "MainCamera") return cam;
-                    first ??= cam;
-                }
-            if (first != null) return first;
-            if (!made)
-            {
-                var go = new GameObject("Main Camera") { tag = "MainCamera" };
-                go.transform.position = new Vector3(0, 0, -10);
-                made = go.AddComponent<Camera>();
-            }
-            return made;
+                if (c is Camera cam && cam.isActiveAndEnabled && cam.gameObject.InScene && cam.gameObject.tag == "MainCamera")
+                    return cam;
+            return null;
         }
     }
 
