@@ -27,7 +27,8 @@ public class SpellCastLightning : SpellCastBase {
         }
         struck.Sort((a, b) => Vector2.Distance(a.tr.position, pos).CompareTo(Vector2.Distance(b.tr.position, pos)));
         float damage = SpellValue(SpellBook.LightningId, false);
-        for (int i = 0; i < struck.Count && i < SpellValue(SpellBook.LightningId, true); i++) {
+        float bolts = SpellValue(SpellBook.LightningId, true);
+        for (int i = 0; i < struck.Count && i < bolts; i++) {
             struck[i].DamagableRef.ApplyDamage(damage, EDamageSource.Spell);
         }
         BoltRef.transform.position = pos;
