@@ -65,18 +65,19 @@ public class UiWindow : UiWidget
 
     public void AnimIn()
     {
-        animRef.enabled = true;
-        goingIn = true;
-        animRef.SetBool(hashEnabled, value: true);
-        groupRef.interactable = false;
         if (TweenIn != null)
         {
             // Completing the old in-tween fires its completion handler before the new one starts.
             TweenIn.Kill(complete: true);
         }
+        animRef.enabled = true;
+        goingIn = true;
+        animRef.SetBool(hashEnabled, value: true);
+        groupRef.interactable = false;
         if (TweenOut != null)
         {
             TweenOut.Kill();
+            goingOut = false;
         }
         // Always starts from above, whatever the current position.
         SetYPos(1.1f);
@@ -88,6 +89,10 @@ public class UiWindow : UiWidget
 
     public void AnimOut()
     {
+        if (TweenOut != null)
+        {
+            TweenOut.Kill(complete: true);
+        }
         animRef.enabled = true;
         goingOut = true;
         animRef.SetBool(hashEnabled, value: false);
@@ -97,10 +102,6 @@ public class UiWindow : UiWidget
         {
             // Killed without completing, so OnInEnded does not fire for the interrupted slide.
             TweenIn.Kill(complete: false);
-        }
-        if (TweenOut != null)
-        {
-            TweenOut.Kill(complete: true);
         }
         TweenOut = DOTween.To(GetYPos, SetYPos, -1.1f, 0.33f);
         TweenOut.SetEase(Ease.InCubic);

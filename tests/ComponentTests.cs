@@ -72,6 +72,22 @@ public class ComponentTests
         Engine.Run(0.35f);
         Assert.Equal(-1.1f * Screen.height, wnd.localPosition.y, 2);
         Assert.Equal("out", heard.Last());
+
+        // Sent again while sliding, it slides to the end of the new slide; sent in while going out,
+        // it hears Escape once in.
+        window.AnimIn();
+        Engine.Run(0.2f);
+        window.AnimIn();
+        Assert.True(window.IsGoingIn);
+        Engine.Run(0.5f);
+        window.AnimOut();
+        Engine.Run(0.1f);
+        window.AnimOut();
+        Assert.True(window.IsGoingOut);
+        window.AnimIn();
+        Engine.Run(0.5f);
+        Device.Do("key Escape");
+        Assert.Equal("Back", heard.Last());
     }
 
     [Fact]
