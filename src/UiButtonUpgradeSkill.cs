@@ -96,9 +96,12 @@ class UiButtonUpgradeSkill : UiButtonUpgrade
 
     protected override void OnDisable()
     {
-        // Runs before base.OnDisable so profile is still set; with an unmapped SkillId this
-        // dereferences null.
-        SkillLevel.OnChanged -= SkillLevel_OnChanged;
+        // Runs before base.OnDisable so profile is still set; with no skill chosen there is no
+        // level to leave.
+        if (SkillId != SkillsData.ESkill.COUNT)
+        {
+            SkillLevel.OnChanged -= SkillLevel_OnChanged;
+        }
         if (ResetSkillId)
         {
             // Resetting after unsubscribing ensures the handler was removed from the level it was
@@ -125,6 +128,8 @@ class UiButtonUpgradeSkill : UiButtonUpgrade
 
         IconRef.sprite = GetSkillIcon(SkillId);
 
+        // A new skill is painted even where level changes no longer are.
+        onceDone = false;
         SkillLevel_OnChanged(lvl);
     }
 
