@@ -51,6 +51,8 @@ public class UiShopSpellSlot : UiWidget
 
     private Profile profile;
 
+    private bool refreshing;
+
     [SerializeField]
     [SoundGroup]
     private string SndBought = "[None]";
@@ -68,10 +70,16 @@ public class UiShopSpellSlot : UiWidget
 
     /// <summary>
     /// Unsubscribes from the old id's values before switching, so no handlers stay attached to the
-    /// previous spell, then subscribes to the new one.
+    /// previous spell, then subscribes to the new one. A slot that is not enabled holds no handlers
+    /// yet: its OnEnable subscribes to the new id.
     /// </summary>
     public void ChangeSpell(int newId)
     {
+        if (!isActiveAndEnabled)
+        {
+            SpellId = newId;
+            return;
+        }
         OnDisable();
         SpellId = newId;
         OnEnable();
@@ -93,9 +101,11 @@ public class UiShopSpellSlot : UiWidget
             SpellIcon.sprite = spellStats.Icon;
         }
         // Pushes the current values through the handlers once, so the slot is correct before any
-        // change fires.
+        // change fires; this first push is no level-up.
         OnChargesChanged(profile.SpellCharges[SpellId].Value);
+        refreshing = true;
         OnLevelChanged(profile.SpellLevels[SpellId].Value);
+        refreshing = false;
     }
 
     private void OnDisable()
@@ -206,8 +216,10 @@ public class UiShopSpellSlot : UiWidget
         // Removing before the conditional add keeps repeated level changes from stacking click
         // listeners.
         ButtonBuy.onClick.RemoveListener(ButtonBuy_Clicked);
-        // Runs on every call, including the initial one from OnEnable.
-        PrivevioAnalytics.SendSpellLevelUp(GetWorldLevel(), SpellId);
+        if (!refreshing)
+        {
+            PrivevioAnalytics.SendSpellLevelUp(GetWorldLevel(), SpellId);
+        }
         if ((bool)ParticlesFrame)
         {
             ParticlesFrame.gameObject.SetActive(value: true);

@@ -51,12 +51,14 @@ public class ShopTests
         Do("click UpgradeFireball", "wait 1");
         Assert.True(Mgr.IsOnTop(Mgr.ScrConfirmSpell));
         Assert.EndsWith("\"200\"", Line("ConfirmSpell/Window/Price"));
-        Do("click BuySpell", "wait 1");
+        // The level-up is reported once, and opening the shop again reports none.
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Printed("click BuySpell", "wait 1"), "SpellLevelUp"));
         Assert.Equal(1, p.SpellLevels[SpellBook.FireballId].Value);
         Assert.Equal(SpellBook.BonusChargesPerLevel, p.SpellCharges[SpellBook.FireballId].Value);
         Assert.Equal(300, p.Gold.Value);
         Assert.True(Mgr.IsOnTop(Mgr.ScrShop));
         Assert.EndsWith("\"3 / 13\"", Line("SlotFireball/Charges"));
+        Assert.DoesNotContain("SpellLevelUp", Printed("click Close", "wait 1", "click Shop", "wait 1"));
     }
 
     [Fact]
@@ -73,6 +75,10 @@ public class ShopTests
         Assert.Equal(0, p.ObstaclesLevel.Value);
         Assert.Equal(250, p.Gold.Value);
         Assert.True(Mgr.IsOnTop(Mgr.ScrDefense));
+        // The confirmation opened again for the obstacles before it has slid out shows their level.
+        Do("click UpgradeShield", "wait 1", "click Cancel", "wait 0.1", "click UpgradeObstacles", "wait 1");
+        Assert.EndsWith("[roman1]", Line("BuySkillGroup/Level"));
+        Assert.EndsWith("\"<nobr>HP: 200 +50</nobr>\"", Line("BuySkillGroup/Stats"));
     }
 
     [Fact]
