@@ -69,7 +69,7 @@ public class InputModeDrag : MonoBehaviour, IInputMode {
             touchDragged = null;
 
             InterruptTweenIn();
-            waitingForDrag = false;
+            waitingForDrag = true;
         }
         colliderDragged = null;
     }

@@ -46,6 +46,7 @@ public class InputModeShootPointer : MonoBehaviour, IInputMode {
 
     public void OnFingerDown (LeanFinger finger) {
         posWorld = finger.GetWorldPosition(0.0f, camInput);
+        allowShooting = true;
     }
 
     public void OnFingerDragged (LeanFinger finger) {
