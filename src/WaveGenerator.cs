@@ -206,10 +206,18 @@ public class WaveGenerator
 
     private void SetUnitMods(WaveDataGenerated wave, int startIndex)
     {
-        int effectsNum = Mathf.Min(wave.Stats.ModdedNum, wave.Stats.EnemyNum);
+        // Only enemies with a status type can take a mod, so at most that many are modded.
+        int eligibleNum = 0;
+        for (int i = startIndex; i < wave.Units.Count; i++)
+        {
+            if (wave.Units[i].StatsRef.Layer == Layers.Enemy && wave.Units[i].StatsRef.StatusType != null)
+            {
+                eligibleNum++;
+            }
+        }
+        int effectsNum = Mathf.Min(wave.Stats.ModdedNum, eligibleNum);
 
-        // Loops until enough enemies with a status type are found; if fewer such units exist than
-        // ModdedNum, this never ends.
+        // Loops until that many enemies with a status type are found.
         while (effectsNum > 0)
         {
             // Random picks may repeat, so units already holding effects are skipped without
