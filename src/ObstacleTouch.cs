@@ -59,6 +59,7 @@ public class ObstacleTouch : MonoBehaviour, IDraggable, IPressable
 
         if (tweenShadowIn != null) tweenShadowIn.Kill();
         if (tweenShadowOut != null) tweenShadowOut.Kill();
+        if (tweenScaleOut != null) tweenScaleOut.Kill();
 
         // Cursor tweens are completed, not just stopped, so the cursor scale lands on its end
         // value.

@@ -128,17 +128,17 @@ public class PlayerAttack : GlobalBehaviour<PlayerAttack>, IGlobal {
     private IEnumerator AttackLoop() {
         shooting=true;
         while(shooting) {
+            //wait unti we can attack
+            while(MageId<=-1) {
+                yield return null;
+            }
+
             int i = targetList.Count-1;
             while(i>=0) {
                 if(targetList[i].IsDead) {
                     targetList.RemoveAt(i);
                 }
                 i--;
-            }
-
-            //wait unti we can attack
-            while(MageId<=-1) {
-                yield return null;
             }
 
             if(targetList.Count>0) {

@@ -87,7 +87,6 @@ public class ScreenLevelSelect : ScreenMenuBase
 	public void Slider_ValueChanged(float val)
 	{
 		profile.LevelUnlocked.Value = (int)val;
-		profile.Save();
 
 		// The scroll view is hidden while dots and spells refresh and shown again afterwards.
 		ScrollRef.gameObject.SetActive(false);
@@ -102,6 +101,7 @@ public class ScreenLevelSelect : ScreenMenuBase
 		profile.SpellsUnlocked[SpellBook.FireballId].Value = !mapData.HigherThanFireball(unlocked);
 		profile.SpellsUnlocked[SpellBook.LightningId].Value = !mapData.HigherThanLightning(unlocked);
 		profile.SpellsUnlocked[SpellBook.BlizzardId].Value = !mapData.HigherThanBlizzard(unlocked);
+		profile.Save();
 
 		ScrollRef.gameObject.SetActive(true);
 	}

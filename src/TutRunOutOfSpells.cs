@@ -120,7 +120,7 @@ public class TutRunOutOfSpells : TutorialEntry {
         GlobalBehaviour<ScreenMgrGame>.Instance.OnScreenOpened -= ScreenMgrGame_OnScreenOpened;
         GlobalBehaviour<ScreenMgrGame>.Instance.OnScreenClosed -= ScreenMgrGame_OnScreenClosed;
 
-        slotRect.SetParent(slotParentOld, true);
+        slotRect.SetParent(slotParentOld, false);
         slotRect.SetAsLastSibling();
 
         GlobalBehaviour<ScreenMgrGame>.Instance.Pop();

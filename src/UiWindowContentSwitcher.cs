@@ -102,6 +102,7 @@ public class UiWindowContentSwitcher : MonoBehaviour
         prefabCurrent = gameObject.GetComponent<UiWindowPrefab>();
         if (prefabCurrent == null)
         {
+            Object.Destroy(gameObject);
             return;
         }
         prefabCurrent.Bind(windowRef);

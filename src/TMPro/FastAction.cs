@@ -34,8 +34,12 @@ namespace TMPro
         public void Call()
         {
             // A callback added during Call is appended at the end and runs in the same pass.
-            for (LinkedListNode<Action> current = delegates.First; current != null; current = current.Next)
+            // The next node is kept, as a callback that removes itself loses its link.
+            for (LinkedListNode<Action> current = delegates.First, next; current != null; current = current.List != null ? current.Next : next)
+            {
+                next = current.Next;
                 current.Value();
+            }
         }
     }
 
@@ -65,8 +69,11 @@ namespace TMPro
 
         public void Call(A a)
         {
-            for (LinkedListNode<Action<A>> current = delegates.First; current != null; current = current.Next)
+            for (LinkedListNode<Action<A>> current = delegates.First, next; current != null; current = current.List != null ? current.Next : next)
+            {
+                next = current.Next;
                 current.Value(a);
+            }
         }
     }
 
@@ -96,8 +103,11 @@ namespace TMPro
 
         public void Call(A a, B b)
         {
-            for (LinkedListNode<Action<A, B>> current = delegates.First; current != null; current = current.Next)
+            for (LinkedListNode<Action<A, B>> current = delegates.First, next; current != null; current = current.List != null ? current.Next : next)
+            {
+                next = current.Next;
                 current.Value(a, b);
+            }
         }
     }
 
@@ -127,8 +137,11 @@ namespace TMPro
 
         public void Call(A a, B b, C c)
         {
-            for (LinkedListNode<Action<A, B, C>> current = delegates.First; current != null; current = current.Next)
+            for (LinkedListNode<Action<A, B, C>> current = delegates.First, next; current != null; current = current.List != null ? current.Next : next)
+            {
+                next = current.Next;
                 current.Value(a, b, c);
+            }
         }
     }
 }
