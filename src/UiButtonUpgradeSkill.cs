@@ -128,7 +128,7 @@ class UiButtonUpgradeSkill : UiButtonUpgrade
 
         IconRef.sprite = GetSkillIcon(SkillId);
 
-        // A new skill is painted even where level changes no longer are.
+        // A newly set skill is painted even after the first paint, which ShowUpgradeStats keeps.
         onceDone = false;
         SkillLevel_OnChanged(lvl);
     }
