@@ -88,9 +88,10 @@ public class UnitExploded : MonoBehaviour
 			Refs.SpriteRef.sortingLayerID = sortingLayerOld;
 			Refs.DeadRef.DontAutoPool = false;
 			Refs.AnimRef.enabled = true;
+			enabled = false;
 
-			// The sorting layer, auto pooling and animator are restored before Die, so the dead
-			// unit renders and pools normally.
+			// The sorting layer, auto pooling and animator are restored and the flight is ended
+			// before Die, so the dead unit renders and pools normally and can be thrown again.
 			Refs.CtrlRef.Die();
 		}
 	}
