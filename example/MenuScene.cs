@@ -263,7 +263,6 @@ public static class MenuScene
             .Set("debugK2p", Btn("Debug", rect, 640, 40, () => Mgr.Push(Mgr.ScrDebug)).gameObject);
         // The stars bar spans the top from Back's right edge to the gold's left edge.
         stars.anchorMax = Vector2.right;
-        stars.gameObject.AddComponent<UiFitBetween>().Set("ControlLeft", rect.Find("Back")).Set("ControlRight", Gold.transform)
-            .Set("MarginLeftPx", 80f).Set("MarginRightPx", 140f);
+        stars.gameObject.AddComponent<UiFitBetween>().Set("ControlLeft", rect.Find("Back")).Set("ControlRight", Gold.transform);
     }
 }

@@ -89,13 +89,16 @@ public class UiFitBetween : UIBehaviour, ILayoutSelfController
         m_tracker.Add(this, RectSelf, DrivenTransformProperties.AnchoredPositionX);
         m_tracker.Add(this, RectSelf, DrivenTransformProperties.SizeDeltaX);
 
-        // Left edge is the left control's right edge plus MarginLeftRelative of its width plus
-        // MarginLeftPx; with no control it is 0.
-        float marginLeft = ControlLeft != null ? ControlLeft.rect.xMax + MarginLeftRelative * ControlLeft.rect.width + MarginLeftPx : 0;
+        // Left edge is the left control's right edge, taken into the parent's space and measured
+        // from this rect's left anchor, plus MarginLeftRelative of its width plus MarginLeftPx;
+        // with no control it is 0.
+        RectTransform parent = (RectTransform)RectSelf.parent;
+        float marginLeft = ControlLeft != null ? parent.InverseTransformPoint(ControlLeft.TransformPoint(new Vector3(ControlLeft.rect.xMax, 0f))).x - (parent.rect.xMin + RectSelf.anchorMin.x * parent.rect.width) + MarginLeftRelative * ControlLeft.rect.width + MarginLeftPx : 0;
         RectSelf.offsetMin = RectSelf.offsetMin.WithX(marginLeft);
 
-        // Right edge mirrors this from the right control's left edge, so margins are subtracted.
-        float marginRight = ControlRight != null ? ControlRight.rect.xMin - MarginRightRelative * ControlRight.rect.width - MarginRightPx : 0;
+        // Right edge mirrors this from the right control's left edge and this rect's right anchor,
+        // so margins are subtracted.
+        float marginRight = ControlRight != null ? parent.InverseTransformPoint(ControlRight.TransformPoint(new Vector3(ControlRight.rect.xMin, 0f))).x - (parent.rect.xMin + RectSelf.anchorMax.x * parent.rect.width) - MarginRightRelative * ControlRight.rect.width - MarginRightPx : 0;
         RectSelf.offsetMax = RectSelf.offsetMax.WithX(marginRight);
     }
 
