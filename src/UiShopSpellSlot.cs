@@ -220,7 +220,7 @@ public class UiShopSpellSlot : UiWidget
         {
             PrivevioAnalytics.SendSpellLevelUp(GetWorldLevel(), SpellId);
         }
-        if ((bool)ParticlesFrame)
+        if (ParticlesFrame)
         {
             ParticlesFrame.gameObject.SetActive(value: true);
             ParticlesFrame.Play();
@@ -250,7 +250,7 @@ public class UiShopSpellSlot : UiWidget
                     SpellFrame.sprite = Level2Frame[0];
                 }
                 LabelCharges.enabled = false;
-                if ((bool)LockIcon)
+                if (LockIcon)
                 {
                     LockIcon.gameObject.SetActive(value: true);
                 }

@@ -60,7 +60,7 @@ public class UiWindowContentSwitcher : MonoBehaviour
             dummy = GetDummy();
         }
         // Unbind runs before destruction so the window's button listeners are removed.
-        if ((bool)prefabCurrent)
+        if (prefabCurrent)
         {
             prefabCurrent.Unbind(windowRef);
             prefabCurrent = null;
@@ -119,7 +119,7 @@ public class UiWindowContentSwitcher : MonoBehaviour
         {
             prefabCurrent = GetComponentInChildren<UiWindowPrefab>();
         }
-        if ((bool)prefabCurrent)
+        if (prefabCurrent)
         {
             prefabCurrent.Bind(windowRef);
         }
@@ -131,7 +131,7 @@ public class UiWindowContentSwitcher : MonoBehaviour
         {
             prefabCurrent = GetComponentInChildren<UiWindowPrefab>();
         }
-        if ((bool)prefabCurrent)
+        if (prefabCurrent)
         {
             prefabCurrent.Unbind(windowRef);
         }
