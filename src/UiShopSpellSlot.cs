@@ -115,7 +115,7 @@ public class UiShopSpellSlot : UiWidget
         profile.SpellLevels[SpellId].OnChanged -= OnLevelChanged;
         if (LockIcon)
         {
-            LockIcon.gameObject.SetActive(value: false);
+            LockIcon.gameObject.SetActive(false);
         }
     }
 
@@ -222,7 +222,7 @@ public class UiShopSpellSlot : UiWidget
         }
         if (ParticlesFrame)
         {
-            ParticlesFrame.gameObject.SetActive(value: true);
+            ParticlesFrame.gameObject.SetActive(true);
             ParticlesFrame.Play();
         }
         if (flag && !flag2)
@@ -252,7 +252,7 @@ public class UiShopSpellSlot : UiWidget
                 LabelCharges.enabled = false;
                 if (LockIcon)
                 {
-                    LockIcon.gameObject.SetActive(value: true);
+                    LockIcon.gameObject.SetActive(true);
                 }
             }
         }

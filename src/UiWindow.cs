@@ -72,7 +72,7 @@ public class UiWindow : UiWidget
         }
         animRef.enabled = true;
         goingIn = true;
-        animRef.SetBool(hashEnabled, value: true);
+        animRef.SetBool(hashEnabled, true);
         groupRef.interactable = false;
         if (TweenOut != null)
         {
@@ -95,7 +95,7 @@ public class UiWindow : UiWidget
         }
         animRef.enabled = true;
         goingOut = true;
-        animRef.SetBool(hashEnabled, value: false);
+        animRef.SetBool(hashEnabled, false);
         // Stays non-interactable after sliding out. Only the in-tween completion restores it.
         groupRef.interactable = false;
         if (TweenIn != null)

@@ -33,9 +33,9 @@ public class UiWindowButtons : UiWindowPrefab
         base.Bind(wnd);
         // Update reads the slide state from this window.
         windowRef = wnd;
-        if (this.ButtonBack != null)
+        if (ButtonBack != null)
         {
-            this.ButtonBack.onClick.AddListener(wnd.BackClicked);
+            ButtonBack.onClick.AddListener(wnd.BackClicked);
         }
         if (ButtonNext != null)
         {
@@ -53,9 +53,9 @@ public class UiWindowButtons : UiWindowPrefab
     public override void Unbind(UiWindow wnd)
     {
         base.Unbind(wnd);
-        if (this.ButtonBack != null)
+        if (ButtonBack != null)
         {
-            this.ButtonBack.onClick.RemoveListener(wnd.BackClicked);
+            ButtonBack.onClick.RemoveListener(wnd.BackClicked);
         }
         if (ButtonNext != null)
         {

@@ -49,7 +49,7 @@ public class UiWindowContentSwitcher : MonoBehaviour
     /// </summary>
     private Transform GetDummy()
     {
-        dummy = base.transform.GetChild(0);
+        dummy = transform.GetChild(0);
         return dummy;
     }
 
