@@ -51,9 +51,9 @@ public class ScreenMenuDefense : ScreenMenuBase
 	/// </summary>
 	private static void UpgradeSkill_OnClicked(UiButtonUpgradeSkill sender)
 	{
-		ScreenMgrMenu instance = GlobalBehaviour<ScreenMgrMenu>.Instance;
-		instance.ScrConfirmSkill.Name = sender.Name;
-		instance.ScrConfirmSkill.SkillId = sender.SkillIdEx;
-		instance.Push(instance.ScrConfirmSkill);
+		ScreenMgrMenu mgr = GlobalBehaviour<ScreenMgrMenu>.Instance;
+		mgr.ScrConfirmSkill.Name = sender.Name;
+		mgr.ScrConfirmSkill.SkillId = sender.SkillIdEx;
+		mgr.Push(mgr.ScrConfirmSkill);
 	}
 }

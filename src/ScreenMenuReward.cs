@@ -112,13 +112,13 @@ public class ScreenMenuReward : ScreenMenuBase
 		DOTween.Kill(buttonRewardAd);
 		buttonRewardAd.gameObject.SetActive(on);
 		// The close button shows only while the ad button is hidden.
-		bool flag = !buttonRewardAd.gameObject.activeSelf;
+		bool closeShown = !buttonRewardAd.gameObject.activeSelf;
 		if (first)
 		{
-			flag = false;
+			closeShown = false;
 		}
-		buttonClose.enabled = flag;
-		buttonCloseGlow.enabled = flag;
+		buttonClose.enabled = closeShown;
+		buttonCloseGlow.enabled = closeShown;
 	}
 
 	private void CheckGold(float delay)
@@ -169,13 +169,13 @@ public class ScreenMenuReward : ScreenMenuBase
 			labelRewardGold.text = $"+{amount}";
 			Profile active = GlobalBehaviour<ProfileLoader>.Instance.Active;
 			int value = active.SpellCharges[spellId].Value;
-			int num = SpellBook.CalcMaxCharges(active.SpellLevels[spellId].Value);
+			int chargesMax = SpellBook.CalcMaxCharges(active.SpellLevels[spellId].Value);
 			value += amount;
 			// Charges are capped at the maximum for the spell's level, so a bonus can be partly
 			// lost.
-			if (value > num)
+			if (value > chargesMax)
 			{
-				value = num;
+				value = chargesMax;
 			}
 			active.SpellCharges[spellId].Value = value;
 			active.Save();
@@ -199,10 +199,10 @@ public class ScreenMenuReward : ScreenMenuBase
 			goldAnimRef.StopAnim();
 		}
 		GlobalBehaviour<ProfileLoader>.Instance.Active.Save();
-		ScreenMgrMenu instance = GlobalBehaviour<ScreenMgrMenu>.Instance;
+		ScreenMgrMenu mgr = GlobalBehaviour<ScreenMgrMenu>.Instance;
 		// Subscribes only until the ad screen closes; the handler unsubscribes itself.
-		instance.OnScreenClosed += ScrMgr_OnScreenClosed;
-		instance.Push(instance.ScrRewardAd);
+		mgr.OnScreenClosed += ScrMgr_OnScreenClosed;
+		mgr.Push(mgr.ScrRewardAd);
 		SetRewardAdActive(false);
 	}
 

@@ -94,15 +94,15 @@ public class Shop : ScreenMenuBase
     /// </summary>
     private static void UpgradeSpell_OnClicked(int spellId)
     {
-        ScreenMgrMenu instance = GlobalBehaviour<ScreenMgrMenu>.Instance;
-        instance.ScrConfirmSpell.SpellId = spellId;
-        instance.Push(instance.ScrConfirmSpell);
+        ScreenMgrMenu mgr = GlobalBehaviour<ScreenMgrMenu>.Instance;
+        mgr.ScrConfirmSpell.SpellId = spellId;
+        mgr.Push(mgr.ScrConfirmSpell);
     }
 
     private static void UpgradeAttack_OnClicked(int spellId)
     {
-        ScreenMgrMenu instance = GlobalBehaviour<ScreenMgrMenu>.Instance;
-        instance.ScrConfirmAttack.SpellId = spellId;
-        instance.Push(instance.ScrConfirmAttack);
+        ScreenMgrMenu mgr = GlobalBehaviour<ScreenMgrMenu>.Instance;
+        mgr.ScrConfirmAttack.SpellId = spellId;
+        mgr.Push(mgr.ScrConfirmAttack);
     }
 }

@@ -210,8 +210,8 @@ public class UiShopSpellSlot : UiWidget
         {
             SpellFrame.sprite = Level2Frame[GetId(lvl)];
         }
-        bool flag = lvl >= 0;
-        bool flag2 = !profile.SpellsUnlocked[SpellId].Value;
+        bool buyable = lvl >= 0;
+        bool locked = !profile.SpellsUnlocked[SpellId].Value;
         OnChargesChanged(profile.SpellCharges[SpellId].Value);
         // Removing before the conditional add keeps repeated level changes from stacking click
         // listeners.
@@ -225,7 +225,7 @@ public class UiShopSpellSlot : UiWidget
             ParticlesFrame.gameObject.SetActive(true);
             ParticlesFrame.Play();
         }
-        if (flag && !flag2)
+        if (buyable && !locked)
         {
             ButtonBuy.onClick.AddListener(ButtonBuy_Clicked);
             LabelPrice.text = GetCost(SpellId).ToString();
@@ -243,7 +243,7 @@ public class UiShopSpellSlot : UiWidget
             GoldIcon.enabled = false;
             // Only a locked spell also hides the charge label and shows the lock. OnDisable hides
             // the lock again.
-            if (flag2)
+            if (locked)
             {
                 if (SpellFrame != null)
                 {

@@ -69,14 +69,14 @@ public class UiWindowContentSwitcher : MonoBehaviour
         // shifts the indices.
         for (int i = dummy.childCount - 1; i >= 0; i--)
         {
-            GameObject gameObject = dummy.GetChild(i).gameObject;
+            GameObject child = dummy.GetChild(i).gameObject;
             if (Application.isPlaying)
             {
-                Object.Destroy(gameObject);
+                Object.Destroy(child);
             }
             else
             {
-                Object.DestroyImmediate(gameObject);
+                Object.DestroyImmediate(child);
             }
         }
     }
@@ -98,11 +98,11 @@ public class UiWindowContentSwitcher : MonoBehaviour
             Debug.LogWarningFormat("Prefab is null for key: {0}", key);
             return;
         }
-        GameObject gameObject = Object.Instantiate(entry);
-        prefabCurrent = gameObject.GetComponent<UiWindowPrefab>();
+        GameObject spawned = Object.Instantiate(entry);
+        prefabCurrent = spawned.GetComponent<UiWindowPrefab>();
         if (prefabCurrent == null)
         {
-            Object.Destroy(gameObject);
+            Object.Destroy(spawned);
             return;
         }
         prefabCurrent.Bind(windowRef);
