@@ -28,17 +28,15 @@ public class ScreenMenuConfirmAttack : ScreenMenuBase
 	/// </summary>
 	public int GetAttackCost(int spellId)
 	{
-		int value = profile.BasicAttackLevels[spellId].Value;
-		SkillsData skillDataRef = GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef;
-		return skillDataRef.GetCost(SkillsData.GetAttackDamageId(spellId), value);
+		int level = profile.BasicAttackLevels[spellId].Value;
+		return GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef.GetCost(SkillsData.GetAttackDamageId(spellId), level);
 	}
 
 	public override void OnOpen()
 	{
 		base.OnOpen();
 		profile = GlobalBehaviour<ProfileLoader>.Instance.Active;
-		SpellBook spellBookRef = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef;
-		SpellStats spellStats = spellBookRef.Spells[SpellId];
+		SpellStats spellStats = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef.Spells[SpellId];
 		ButtonUpgradeSpell.SpellId = SpellId;
 		ButtonUpgradeSpell.OnUpgradeClicked += Buttons_OnNextClicked;
 		LabelName.text = spellStats.AttackName;

@@ -33,9 +33,8 @@ public class ScreenMenuConfirmSkill : ScreenMenuBase
 	{
 		// Reads the level of the SkillId field, not of the skill argument, so both should be the
 		// same value.
-		int value = UiButtonUpgradeSkill.GetSkillLevel(profile, SkillId).Value;
-		SkillsData skillDataRef = GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef;
-		return skillDataRef.GetCost(skill, value);
+		int level = UiButtonUpgradeSkill.GetSkillLevel(profile, SkillId).Value;
+		return GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef.GetCost(skill, level);
 	}
 
 	public override void OnOpen()

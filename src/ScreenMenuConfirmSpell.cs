@@ -26,17 +26,15 @@ public class ScreenMenuConfirmSpell : ScreenMenuBase
 
 	private int GetSpellCost(int spellId)
 	{
-		int value = profile.SpellLevels[spellId].Value;
-		SkillsData skillDataRef = GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef;
-		return skillDataRef.GetCost(SkillsData.GetSpellDamageId(spellId), value);
+		int level = profile.SpellLevels[spellId].Value;
+		return GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef.GetCost(SkillsData.GetSpellDamageId(spellId), level);
 	}
 
 	public override void OnOpen()
 	{
 		base.OnOpen();
 		profile = GlobalBehaviour<ProfileLoader>.Instance.Active;
-		SpellBook spellBookRef = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef;
-		SpellStats spellStats = spellBookRef.Spells[SpellId];
+		SpellStats spellStats = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef.Spells[SpellId];
 		ButtonUpgradeSpell.SpellId = SpellId;
 		ButtonUpgradeSpell.OnUpgradeClicked += Buttons_OnNextClicked;
 		LabelName.text = spellStats.NameVisible;

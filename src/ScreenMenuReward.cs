@@ -168,22 +168,21 @@ public class ScreenMenuReward : ScreenMenuBase
 			}
 			labelRewardGold.text = $"+{amount}";
 			Profile active = GlobalBehaviour<ProfileLoader>.Instance.Active;
-			int value = active.SpellCharges[spellId].Value;
+			int charges = active.SpellCharges[spellId].Value;
 			int chargesMax = SpellBook.CalcMaxCharges(active.SpellLevels[spellId].Value);
-			value += amount;
+			charges += amount;
 			// Charges are capped at the maximum for the spell's level, so a bonus can be partly
 			// lost.
-			if (value > chargesMax)
+			if (charges > chargesMax)
 			{
-				value = chargesMax;
+				charges = chargesMax;
 			}
-			active.SpellCharges[spellId].Value = value;
+			active.SpellCharges[spellId].Value = charges;
 			active.Save();
 			LabelGraphic.color = LabelGraphic.color.WithAlpha(1f);
 			labelRewardGold.color = labelRewardGold.color.WithAlpha(1f);
 			StartCoroutine(DisableLabelDelayed(3f));
-			SpellStats spellStats = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef.Spells[spellId];
-			iconSpellRef.sprite = spellStats.Icon;
+			iconSpellRef.sprite = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef.Spells[spellId].Icon;
 		}
 		else
 		{

@@ -90,8 +90,7 @@ public class UiShopSpellSlot : UiWidget
         profile = GlobalBehaviour<ProfileLoader>.Instance.Active;
         profile.SpellCharges[SpellId].OnChanged += OnChargesChanged;
         profile.SpellLevels[SpellId].OnChanged += OnLevelChanged;
-        SpellBook spellBookRef = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef;
-        SpellStats spellStats = spellBookRef.Spells[SpellId];
+        SpellStats spellStats = GlobalBehaviour<SpellLoader>.Instance.SpellBookRef.Spells[SpellId];
         if (LabelName != null)
         {
             LabelName.text = spellStats.NameVisible;
@@ -163,9 +162,8 @@ public class UiShopSpellSlot : UiWidget
 
     public int GetCost(int spellId)
     {
-        SkillsData skillDataRef = GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef;
-        int value = profile.SpellLevels[spellId].Value;
-        return skillDataRef.GetCostCharge(spellId, value);
+        int level = profile.SpellLevels[spellId].Value;
+        return GlobalBehaviour<ProfileLoader>.Instance.SkillDataRef.GetCostCharge(spellId, level);
     }
 
     public void OnChargesChanged(int charges)
