@@ -19,7 +19,7 @@ public class NotificationMgr : PoolBehaviour<NotificationMgr, SpellNotification>
     {
         // Only spell ids 0 to 2 are accepted; anything else is ignored rather than indexing past
         // the icon array.
-        if(spellId >= 3 || spellId < 0)
+        if(spellId >= SpellBook.Count || spellId < 0)
         {
             return;
         }

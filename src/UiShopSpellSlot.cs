@@ -200,7 +200,7 @@ public class UiShopSpellSlot : UiWidget
     {
         // Level 5 or higher is treated as -1. That picks frame 0 and sends it down the non-buyable
         // branch.
-        if (lvl >= 5)
+        if (lvl >= SpellBook.LvlMax)
         {
             lvl = -1;
         }
